@@ -513,12 +513,6 @@ namespace ObnoRen
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
-        {
-            frmpruea frm = new frmpruea();
-            frm.Show();
-        }
-
         #endregion
 
         #region Métodos

@@ -1,6 +1,6 @@
-using ObnoRen.CLASES;
-using ObnoRen.CONTROLADORA;
-using ObnoRen.CONTROLES;
+using CLASES;
+using CONTROLADORA;
+using CONTROLES;
 using System;
 using System.Collections.Generic;
 using System.Threading;

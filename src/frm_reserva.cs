@@ -788,7 +788,7 @@ namespace ObnoRen
                     }
                     // Every stay's amount is settled before the new dates are saved, so the save
                     // sees the prorated amounts the user accepted.
-                    MetodoDeActualizacion.Actualizar(this._ctrl.ModificarFechas(this.Reserva, this.dtp_desde.Value, this.dtp_hasta.Value, error));
+                    MetodoDeActualizacion.Actualizar(this._ctrl.ModificarFechas(this.Reserva, this.dtp_desde.Value, this.dtp_hasta.Value, ref error));
                     // The flag is restored only after ModificarFechas, so the pickers are reloaded
                     // from the saved booking from here on. If an exception skips this line, the
                     // pickers stay detached from the booking.

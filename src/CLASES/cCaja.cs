@@ -1,0 +1,101 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+
+namespace CLASES
+{
+    /// <summary>
+    /// Caja de un período (mes) con sus operaciones y los saldos con que abrió.
+    /// </summary>
+    public class cCaja
+    {
+        #region Atributos
+        internal int _id;
+        internal List<cOperacion> _operaciones = new List<cOperacion>();
+        internal List<cSubtotal> _saldosIniciales = new List<cSubtotal>();
+        #endregion
+
+        public cCaja(DateTime fecha)
+        {
+            Fecha = fecha;
+        }
+
+        public int ID() { return _id; }
+        public DateTime Fecha { get; private set; }
+        public bool Cerrada { get; internal set; }
+
+        /// <summary>
+        /// Efectivo en caja: los subtotales de las formas de pago que mueven la caja.
+        /// </summary>
+        public decimal TotalenCaja
+        {
+            get { return Subtotales().Cast<cSubtotal>().Where(s => s.FormaDePago.AlteraCaja).Sum(s => s.Importe); }
+        }
+
+        #region Operaciones
+        public List<cOperacion> Operaciones() { return _operaciones; }
+
+        /// <summary>
+        /// Operaciones realizadas; las señas pendientes sólo con incluirPendientes.
+        /// </summary>
+        public List<cOperacion> OperacionesConcretadas(bool incluirPendientes)
+        {
+            return _operaciones.Where(o => incluirPendientes || !(o is cSenia && ((cSenia)o).Pendiente)).ToList();
+        }
+
+        public DataTable OperacionesDelDiaAlteraCaja(DateTime dia)
+        {
+            DataTable tabla = new DataTable();
+            tabla.Columns.Add("Num", typeof(int));
+            tabla.Columns.Add("Fecha", typeof(DateTime));
+            tabla.Columns.Add("Caja", typeof(string));
+            tabla.Columns.Add("Concepto", typeof(string));
+            tabla.Columns.Add("SubConcepto", typeof(string));
+            tabla.Columns.Add("FormaDePago", typeof(string));
+            tabla.Columns.Add("Ingreso", typeof(bool));
+            tabla.Columns.Add("Importe", typeof(decimal));
+            tabla.Columns.Add("Usuario", typeof(string));
+            tabla.Columns.Add("Comentario", typeof(string));
+            foreach (cOperacion o in OperacionesConcretadas(false).Where(o => o.Fecha.Date == dia.Date && o.FormaPago.AlteraCaja))
+                tabla.Rows.Add(o is cPago ? ((cPago)o)._nroReserva : 0, o.Fecha, ToString(), o.Concepto.Descripcion, o.Subconcepto.Descripcion,
+                    o.FormaPago.Nombre, o.EsIngreso(), o.Importe, o.Usuario.Nombre, o.Comentario);
+            return tabla;
+        }
+        #endregion
+
+        #region Saldos
+        public IEnumerable<cSubtotal> SaldosIniciales() { return _saldosIniciales; }
+
+        /// <summary>
+        /// Lo movido en esta caja por forma de pago, contado desde cero.
+        /// </summary>
+        public IEnumerable<cSubtotal> ConteoDeSero()
+        {
+            return OperacionesConcretadas(false).GroupBy(o => o.FormaPago)
+                .Select(g => new cSubtotal(g.Key, g.Sum(o => o.EsIngreso() ? o.Importe : -o.Importe))).ToList();
+        }
+
+        /// <summary>
+        /// Saldo inicial más lo movido, por forma de pago.
+        /// </summary>
+        public IList Subtotales()
+        {
+            return _saldosIniciales.Concat(ConteoDeSero()).GroupBy(s => s.FormaDePago)
+                .Select(g => new cSubtotal(g.Key, g.Sum(s => s.Importe))).ToList();
+        }
+
+        /// <summary>
+        /// Lo movido en cada cuenta propia.
+        /// </summary>
+        public IList SaldosCuentas()
+        {
+            return OperacionesConcretadas(false).Where(o => o.Contrato != null && o.Contrato.Cuenta.Propia).GroupBy(o => o.Contrato.Cuenta)
+                .Select(g => new { Cuenta = g.Key.ToString(), Saldo = g.Sum(o => o.EsIngreso() ? o.Importe : -o.Importe) }).ToList();
+        }
+        #endregion
+
+        public override string ToString() { return "Caja " + _id + " - " + Fecha.ToString("MMMM yyyy"); }
+    }
+}

@@ -1,0 +1,17 @@
+namespace CLASES
+{
+    /// <summary>
+    /// Condición (limpia, sucia…) y armado actuales de una unidad.
+    /// </summary>
+    public class cCondicion
+    {
+        public cCondicion(cTipoCondicion tipoCondicion, cTipoReserva tipoReserva)
+        {
+            TipoCondicion = tipoCondicion;
+            TipoReserva = tipoReserva;
+        }
+
+        public cTipoCondicion TipoCondicion { get; private set; }
+        public cTipoReserva TipoReserva { get; private set; }
+    }
+}

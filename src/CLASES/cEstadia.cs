@@ -1,0 +1,23 @@
+using System;
+
+namespace CLASES
+{
+    /// <summary>
+    /// Estadía de una reserva en un lugar: una unidad (cEstadiaCompleja) o un item adicional.
+    /// </summary>
+    public class cEstadia : cOcupacion
+    {
+        internal cReserva _reserva;
+
+        public cEstadia(cReserva reserva, cLugar lugar, DateTime desde, DateTime hasta, decimal importe)
+            : base(lugar, desde, hasta)
+        {
+            _reserva = reserva;
+            Importe = importe;
+        }
+
+        public decimal Importe { get; set; }
+
+        public cReserva Reserva() { return _reserva; }
+    }
+}

@@ -1,0 +1,20 @@
+namespace CLASES
+{
+    /// <summary>
+    /// Leyenda de un estado para una forma de pago; la predefinida vale para las demás formas.
+    /// </summary>
+    public class cLeyendaEstado : cLeyenda
+    {
+        public cLeyendaEstado(cEstado estado, cFormaDePago forma, bool predefinido, string titulo, string descripcion)
+            : base(titulo, descripcion)
+        {
+            Estado = estado;
+            FormaPago = forma;
+            Predefinido = predefinido;
+        }
+
+        public cEstado Estado { get; private set; }
+        public cFormaDePago FormaPago { get; private set; }
+        public bool Predefinido { get; private set; }
+    }
+}

@@ -1,0 +1,20 @@
+namespace CLASES
+{
+    /// <summary>
+    /// Origen o canal de una reserva.
+    /// </summary>
+    public class cOrigen
+    {
+        internal int _id;
+
+        public cOrigen(string descripcion)
+        {
+            Descripcion = descripcion;
+        }
+
+        public int ID() { return _id; }
+        public string Descripcion { get; private set; }
+
+        public override string ToString() { return Descripcion; }
+    }
+}

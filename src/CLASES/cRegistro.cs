@@ -1,0 +1,31 @@
+namespace CLASES
+{
+    /// <summary>
+    /// Registro de un cambio que guardó un puesto, para que los demás lo apliquen. Los ids en 0
+    /// son "ninguno"; la combinación de ids y banderas dice qué cambió (MetodoDeActualizacion).
+    /// </summary>
+    public class cRegistro
+    {
+        public cRegistro(int ocupacion, int reserva, int operacion, int venta, int lugar, bool agregar, bool modificar, bool eliminar)
+        {
+            Ocupacion = ocupacion;
+            Reserva = reserva;
+            Operacion = operacion;
+            Venta = venta;
+            Lugar = lugar;
+            Agregar = agregar;
+            Modificar = modificar;
+            Eliminar = eliminar;
+        }
+
+        public int ID { get; internal set; }
+        public int Ocupacion { get; private set; }
+        public int Reserva { get; private set; }
+        public int Operacion { get; private set; }
+        public int Venta { get; private set; }
+        public int Lugar { get; private set; }
+        public bool Agregar { get; private set; }
+        public bool Modificar { get; private set; }
+        public bool Eliminar { get; private set; }
+    }
+}

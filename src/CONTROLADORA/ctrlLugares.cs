@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using CLASES;
+
+namespace CONTROLADORA
+{
+    /// <summary>
+    /// Lugares de la grilla. Tiene el único mapa de lugares: según su tipo, cada uno es una
+    /// cUnidadExterna, una cUnidad o un cLugar (item adicional).
+    /// </summary>
+    public class ctrlLugares
+    {
+        #region Atributos
+        private static readonly Dictionary<int, cLugar> _lugares = new Dictionary<int, cLugar>();
+        #endregion
+
+        public ctrlLugares()
+        {
+        }
+
+        /// <summary>
+        /// Lugares libres en [desde, hasta). La ocupación dada no cuenta como ocupante y, si no es
+        /// null, sólo se devuelven lugares de su misma clase (unidades o adicionales).
+        /// </summary>
+        public List<cLugar> Disponibles(DateTime desde, DateTime hasta, cOcupacion ocupacion)
+        {
+            return Lista("WHERE (@p2 IS NULL OR t.unidad = @p2) AND NOT EXISTS (SELECT 1 FROM Ocupaciones o"
+                + " LEFT JOIN Reservas r ON r.id = o.idReserva LEFT JOIN Estados e ON e.id = r.idEstado"
+                + " WHERE o.idLugar = l.id AND o.desde < @p1 AND o.hasta > @p0 AND o.id <> @p3 AND NOT COALESCE(e.cancelada, FALSE))",
+                desde, hasta, ocupacion == null ? (object)null : ocupacion.Lugar.oTipoLugar().Unidad, ocupacion == null ? 0 : ocupacion.ID());
+        }
+
+        #region Carga
+        internal static cLugar Traer(int id)
+        {
+            cLugar lugar;
+            if (_lugares.TryGetValue(id, out lugar)) return lugar;
+            return Lista("WHERE l.id = @p0", id)[0];
+        }
+
+        /// <summary>
+        /// Lugares (l) que cumplen la condición sobre ellos y su tipo (t), ordenados por nombre.
+        /// </summary>
+        internal static List<cLugar> Lista(string condicion, params object[] valores)
+        {
+            List<cLugar> lista = new List<cLugar>();
+            foreach (DataRow fila in cBaseDatos.Consultar("SELECT l.* FROM Lugares l JOIN TiposLugares t ON t.id = l.idTipoLugar "
+                + condicion + " ORDER BY l.nombre", valores).Rows)
+                lista.Add(Crear(fila));
+            return lista;
+        }
+
+        private static cLugar Crear(DataRow fila)
+        {
+            cTipoLugar tipo = ctrlTiposLugares.Traer((int)fila["idTipoLugar"]);
+            string nombre = (string)fila["nombre"];
+            cLugar lugar;
+            if (tipo.Unidad || tipo.UnidadExterna)
+            {
+                cCondicion condicion = null;
+                if (!(fila["idTipoCondicion"] is DBNull && fila["idTipoReserva"] is DBNull))
+                    condicion = new cCondicion(fila["idTipoCondicion"] is DBNull ? null : ctrlTiposCondiciones.Traer((int)fila["idTipoCondicion"]),
+                        fila["idTipoReserva"] is DBNull ? null : ctrlTiposReservas.Traer((int)fila["idTipoReserva"]));
+                if (tipo.UnidadExterna)
+                    lugar = new cUnidadExterna(nombre, tipo, condicion, fila["descripcion"] is DBNull ? "" : (string)fila["descripcion"],
+                        fila["idPropietario"] is DBNull ? null : ctrlPropietarios.Traer((int)fila["idPropietario"]));
+                else
+                    lugar = new cUnidad(nombre, tipo, condicion);
+            }
+            else
+                lugar = new cLugar(nombre, tipo);
+            lugar._id = (int)fila["id"];
+            return cBaseDatos.Unico(_lugares, lugar._id, lugar);
+        }
+        #endregion
+    }
+}

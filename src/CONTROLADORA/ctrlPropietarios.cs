@@ -1,0 +1,56 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using CLASES;
+
+namespace CONTROLADORA
+{
+    /// <summary>
+    /// Propietarios de cuentas bancarias y de unidades de terceros.
+    /// </summary>
+    public class ctrlPropietarios
+    {
+        #region Atributos
+        private static readonly Dictionary<int, cPropietario> _propietarios = new Dictionary<int, cPropietario>();
+        #endregion
+
+        public ctrlPropietarios()
+        {
+        }
+
+        public void Agregar(cPropietario propietario)
+        {
+            if (propietario.Nombre.Trim() == "") throw new Exception("Ingrese el nombre del propietario.");
+            propietario._id = cBaseDatos.Insertar("INSERT INTO Propietarios (dni, nombre, telefono, celular, direccion, mail, idLocalidad) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6)",
+                propietario.DNI, propietario.Nombre, propietario.Telefono(), propietario.Celular(), propietario.Direccion(), propietario.Mail(), propietario.oLocalidad()?.ID());
+            _propietarios[propietario._id] = propietario;
+        }
+
+        /// <summary>
+        /// Lista de cPropietario.
+        /// </summary>
+        public IList DevolverLista()
+        {
+            List<cPropietario> lista = new List<cPropietario>();
+            foreach (DataRow fila in cBaseDatos.Consultar("SELECT * FROM Propietarios ORDER BY nombre").Rows)
+                lista.Add(Crear(fila));
+            return lista;
+        }
+
+        internal static cPropietario Traer(int id)
+        {
+            cPropietario propietario;
+            if (_propietarios.TryGetValue(id, out propietario)) return propietario;
+            return Crear(cBaseDatos.Consultar("SELECT * FROM Propietarios WHERE id = @p0", id).Rows[0]);
+        }
+
+        private static cPropietario Crear(DataRow fila)
+        {
+            cPropietario propietario = new cPropietario((int)fila["dni"], (string)fila["nombre"], fila["telefono"] as string ?? "", fila["celular"] as string ?? "",
+                fila["direccion"] as string ?? "", fila["mail"] as string ?? "", fila["idLocalidad"] is DBNull ? null : ctrlLocalidades.Traer((int)fila["idLocalidad"]));
+            propietario._id = (int)fila["id"];
+            return cBaseDatos.Unico(_propietarios, propietario._id, propietario);
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using System.Linq;
+using CLASES;
+
+namespace CONTROLADORA
+{
+    /// <summary>
+    /// Unidades (propias y de terceros), tomadas del mapa de lugares de ctrlLugares.
+    /// </summary>
+    public class ctrlUnidades
+    {
+        #region Atributos
+        private static bool _cargadas;
+        #endregion
+
+        /// <summary>
+        /// La primera vez carga todos los lugares en memoria; después los reutiliza.
+        /// </summary>
+        public ctrlUnidades()
+        {
+            if (_cargadas) return;
+            ctrlLugares.Lista("");
+            _cargadas = true;
+        }
+
+        #region Listas
+        public List<cUnidad> DevolverLista()
+        {
+            return ctrlLugares.Lista("WHERE t.unidad OR t.unidadExterna").Cast<cUnidad>().ToList();
+        }
+
+        /// <summary>
+        /// Sólo las unidades propias, sin las de terceros.
+        /// </summary>
+        public List<cUnidad> DevolverListaHotel()
+        {
+            return ctrlLugares.Lista("WHERE t.unidad AND NOT t.unidadExterna").Cast<cUnidad>().ToList();
+        }
+        #endregion
+
+        #region Condición
+        public void ModificarTipoCondicion(cUnidad unidad, cTipoCondicion tipo)
+        {
+            cBaseDatos.Ejecutar("UPDATE Lugares SET idTipoCondicion = @p0 WHERE id = @p1", tipo.ID(), unidad.ID());
+            unidad.Condicion = new cCondicion(tipo, unidad.Condicion == null ? null : unidad.Condicion.TipoReserva);
+        }
+
+        public void ModificarTipoReserva(cUnidad unidad, cTipoReserva tipo)
+        {
+            cBaseDatos.Ejecutar("UPDATE Lugares SET idTipoReserva = @p0 WHERE id = @p1", tipo.ID(), unidad.ID());
+            unidad.Condicion = new cCondicion(unidad.Condicion == null ? null : unidad.Condicion.TipoCondicion, tipo);
+        }
+        #endregion
+    }
+}

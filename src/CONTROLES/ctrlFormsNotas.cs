@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace CONTROLES
+{
+    /// <summary>
+    /// Ventanas de notas abiertas (novedades y mantenimiento); el Tag de cada una es el bool de
+    /// mantenimiento. Nadie las quita al cerrarse: se saltean las ya cerradas.
+    /// </summary>
+    public class ctrlFormsNotas
+    {
+        private static ctrlFormsNotas _activa;
+        private List<Form> _forms = new List<Form>();
+
+        public static ctrlFormsNotas Activa()
+        {
+            if (_activa == null) _activa = new ctrlFormsNotas();
+            return _activa;
+        }
+
+        public Form BuscarForm(bool mantenimiento)
+        {
+            return Abiertos().FirstOrDefault(f => (bool)f.Tag == mantenimiento);
+        }
+
+        public void AgregarForm(Form form)
+        {
+            _forms.RemoveAll(f => f.IsDisposed);
+            _forms.Add(form);
+        }
+
+        public bool HayFormulariosAbiertos() { return Abiertos().Any(); }
+        public IEnumerable<Form> Abiertos() { return _forms.Where(f => !f.IsDisposed).ToList(); }
+    }
+}

@@ -1,0 +1,14 @@
+// Provisional: a compiling class with the members its callers use; its issue completes it.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Windows.Forms;
+using CLASES;
+
+namespace REPORTES
+{
+    public class BolsoPlayeroFrm : Form
+    {
+        public BolsoPlayeroFrm(DateTime fecha) { }
+    }
+}

@@ -1,0 +1,15 @@
+// Provisional: a compiling class with the members its callers use; its issue completes it.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Windows.Forms;
+using CLASES;
+
+namespace ObnoRen
+{
+    public class frm_abmCuentas : Form
+    {
+        private static frm_abmCuentas frm;
+        public static frm_abmCuentas AbrirForm() { if (frm == null || frm.IsDisposed) frm = new frm_abmCuentas(); frm.Focus(); return frm; }
+    }
+}

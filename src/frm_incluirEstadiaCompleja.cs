@@ -1,0 +1,16 @@
+// Provisional: a compiling class with the members its callers use; its issue completes it.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Windows.Forms;
+using CLASES;
+
+namespace ObnoRen
+{
+    public class frm_incluirEstadiaCompleja : Form
+    {
+        public frm_incluirEstadiaCompleja(cEstadiaCompleja estadia, cReserva reserva) { }
+        public frm_incluirEstadiaCompleja(cReserva reserva) { }
+        public cEstadiaCompleja oEstadia { get; private set; }
+    }
+}

@@ -1,0 +1,15 @@
+// Provisional: a compiling class with the members its callers use; its issue completes it.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Windows.Forms;
+using CLASES;
+
+namespace ObnoRen
+{
+    public class frm_notas : Form
+    {
+        public frm_notas(bool mantenimiento) { }
+        public void Actualizar() { }
+    }
+}
