@@ -1,7 +1,7 @@
 #!/bin/sh
 # Instala MariaDB si falta, lo inicia y crea la base HOTEL con src/Hotel.sql y src/Predefinido.sql.
 # Con "nueva" borra la base existente y la vuelve a crear. El usuario hotel (sin clave) es el del
-# fichero de conección; también puede crear la base HOTEL_PRUEBAS de las pruebas.
+# fichero de conección; también puede crear las bases HOTEL_… de las pruebas.
 set -e
 cd "$(dirname "$0")/.."
 if ! command -v mariadbd >/dev/null 2>&1; then
@@ -16,5 +16,5 @@ if ! mysql -e "USE HOTEL" 2>/dev/null; then
 fi
 for host in localhost 127.0.0.1; do
     mysql -e "CREATE USER IF NOT EXISTS 'hotel'@'$host' IDENTIFIED BY '';
-        GRANT ALL ON HOTEL.* TO 'hotel'@'$host'; GRANT ALL ON HOTEL_PRUEBAS.* TO 'hotel'@'$host';"
+        GRANT ALL ON \`HOTEL%\`.* TO 'hotel'@'$host';"
 done

@@ -190,7 +190,7 @@ namespace ObnoRen
             this.p_modElim.Enabled = false;
             this.p_modElim.Location = new System.Drawing.Point(110, 0);
             this.p_modElim.Name = "p_modElim";
-            this.p_modElim.Padding = new System.Windows.Forms.Padding(10, 0, 0, 0);
+            this.p_modElim.Padding = new System.Windows.Forms.Padding(5, 0, 0, 0);
             this.p_modElim.Size = new System.Drawing.Size(238, 31);
             this.p_modElim.TabIndex = 1;
             // 
@@ -235,9 +235,9 @@ namespace ObnoRen
             this.btn_modificar.ImageOnMouseDown = global::ObnoRen.Properties.Resources.abm;
             this.btn_modificar.ImageOnMouseEnter = global::ObnoRen.Properties.Resources.abm;
             this.btn_modificar.ImageOnNothing = global::ObnoRen.Properties.Resources.abm;
-            this.btn_modificar.Location = new System.Drawing.Point(10, 0);
+            this.btn_modificar.Location = new System.Drawing.Point(5, 0);
             this.btn_modificar.Name = "btn_modificar";
-            this.btn_modificar.Size = new System.Drawing.Size(110, 31);
+            this.btn_modificar.Size = new System.Drawing.Size(118, 31);
             this.btn_modificar.TabIndex = 0;
             this.btn_modificar.Text = "      Modificar";
             this.btn_modificar.UseVisualStyleBackColor = false;
@@ -356,7 +356,7 @@ namespace ObnoRen
             // frm_abmBase
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(919, 451);
             this.Controls.Add(this.p_izquierdo);
             this.Controls.Add(this.p_derecho);

@@ -115,7 +115,7 @@ namespace ObnoRen
             // frm_abmBaseChico
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(363, 200);
             this.Controls.Add(this.p_izquierdo);
             this.Controls.Add(this.p_abajo);

@@ -48,7 +48,7 @@ namespace ObnoRen
             // 
             this.label2.AutoSize = true;
             this.label2.Font = new System.Drawing.Font("Segoe UI Light", 13F);
-            this.label2.Location = new System.Drawing.Point(18, 17);
+            this.label2.Location = new System.Drawing.Point(18, 21);
             this.label2.Name = "label2";
             this.label2.TabIndex = 0;
             this.label2.Text = "DNI :";
@@ -58,7 +58,7 @@ namespace ObnoRen
             this.txt_dni.BackColor = System.Drawing.Color.FromArgb(64, 64, 64);
             this.txt_dni.Font = new System.Drawing.Font("Segoe UI Light", 13F);
             this.txt_dni.ForeColor = System.Drawing.Color.WhiteSmoke;
-            this.txt_dni.Location = new System.Drawing.Point(111, 14);
+            this.txt_dni.Location = new System.Drawing.Point(111, 18);
             this.txt_dni.Name = "txt_dni";
             this.txt_dni.Size = new System.Drawing.Size(252, 31);
             this.txt_dni.TabIndex = 1;
@@ -67,7 +67,7 @@ namespace ObnoRen
             // 
             this.label4.AutoSize = true;
             this.label4.Font = new System.Drawing.Font("Segoe UI Light", 13F);
-            this.label4.Location = new System.Drawing.Point(18, 51);
+            this.label4.Location = new System.Drawing.Point(18, 57);
             this.label4.Name = "label4";
             this.label4.TabIndex = 2;
             this.label4.Text = "Nombre :";
@@ -77,7 +77,7 @@ namespace ObnoRen
             this.txt_nombre.BackColor = System.Drawing.Color.FromArgb(64, 64, 64);
             this.txt_nombre.Font = new System.Drawing.Font("Segoe UI Light", 13F);
             this.txt_nombre.ForeColor = System.Drawing.Color.WhiteSmoke;
-            this.txt_nombre.Location = new System.Drawing.Point(111, 48);
+            this.txt_nombre.Location = new System.Drawing.Point(111, 54);
             this.txt_nombre.Name = "txt_nombre";
             this.txt_nombre.Size = new System.Drawing.Size(252, 31);
             this.txt_nombre.TabIndex = 3;
@@ -86,7 +86,7 @@ namespace ObnoRen
             // 
             this.label5.AutoSize = true;
             this.label5.Font = new System.Drawing.Font("Segoe UI Light", 13F);
-            this.label5.Location = new System.Drawing.Point(18, 85);
+            this.label5.Location = new System.Drawing.Point(18, 93);
             this.label5.Name = "label5";
             this.label5.TabIndex = 4;
             this.label5.Text = "Mail :";
@@ -96,7 +96,7 @@ namespace ObnoRen
             this.txt_mail.BackColor = System.Drawing.Color.FromArgb(64, 64, 64);
             this.txt_mail.Font = new System.Drawing.Font("Segoe UI Light", 13F);
             this.txt_mail.ForeColor = System.Drawing.Color.WhiteSmoke;
-            this.txt_mail.Location = new System.Drawing.Point(111, 82);
+            this.txt_mail.Location = new System.Drawing.Point(111, 90);
             this.txt_mail.Name = "txt_mail";
             this.txt_mail.Size = new System.Drawing.Size(252, 31);
             this.txt_mail.TabIndex = 5;
@@ -105,7 +105,7 @@ namespace ObnoRen
             // 
             this.label6.AutoSize = true;
             this.label6.Font = new System.Drawing.Font("Segoe UI Light", 13F);
-            this.label6.Location = new System.Drawing.Point(18, 119);
+            this.label6.Location = new System.Drawing.Point(18, 129);
             this.label6.Name = "label6";
             this.label6.TabIndex = 6;
             this.label6.Text = "Teléfono :";
@@ -115,7 +115,7 @@ namespace ObnoRen
             this.txt_tel.BackColor = System.Drawing.Color.FromArgb(64, 64, 64);
             this.txt_tel.Font = new System.Drawing.Font("Segoe UI Light", 13F);
             this.txt_tel.ForeColor = System.Drawing.Color.WhiteSmoke;
-            this.txt_tel.Location = new System.Drawing.Point(111, 116);
+            this.txt_tel.Location = new System.Drawing.Point(111, 126);
             this.txt_tel.Name = "txt_tel";
             this.txt_tel.Size = new System.Drawing.Size(252, 31);
             this.txt_tel.TabIndex = 7;
@@ -124,7 +124,7 @@ namespace ObnoRen
             // 
             this.label8.AutoSize = true;
             this.label8.Font = new System.Drawing.Font("Segoe UI Light", 13F);
-            this.label8.Location = new System.Drawing.Point(18, 153);
+            this.label8.Location = new System.Drawing.Point(18, 165);
             this.label8.Name = "label8";
             this.label8.TabIndex = 8;
             this.label8.Text = "Celular :";
@@ -134,7 +134,7 @@ namespace ObnoRen
             this.txt_cel.BackColor = System.Drawing.Color.FromArgb(64, 64, 64);
             this.txt_cel.Font = new System.Drawing.Font("Segoe UI Light", 13F);
             this.txt_cel.ForeColor = System.Drawing.Color.WhiteSmoke;
-            this.txt_cel.Location = new System.Drawing.Point(111, 150);
+            this.txt_cel.Location = new System.Drawing.Point(111, 162);
             this.txt_cel.Name = "txt_cel";
             this.txt_cel.Size = new System.Drawing.Size(252, 31);
             this.txt_cel.TabIndex = 9;
@@ -143,7 +143,7 @@ namespace ObnoRen
             // 
             this.label9.AutoSize = true;
             this.label9.Font = new System.Drawing.Font("Segoe UI Light", 13F);
-            this.label9.Location = new System.Drawing.Point(18, 187);
+            this.label9.Location = new System.Drawing.Point(18, 201);
             this.label9.Name = "label9";
             this.label9.TabIndex = 10;
             this.label9.Text = "Dirección :";
@@ -153,7 +153,7 @@ namespace ObnoRen
             this.txt_direccion.BackColor = System.Drawing.Color.FromArgb(64, 64, 64);
             this.txt_direccion.Font = new System.Drawing.Font("Segoe UI Light", 13F);
             this.txt_direccion.ForeColor = System.Drawing.Color.WhiteSmoke;
-            this.txt_direccion.Location = new System.Drawing.Point(111, 184);
+            this.txt_direccion.Location = new System.Drawing.Point(111, 198);
             this.txt_direccion.Name = "txt_direccion";
             this.txt_direccion.Size = new System.Drawing.Size(252, 31);
             this.txt_direccion.TabIndex = 11;
@@ -162,7 +162,7 @@ namespace ObnoRen
             // 
             this.lbl_provincia.AutoSize = true;
             this.lbl_provincia.Font = new System.Drawing.Font("Segoe UI Light", 13F);
-            this.lbl_provincia.Location = new System.Drawing.Point(18, 221);
+            this.lbl_provincia.Location = new System.Drawing.Point(18, 237);
             this.lbl_provincia.Name = "lbl_provincia";
             this.lbl_provincia.TabIndex = 12;
             this.lbl_provincia.Text = "Provincia :";
@@ -174,7 +174,7 @@ namespace ObnoRen
             this.cb_provincias.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb_provincias.Font = new System.Drawing.Font("Segoe UI Light", 13F);
             this.cb_provincias.ForeColor = System.Drawing.Color.WhiteSmoke;
-            this.cb_provincias.Location = new System.Drawing.Point(111, 218);
+            this.cb_provincias.Location = new System.Drawing.Point(111, 234);
             this.cb_provincias.Name = "cb_provincias";
             this.cb_provincias.Size = new System.Drawing.Size(252, 31);
             this.cb_provincias.TabIndex = 13;
@@ -184,7 +184,7 @@ namespace ObnoRen
             // 
             this.label3.AutoSize = true;
             this.label3.Font = new System.Drawing.Font("Segoe UI Light", 13F);
-            this.label3.Location = new System.Drawing.Point(18, 255);
+            this.label3.Location = new System.Drawing.Point(18, 271);
             this.label3.Name = "label3";
             this.label3.TabIndex = 14;
             this.label3.Text = "Localidad :";
@@ -196,7 +196,7 @@ namespace ObnoRen
             this.cb_localidades.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb_localidades.Font = new System.Drawing.Font("Segoe UI Light", 13F);
             this.cb_localidades.ForeColor = System.Drawing.Color.WhiteSmoke;
-            this.cb_localidades.Location = new System.Drawing.Point(111, 252);
+            this.cb_localidades.Location = new System.Drawing.Point(111, 268);
             this.cb_localidades.Name = "cb_localidades";
             this.cb_localidades.Size = new System.Drawing.Size(252, 31);
             this.cb_localidades.TabIndex = 15;

@@ -26,7 +26,8 @@ namespace ObnoRen
             // 
             // lbl_argumento
             // 
-            this.lbl_argumento.MaximumSize = new System.Drawing.Size(600, 0);
+            this.lbl_argumento.AutoSize = false;
+            this.lbl_argumento.Dock = System.Windows.Forms.DockStyle.Fill;
             this.lbl_argumento.Text = "";
             // 
             // frm_confirmacion

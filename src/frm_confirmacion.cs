@@ -20,9 +20,9 @@ namespace ObnoRen
 
         #region Disponibles
         /// <summary>
-        /// Sí was chosen in the last showing (ShowDialog clears it).
+        /// Sí was chosen in the last showing.
         /// </summary>
-        public bool RespuestaSi { get { return DialogResult == DialogResult.Yes; } }
+        public bool RespuestaSi { get; private set; }
 
         /// <summary>
         /// Replaces the message and fits the dialog to it.
@@ -32,7 +32,8 @@ namespace ObnoRen
             set
             {
                 lbl_argumento.Text = value;
-                Size texto = lbl_argumento.PreferredSize;
+                // Lines wrap at 600 pixels.
+                Size texto = TextRenderer.MeasureText(value, lbl_argumento.Font, new Size(600, 0), TextFormatFlags.WordBreak);
                 ClientSize = new Size(Math.Max(363, texto.Width + 40), texto.Height + 40 + p_abajo.Height);
             }
         }
@@ -51,9 +52,16 @@ namespace ObnoRen
         }
         #endregion
 
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            // Each showing starts unanswered, so closing with No or the X answers no.
+            if (Visible) RespuestaSi = false;
+            base.OnVisibleChanged(e);
+        }
+
         private void btn_guardar_Click(object sender, EventArgs e)
         {
-            DialogResult = DialogResult.Yes;
+            RespuestaSi = true;
             Close();
         }
     }

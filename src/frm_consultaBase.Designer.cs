@@ -213,7 +213,7 @@ namespace ObnoRen
             // frm_consultaBase
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(816, 387);
             this.Controls.Add(this.p_izquierdo);
             this.Controls.Add(this.p_abajo);

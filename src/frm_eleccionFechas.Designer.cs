@@ -31,7 +31,7 @@ namespace ObnoRen
             // 
             this.dtp_fecha.Dock = System.Windows.Forms.DockStyle.Top;
             this.dtp_fecha.Font = new System.Drawing.Font("Segoe UI Light", 13F);
-            this.dtp_fecha.Format = System.Windows.Forms.DateTimePickerFormat.Long;
+            this.dtp_fecha.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dtp_fecha.Location = new System.Drawing.Point(10, 35);
             this.dtp_fecha.Name = "dtp_fecha";
             this.dtp_fecha.TabIndex = 1;

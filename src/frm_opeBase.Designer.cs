@@ -100,9 +100,9 @@ namespace ObnoRen
             this.cb_conceptos.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb_conceptos.Font = new System.Drawing.Font("Segoe UI Light", 13F);
             this.cb_conceptos.ForeColor = System.Drawing.Color.WhiteSmoke;
-            this.cb_conceptos.Location = new System.Drawing.Point(130, 2);
+            this.cb_conceptos.Location = new System.Drawing.Point(150, 2);
             this.cb_conceptos.Name = "cb_conceptos";
-            this.cb_conceptos.Size = new System.Drawing.Size(261, 31);
+            this.cb_conceptos.Size = new System.Drawing.Size(241, 31);
             this.cb_conceptos.TabIndex = 1;
             this.cb_conceptos.SelectedIndexChanged += new System.EventHandler(this.cb_conceptos_SelectedIndexChanged);
             // 
@@ -123,9 +123,9 @@ namespace ObnoRen
             this.cb_subconceptos.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb_subconceptos.Font = new System.Drawing.Font("Segoe UI Light", 13F);
             this.cb_subconceptos.ForeColor = System.Drawing.Color.WhiteSmoke;
-            this.cb_subconceptos.Location = new System.Drawing.Point(130, 50);
+            this.cb_subconceptos.Location = new System.Drawing.Point(150, 50);
             this.cb_subconceptos.Name = "cb_subconceptos";
-            this.cb_subconceptos.Size = new System.Drawing.Size(261, 31);
+            this.cb_subconceptos.Size = new System.Drawing.Size(241, 31);
             this.cb_subconceptos.TabIndex = 3;
             // 
             // label3
@@ -145,9 +145,9 @@ namespace ObnoRen
             this.cb_cajas.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb_cajas.Font = new System.Drawing.Font("Segoe UI Light", 13F);
             this.cb_cajas.ForeColor = System.Drawing.Color.WhiteSmoke;
-            this.cb_cajas.Location = new System.Drawing.Point(130, 98);
+            this.cb_cajas.Location = new System.Drawing.Point(150, 98);
             this.cb_cajas.Name = "cb_cajas";
-            this.cb_cajas.Size = new System.Drawing.Size(261, 31);
+            this.cb_cajas.Size = new System.Drawing.Size(241, 31);
             this.cb_cajas.TabIndex = 5;
             // 
             // label5
@@ -164,9 +164,9 @@ namespace ObnoRen
             // 
             this.dtp_dia.Font = new System.Drawing.Font("Segoe UI Light", 13F);
             this.dtp_dia.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dtp_dia.Location = new System.Drawing.Point(130, 146);
+            this.dtp_dia.Location = new System.Drawing.Point(150, 146);
             this.dtp_dia.Name = "dtp_dia";
-            this.dtp_dia.Size = new System.Drawing.Size(261, 31);
+            this.dtp_dia.Size = new System.Drawing.Size(241, 31);
             this.dtp_dia.TabIndex = 7;
             // 
             // p_datosInferior
@@ -203,9 +203,9 @@ namespace ObnoRen
             this.cb_formasDePago.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb_formasDePago.Font = new System.Drawing.Font("Segoe UI Light", 13F);
             this.cb_formasDePago.ForeColor = System.Drawing.Color.WhiteSmoke;
-            this.cb_formasDePago.Location = new System.Drawing.Point(130, 0);
+            this.cb_formasDePago.Location = new System.Drawing.Point(150, 0);
             this.cb_formasDePago.Name = "cb_formasDePago";
-            this.cb_formasDePago.Size = new System.Drawing.Size(261, 31);
+            this.cb_formasDePago.Size = new System.Drawing.Size(241, 31);
             this.cb_formasDePago.TabIndex = 1;
             this.cb_formasDePago.SelectedIndexChanged += new System.EventHandler(this.cb_formasDePago_SelectedIndexChanged);
             // 
@@ -224,9 +224,9 @@ namespace ObnoRen
             this.txt_importe.BackColor = System.Drawing.Color.FromArgb(64, 64, 64);
             this.txt_importe.Font = new System.Drawing.Font("Segoe UI Light", 13F);
             this.txt_importe.ForeColor = System.Drawing.Color.WhiteSmoke;
-            this.txt_importe.Location = new System.Drawing.Point(130, 34);
+            this.txt_importe.Location = new System.Drawing.Point(150, 34);
             this.txt_importe.Name = "txt_importe";
-            this.txt_importe.Size = new System.Drawing.Size(261, 31);
+            this.txt_importe.Size = new System.Drawing.Size(241, 31);
             this.txt_importe.TabIndex = 3;
             // 
             // rb_ingreso
@@ -235,7 +235,7 @@ namespace ObnoRen
             this.rb_ingreso.BackColor = System.Drawing.Color.Transparent;
             this.rb_ingreso.Checked = true;
             this.rb_ingreso.Font = new System.Drawing.Font("Segoe UI Light", 13F);
-            this.rb_ingreso.Location = new System.Drawing.Point(130, 68);
+            this.rb_ingreso.Location = new System.Drawing.Point(150, 68);
             this.rb_ingreso.Name = "rb_ingreso";
             this.rb_ingreso.TabIndex = 4;
             this.rb_ingreso.TabStop = true;
@@ -247,7 +247,7 @@ namespace ObnoRen
             this.rb_egreso.AutoSize = true;
             this.rb_egreso.BackColor = System.Drawing.Color.Transparent;
             this.rb_egreso.Font = new System.Drawing.Font("Segoe UI Light", 13F);
-            this.rb_egreso.Location = new System.Drawing.Point(240, 68);
+            this.rb_egreso.Location = new System.Drawing.Point(260, 68);
             this.rb_egreso.Name = "rb_egreso";
             this.rb_egreso.TabIndex = 5;
             this.rb_egreso.Text = "Egreso";
@@ -307,9 +307,9 @@ namespace ObnoRen
             this.cb_contratos.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb_contratos.Font = new System.Drawing.Font("Segoe UI Light", 13F);
             this.cb_contratos.ForeColor = System.Drawing.Color.WhiteSmoke;
-            this.cb_contratos.Location = new System.Drawing.Point(130, 0);
+            this.cb_contratos.Location = new System.Drawing.Point(150, 0);
             this.cb_contratos.Name = "cb_contratos";
-            this.cb_contratos.Size = new System.Drawing.Size(261, 31);
+            this.cb_contratos.Size = new System.Drawing.Size(241, 31);
             this.cb_contratos.TabIndex = 1;
             this.cb_contratos.SelectedIndexChanged += new System.EventHandler(this.cb_contratos_SelectedIndexChanged);
             // 
@@ -410,7 +410,7 @@ namespace ObnoRen
             // frm_opeBase
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(431, 553);
             this.Controls.Add(this.p_izquierdo);
             this.Controls.Add(this.p_abajo);

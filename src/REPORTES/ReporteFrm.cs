@@ -35,13 +35,27 @@ namespace REPORTES
         #region Impresion
         private void btn_imprimir_Click(object sender, EventArgs e)
         {
-            if (pd_imprimir.ShowDialog() == DialogResult.OK)
-                pdoc_reporte.Print();
+            try
+            {
+                if (pd_imprimir.ShowDialog() == DialogResult.OK)
+                    pdoc_reporte.Print();
+            }
+            catch (Exception ex)
+            {
+                new ObnoRen.frm_confirmacion("Mensaje", ex.Message, true).ShowDialog();
+            }
         }
 
         private void btn_vistaPrevia_Click(object sender, EventArgs e)
         {
-            ppd_vistaPrevia.ShowDialog();
+            try
+            {
+                ppd_vistaPrevia.ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                new ObnoRen.frm_confirmacion("Mensaje", ex.Message, true).ShowDialog();
+            }
         }
 
         private void pdoc_reporte_BeginPrint(object sender, PrintEventArgs e)
@@ -59,11 +73,12 @@ namespace REPORTES
             Rectangle margen = e.MarginBounds;
             List<DataGridViewColumn> columnas = new List<DataGridViewColumn>();
             float ancho = 0;
-            for (DataGridViewColumn c = dgrid_datos.Columns.GetFirstColumn(DataGridViewElementStates.Visible); c != null; c = dgrid_datos.Columns.GetNextColumn(c, DataGridViewElementStates.Visible, DataGridViewElementStates.None))
-            {
-                columnas.Add(c);
-                ancho += c.Width;
-            }
+            foreach (DataGridViewColumn c in dgrid_datos.Columns)
+                if (c.Visible)
+                {
+                    columnas.Add(c);
+                    ancho += c.Width;
+                }
             using (StringFormat formato = new StringFormat(StringFormatFlags.NoWrap) { Trimming = StringTrimming.EllipsisCharacter })
             using (Font fTitulo = new Font("Segoe UI", 14F, FontStyle.Bold))
             using (Font fEncabezado = new Font("Segoe UI", 9F, FontStyle.Bold))
@@ -77,7 +92,7 @@ namespace REPORTES
                 foreach (DataGridViewColumn c in columnas)
                 {
                     float w = c.Width * margen.Width / ancho;
-                    g.DrawString(c.HeaderText, fEncabezado, Brushes.Black, new RectangleF(x, y, w, alto), formato);
+                    g.DrawString(c.HeaderText, fEncabezado, Brushes.Black, new RectangleF(x, y, w - 4, alto), formato);
                     x += w;
                 }
                 y += alto;
@@ -88,7 +103,7 @@ namespace REPORTES
                     foreach (DataGridViewColumn c in columnas)
                     {
                         float w = c.Width * margen.Width / ancho;
-                        g.DrawString(Convert.ToString(dgrid_datos.Rows[_fila].Cells[c.Index].FormattedValue), fCelda, Brushes.Black, new RectangleF(x, y + 2, w, alto), formato);
+                        g.DrawString(Convert.ToString(dgrid_datos.Rows[_fila].Cells[c.Index].FormattedValue), fCelda, Brushes.Black, new RectangleF(x, y + 2, w - 4, alto), formato);
                         x += w;
                     }
                 }
@@ -205,6 +220,7 @@ namespace REPORTES
             // 
             // btn_vistaPrevia
             // 
+            this.btn_vistaPrevia.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.btn_vistaPrevia.BackColor = System.Drawing.Color.FromArgb(166, 70, 134);
             this.btn_vistaPrevia.BackcolorEnableFalse = System.Drawing.Color.FromArgb(196, 204, 201);
             this.btn_vistaPrevia.BackcolorMouseDown = System.Drawing.Color.FromArgb(125, 53, 101);
@@ -212,7 +228,6 @@ namespace REPORTES
             this.btn_vistaPrevia.BackcolorOnNothing = System.Drawing.Color.FromArgb(166, 70, 134);
             this.btn_vistaPrevia.BackgroundImage = global::ObnoRen.Properties.Resources.Ir_;
             this.btn_vistaPrevia.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
-            this.btn_vistaPrevia.Dock = System.Windows.Forms.DockStyle.Right;
             this.btn_vistaPrevia.FlatAppearance.BorderSize = 0;
             this.btn_vistaPrevia.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.btn_vistaPrevia.Font = new System.Drawing.Font("Segoe UI", 12F);
@@ -230,6 +245,7 @@ namespace REPORTES
             // 
             // btn_imprimir
             // 
+            this.btn_imprimir.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.btn_imprimir.BackColor = System.Drawing.Color.FromArgb(166, 70, 134);
             this.btn_imprimir.BackcolorEnableFalse = System.Drawing.Color.FromArgb(196, 204, 201);
             this.btn_imprimir.BackcolorMouseDown = System.Drawing.Color.FromArgb(125, 53, 101);
@@ -237,7 +253,6 @@ namespace REPORTES
             this.btn_imprimir.BackcolorOnNothing = System.Drawing.Color.FromArgb(166, 70, 134);
             this.btn_imprimir.BackgroundImage = global::ObnoRen.Properties.Resources.Reporte_32;
             this.btn_imprimir.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
-            this.btn_imprimir.Dock = System.Windows.Forms.DockStyle.Right;
             this.btn_imprimir.FlatAppearance.BorderSize = 0;
             this.btn_imprimir.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.btn_imprimir.Font = new System.Drawing.Font("Segoe UI", 12F);
@@ -271,7 +286,7 @@ namespace REPORTES
             // ReporteFrm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(704, 500);
             this.Controls.Add(this.p_izquierdo);
             this.Controls.Add(this.p_abajo);

@@ -13,12 +13,13 @@ using Xunit;
 namespace ObnoRen.Tests
 {
     /// <summary>
-    /// Base de las pruebas (HOTEL_PRUEBAS), creada una vez por corrida con Hotel.sql y
-    /// Predefinido.sql, y el fichero de conección junto al programa apuntando a ella.
+    /// Base de las pruebas (HOTEL_PRUEBAS, u otra con la variable HOTEL_PRUEBAS), creada una vez
+    /// por corrida con Hotel.sql y Predefinido.sql, y el fichero de conección junto al programa
+    /// apuntando a ella.
     /// </summary>
     internal static class Entorno
     {
-        internal const string Base = "HOTEL_PRUEBAS";
+        internal static readonly string Base = Environment.GetEnvironmentVariable("HOTEL_PRUEBAS") ?? "HOTEL_PRUEBAS";
         private static bool _lista;
 
         internal static void Preparar()
