@@ -285,6 +285,32 @@ namespace CONTROLADORA
         }
 
         /// <summary>
+        /// Vuelve a leer de la base la operación que cambió otro puesto, en la misma instancia y en
+        /// la caja que tenga ahora; si no estaba cargada, la carga. null si ya no existe.
+        /// </summary>
+        internal static cOperacion Recargar(int id)
+        {
+            cOperacion operacion;
+            if (!_operaciones.TryGetValue(id, out operacion)) return TraerOperacion(id);
+            cCaja anterior = operacion.Caja();
+            DataTable tabla = cBaseDatos.Consultar(_selectOperaciones + " WHERE o.id = @p0", id);
+            if (tabla.Rows.Count == 0)
+            {
+                _operaciones.Remove(id);
+                anterior._operaciones.Remove(operacion);
+                return null;
+            }
+            operacion = CrearOperacion(tabla.Rows[0], Traer((int)tabla.Rows[0]["idCaja"]));
+            if (operacion.Caja() != anterior)
+            {
+                anterior._operaciones.Remove(operacion);
+                // Loading a register not in memory yet has already listed it there.
+                if (!operacion.Caja()._operaciones.Contains(operacion)) operacion.Caja()._operaciones.Add(operacion);
+            }
+            return operacion;
+        }
+
+        /// <summary>
         /// cSenia si es seña, cPago si paga una ocupación, si no cOperacion; una instancia por id.
         /// </summary>
         private static cOperacion CrearOperacion(DataRow fila, cCaja caja)

@@ -68,6 +68,21 @@ namespace CONTROLADORA
             return tabla.Rows.Count == 0 ? null : Crear(tabla.Rows[0]);
         }
 
+        /// <summary>
+        /// Vuelve a leer de la base la ocupación que cambió otro puesto, en la misma instancia; si
+        /// no estaba cargada, la carga.
+        /// </summary>
+        internal static cOcupacion Recargar(int id)
+        {
+            cOcupacion ocupacion;
+            if (!_ocupaciones.TryGetValue(id, out ocupacion)) return Traer(id);
+            _ocupaciones.Remove(id);
+            cOcupacion nueva = Traer(id);
+            _ocupaciones[id] = ocupacion;
+            cBaseDatos.Copiar(nueva, ocupacion);
+            return ocupacion;
+        }
+
         private static cOcupacion Crear(DataRow fila)
         {
             int id = (int)fila["id"];

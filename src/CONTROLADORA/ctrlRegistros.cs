@@ -65,109 +65,154 @@ namespace CONTROLADORA
         #endregion
 
         #region Aplicar registros
+        // Each one reloads from the database what another workstation changed into the objects
+        // this one keeps in memory (the identity maps the board and the open windows show).
+
         public static cOcupacion ModificarOcupacionComun(cOcupacion ocupacion, cRegistro registro)
         {
-            throw new NotImplementedException();
+            ocupacion = ctrlOcupaciones.Recargar(registro.Ocupacion);
+            if (ocupacion is cEstadia) ctrlReservas.Recargar(((cEstadia)ocupacion).Reserva().ID());
+            return ocupacion;
         }
 
+        /// <summary>
+        /// Carga la estadía nueva en memoria y en las estadías de su reserva.
+        /// </summary>
         public static cOcupacion AgregarEstadiaComun(cRegistro registro)
         {
-            throw new NotImplementedException();
+            CargarReserva(registro.Reserva);
+            return ctrlOcupaciones.Traer(registro.Ocupacion);
         }
 
         public static cOcupacion AgregarCausaComun(cRegistro registro)
         {
-            throw new NotImplementedException();
+            return ctrlOcupaciones.Traer(registro.Ocupacion);
         }
 
+        /// <summary>
+        /// La saca de memoria y de su reserva; null si este puesto no la tenía cargada.
+        /// </summary>
         public static cOcupacion EliminarOcupacionComun(cRegistro registro)
         {
-            throw new NotImplementedException();
+            cOcupacion ocupacion = new ctrlOcupaciones().BuscarEnMemoria(registro.Ocupacion);
+            if (ocupacion == null) return null;
+            ctrlOcupaciones._ocupaciones.Remove(registro.Ocupacion);
+            if (ocupacion is cEstadia) ((cEstadia)ocupacion).Reserva()._estadias.Remove((cEstadia)ocupacion);
+            return ocupacion;
         }
 
+        /// <summary>
+        /// La estadía de la seña, con su reserva (estado y pagos) releída; null si no está cargada.
+        /// </summary>
         public static cOcupacion ConfirmarSeña(cRegistro registro)
         {
-            throw new NotImplementedException();
+            ctrlCajas.Recargar(registro.Operacion);
+            return RecargarEstadia(registro.Ocupacion);
         }
 
         public static void ModificarEliminarSeña(cRegistro registro)
         {
-            throw new NotImplementedException();
+            // The same reload: the operation (gone if deleted) and its reservation's payments.
+            ConfirmarSeña(registro);
         }
 
+        /// <summary>
+        /// Carga la operación nueva en su caja y, si es un pago, en los pagos de su reserva. El
+        /// estado de la reserva no se relee aquí: lo compara después CambiarEstadoPendiente.
+        /// </summary>
         public static cOperacion AgregarOperacionYPago(cRegistro registro)
         {
-            throw new NotImplementedException();
+            cOperacion operacion = ctrlCajas.Recargar(registro.Operacion);
+            cReserva reserva = TraerReserva(operacion);
+            if (reserva != null) new ctrlReservas().CargarPagos(reserva);
+            return operacion;
         }
 
+        /// <summary>
+        /// La reserva cargada del pago; null si no es un pago o este puesto no la tiene cargada.
+        /// </summary>
         public static cReserva TraerReserva(cOperacion operacion)
         {
-            throw new NotImplementedException();
+            cReserva reserva = null;
+            if (operacion is cPago) ctrlReservas._reservas.TryGetValue(((cPago)operacion)._nroReserva, out reserva);
+            return reserva;
         }
 
         public static void abmVenta(cRegistro registro)
         {
-            throw new NotImplementedException();
+            RecargarEstadia(registro.Ocupacion);
         }
 
         public static cReserva CambiarCliente(cRegistro registro)
         {
-            throw new NotImplementedException();
+            return CargarReserva(registro.Reserva);
         }
 
         public static cReserva CambiarEstado(cRegistro registro)
         {
-            throw new NotImplementedException();
+            return ctrlReservas.Recargar(registro.Reserva);
         }
 
         public static cReserva CerrarReserva(cRegistro registro)
         {
-            throw new NotImplementedException();
+            return ctrlReservas.Recargar(registro.Reserva);
         }
 
         public static cReserva CambiarObservacion(cRegistro registro)
         {
-            throw new NotImplementedException();
+            return ctrlReservas.Recargar(registro.Reserva);
         }
 
         public static cReserva CambiarComentarios(cRegistro registro)
         {
-            throw new NotImplementedException();
+            return ctrlReservas.Recargar(registro.Reserva);
         }
 
         public static cReserva CambiarDesayuno(cRegistro registro)
         {
-            throw new NotImplementedException();
+            return ctrlReservas.Recargar(registro.Reserva);
         }
 
         public static cReserva abmReserva(cRegistro registro)
         {
-            throw new NotImplementedException();
+            return CargarReserva(registro.Reserva);
         }
 
+        /// <summary>
+        /// La reserva y las fechas de todas sus estadías.
+        /// </summary>
         public static cReserva CambiarFechas(cRegistro registro)
         {
-            throw new NotImplementedException();
+            cReserva reserva = ctrlReservas.Recargar(registro.Reserva);
+            if (reserva != null)
+                foreach (cEstadia estadia in reserva.Estadias()) ctrlOcupaciones.Recargar(estadia.ID());
+            return reserva;
         }
 
+        /// <summary>
+        /// Venta trae el id del contrato; releer todos los contratos lo incluye.
+        /// </summary>
         public static void Contratos(cRegistro registro)
         {
-            throw new NotImplementedException();
+            new ctrlContratos().DevolverLista();
         }
 
         public static void VerificarYDesverificar(cRegistro registro)
         {
-            throw new NotImplementedException();
+            ctrlCajas.Recargar(registro.Operacion);
         }
 
         public static void ModificarComentario(cRegistro registro)
         {
-            throw new NotImplementedException();
+            ctrlCajas.Recargar(registro.Operacion);
         }
 
+        /// <summary>
+        /// Operacion trae el id de la caja; releer las cajas marca la cerrada y carga la que se abrió.
+        /// </summary>
         public static void CerrarCaja(cRegistro registro)
         {
-            throw new NotImplementedException();
+            new ctrlCajas().DevolverTodas();
         }
 
         public static void Notas(cRegistro registro)
@@ -177,7 +222,25 @@ namespace CONTROLADORA
 
         public static cLugar AgregarLugar(int idLugar)
         {
-            throw new NotImplementedException();
+            return ctrlLugares.Traer(idLugar);
+        }
+
+        /// <summary>
+        /// La reserva releída, o cargada si este puesto todavía no la tenía.
+        /// </summary>
+        private static cReserva CargarReserva(int id)
+        {
+            return ctrlReservas.Recargar(id) ?? ctrlReservas.Traer(id);
+        }
+
+        /// <summary>
+        /// La estadía cargada con su reserva releída; null si este puesto no la tiene.
+        /// </summary>
+        private static cEstadia RecargarEstadia(int idOcupacion)
+        {
+            cEstadia estadia = new ctrlOcupaciones().BuscarEnMemoria(idOcupacion) as cEstadia;
+            if (estadia != null) ctrlReservas.Recargar(estadia.Reserva().ID());
+            return estadia;
         }
         #endregion
     }

@@ -63,6 +63,21 @@ namespace CONTROLADORA
             return reserva;
         }
 
+        /// <summary>
+        /// Vuelve a leer de la base, en la misma instancia, la reserva que cambió otro puesto: sus
+        /// datos, estadías, pagos y ventas. null si este puesto no la tiene cargada.
+        /// </summary>
+        internal static cReserva Recargar(int id)
+        {
+            cReserva reserva;
+            if (!_reservas.TryGetValue(id, out reserva)) return null;
+            // Crear registers the fresh copy while it loads the stays; the shared instance goes back.
+            cBaseDatos.Copiar(Crear(cBaseDatos.Consultar("SELECT * FROM Reservas WHERE id = @p0", id).Rows[0]), reserva);
+            _reservas[id] = reserva;
+            foreach (cEstadia estadia in reserva._estadias) estadia._reserva = reserva;
+            return reserva;
+        }
+
         public void CargarPagos(cReserva reserva)
         {
             CargarPagosDe(reserva);
@@ -131,11 +146,13 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// null si no existe.
+        /// Lanza el aviso para el usuario si no existe (la búsqueda por número lo muestra).
         /// </summary>
         public cReserva DevolverReservaPorID(int id)
         {
-            return Traer(id);
+            cReserva reserva = Traer(id);
+            if (reserva == null) throw new Exception("No existe la reserva número " + id + ".");
+            return reserva;
         }
 
         /// <summary>
