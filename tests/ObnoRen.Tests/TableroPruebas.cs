@@ -113,6 +113,13 @@ namespace ObnoRen.Tests
         private static int Fila(Frm_index f, int ocupacion) => ((PanelLugar)Barra(f, ocupacion).Parent).oLugar.ID();
         private static List<PanelLugar> Filas(Frm_index f) => Entorno.Buscar<PanelLugar>(f).Where(p => p.Visible).OrderBy(p => p.Top).ToList();
         private static cReserva DeLaBarra(Frm_index f, int ocupacion) => ((cEstadia)Barra(f, ocupacion).Ocupacion).Reserva();
+        private static cReserva Cerrar()
+        {
+            frm_reserva ventana = Application.OpenForms.OfType<frm_reserva>().SingleOrDefault();
+            ventana?.Close();
+            return ventana?.Reserva;
+        }
+
         private static object[] Guardado(string sql, int id) => cBaseDatos.Consultar(sql, id).Rows[0].ItemArray;
         #endregion
 
@@ -181,9 +188,7 @@ namespace ObnoRen.Tests
                 {
                     C<ToolStripTextBox>(f, caja).Text = texto;
                     Llamar(f, "tstb_nroReserva_KeyPress", C<ToolStripTextBox>(f, caja), new KeyPressEventArgs('\r'));
-                    frm_reserva abierta = Application.OpenForms.OfType<frm_reserva>().SingleOrDefault();
-                    abierta?.Close();
-                    return abierta?.Reserva;
+                    return Cerrar();
                 };
                 primera = DeLaBarra(f, estadia);
                 Assert.Same(primera, buscar("tstb_nroReserva", primera.ID().ToString()));
@@ -228,17 +233,11 @@ namespace ObnoRen.Tests
             List<string> vistos = Tablero(f =>
             {
                 PanelOcupacion barra = Barra(f, estadia);
-                Func<cReserva> ventana = () =>
-                {
-                    frm_reserva abierta = Application.OpenForms.OfType<frm_reserva>().Single();
-                    abierta.Close();
-                    return abierta.Reserva;
-                };
                 Menu(f, "cms_opcionesOcupacion", barra);
                 M(f, "cmsVer").PerformClick();
-                Assert.Same(DeLaBarra(f, estadia), ventana());
+                Assert.Same(DeLaBarra(f, estadia), Cerrar());
                 f.label_ocupacion_DoubleClick(barra.Controls[0], EventArgs.Empty);
-                Assert.Same(DeLaBarra(f, estadia), ventana());
+                Assert.Same(DeLaBarra(f, estadia), Cerrar());
                 Assert.Equal("Señada Confirmada Vencida Cancelada", string.Join(" ", Submenu(f, "cmsCambiarEstado").DropDownItems.Cast<ToolStripItem>().Select(i => i.Text)));
                 Elegir(M(f, "cmsCambiarEstado"), "Confirmada");
                 Assert.Equal(DeLaBarra(f, estadia).Estado.Color.ToArgb(), barra.BackColor.ToArgb());
