@@ -541,7 +541,7 @@ namespace ObnoRen
 
                 // The list includes a "Ninguno" entry, matched by its text. Choosing it sends
                 // nothing.
-                if (fSeleccion.ObjetoSeleccionado != null && fSeleccion.ObjetoSeleccionado.ToString() != "Ninguno")
+                if (fSeleccion.ObjetoSeleccionado.ToString() != "Ninguno")
                 {
                     cMail email = new cMail();
                     email.FormularMailyEnviar(oReserva, oLeyenda, (cUsuario)fSeleccion.ObjetoSeleccionado, true);

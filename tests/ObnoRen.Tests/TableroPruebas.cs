@@ -78,10 +78,19 @@ namespace ObnoRen.Tests
             return M(f, submenu);
         }
 
+        // Yes to every question; "Ninguno" as the mail's user.
         private static bool Si(Form d)
         {
-            if (d is frm_confirmacion) Click(d, "btn_guardar");
-            return d is frm_confirmacion;
+            if (d is frm_seleccion)
+            {
+                DataGridView lista = Entorno.Buscar<DataGridView>(d)[0];
+                DataGridViewRow ninguno = lista.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => r.DataBoundItem.ToString() == "Ninguno");
+                if (ninguno == null) return false;
+                lista.CurrentCell = ninguno.Cells[0];
+            }
+            else if (!(d is frm_confirmacion)) return false;
+            Click(d, "btn_guardar");
+            return true;
         }
 
         private static int Sql(string sql, params object[] valores) => Entorno.Insertar(sql, valores);
