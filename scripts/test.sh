@@ -4,7 +4,7 @@
 set -e
 cd "$(dirname "$0")/.."
 faltan=""
-for paquete in mono-devel xvfb libgdiplus mariadb-server; do
+for paquete in mono-devel xvfb libgdiplus mariadb-server python3; do
     dpkg -s $paquete >/dev/null 2>&1 || faltan="$faltan $paquete"
 done
 if [ -n "$faltan" ]; then

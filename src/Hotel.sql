@@ -77,6 +77,7 @@ CREATE TABLE Contratos (
   cerrado BOOL NOT NULL
 );
 
+-- Hotel: id 1 el establecimiento, id 2 la inmobiliaria.
 CREATE TABLE Hotel (
   id INT PRIMARY KEY,
   nombre VARCHAR(100) NOT NULL, direccion VARCHAR(100) NOT NULL,
@@ -163,6 +164,7 @@ CREATE TABLE Configuracion (
   servidorSmtp VARCHAR(100) NOT NULL,
   puertoSmtp INT NOT NULL,
   sslSmtp BOOL NOT NULL,
+  horaCheckIn TIME NOT NULL DEFAULT '14:00', horaCheckOut TIME NOT NULL DEFAULT '10:00',
   ultimoInforme DATETIME
 );
 

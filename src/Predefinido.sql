@@ -12,7 +12,7 @@ INSERT INTO Localidades (nombre, idProvincia) VALUES
 ('Mar del Plata', 1), ('La Plata', 1), ('Bahía Blanca', 1), ('Córdoba', 2), ('Villa Carlos Paz', 2),
 ('Rosario', 3), ('Santa Fe', 3), ('Mendoza', 4), ('San Rafael', 4), ('Buenos Aires', 5);
 
-INSERT INTO Hotel (id, nombre, direccion, telefono, mail, web) VALUES (1, '', '', '', '', '');
+INSERT INTO Hotel (id, nombre, direccion, telefono, mail, web) VALUES (1, '', '', '', '', ''), (2, '', '', '', '', '');
 
 INSERT INTO TiposLugares (id, descripcion, unidad, unidadExterna) VALUES
 (1, 'Habitaciones', 1, 0), (2, 'Departamentos de terceros', 1, 1), (3, 'Cocheras', 0, 0);

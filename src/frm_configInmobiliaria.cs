@@ -1,13 +1,14 @@
-// Provisional: a compiling class with the members its callers use; its issue completes it.
-using System;
-using System.Collections.Generic;
-using System.Data;
-using System.Windows.Forms;
-using CLASES;
-
 namespace ObnoRen
 {
-    public class frm_configInmobiliaria : Form
+    /// <summary>
+    /// Los mismos datos que frm_configHotel, de la inmobiliaria.
+    /// </summary>
+    public class frm_configInmobiliaria : frm_configHotel
     {
+        public frm_configInmobiliaria() : base(true)
+        {
+            Text = "Información de la inmobiliaria";
+            lbl_argumento.Text = "Datos de la inmobiliaria";
+        }
     }
 }

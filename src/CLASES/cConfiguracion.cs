@@ -20,6 +20,7 @@ namespace CLASES
 
         #region Establecimiento
         public static cHotel Hotel { get; internal set; }
+        public static cHotel Inmobiliaria { get; internal set; }
         /// <summary>
         /// Lo reemplaza el fichero de conección cuando trae datos del establecimiento.
         /// </summary>
@@ -40,6 +41,8 @@ namespace CLASES
         /// Forma de pago de los contra asientos; null = ninguna.
         /// </summary>
         public static cFormaDePago ContraAsiento { get; internal set; }
+        public static TimeSpan HoraCheckIn { get; internal set; }
+        public static TimeSpan HoraCheckOut { get; internal set; }
         #endregion
 
         #region Correo

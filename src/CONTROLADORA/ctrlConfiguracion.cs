@@ -48,8 +48,9 @@ namespace CONTROLADORA
 
         internal static void Cargar()
         {
-            DataRow hotel = cBaseDatos.Consultar("SELECT * FROM Hotel WHERE id = 1").Rows[0];
-            cConfiguracion.Hotel = new cHotel((string)hotel["nombre"], (string)hotel["direccion"], (string)hotel["telefono"], (string)hotel["mail"], (string)hotel["web"]);
+            DataTable hoteles = cBaseDatos.Consultar("SELECT * FROM Hotel WHERE id IN (1, 2) ORDER BY id");
+            cConfiguracion.Hotel = CrearHotel(hoteles.Rows[0]);
+            cConfiguracion.Inmobiliaria = CrearHotel(hoteles.Rows[1]);
 
             DataRow conf = cBaseDatos.Consultar("SELECT * FROM Configuracion WHERE id = 1").Rows[0];
             cConfiguracion.AlturaFilas = (int)conf["alturaFilas"];
@@ -62,6 +63,51 @@ namespace CONTROLADORA
             cConfiguracion.ServidorSmtp = (string)conf["servidorSmtp"];
             cConfiguracion.PuertoSmtp = (int)conf["puertoSmtp"];
             cConfiguracion.SslSmtp = (bool)conf["sslSmtp"];
+            cConfiguracion.HoraCheckIn = (TimeSpan)conf["horaCheckIn"];
+            cConfiguracion.HoraCheckOut = (TimeSpan)conf["horaCheckOut"];
+        }
+
+        private static cHotel CrearHotel(DataRow fila)
+        {
+            return new cHotel((string)fila["nombre"], (string)fila["direccion"], (string)fila["telefono"], (string)fila["mail"], (string)fila["web"]);
+        }
+        #endregion
+
+        #region Guardar
+        /// <summary>
+        /// Datos del establecimiento (inmobiliaria = false) o de la inmobiliaria; nombre y dirección son obligatorios.
+        /// </summary>
+        public void GuardarHotel(cHotel datos, bool inmobiliaria)
+        {
+            if (datos.Nombre.Trim() == "" || datos.Direccion.Trim() == "")
+                throw new Exception("Ingrese el nombre y la dirección.");
+            cBaseDatos.Ejecutar("UPDATE Hotel SET nombre = @p0, direccion = @p1, telefono = @p2, mail = @p3, web = @p4 WHERE id = @p5",
+                datos.Nombre, datos.Direccion, datos.Telefono, datos.Mail, datos.Web, inmobiliaria ? 2 : 1);
+            Cargar();
+        }
+
+        public void GuardarCorreo(string servidor, int puerto, bool ssl)
+        {
+            if (servidor.Trim() == "") throw new Exception("Ingrese el servidor de correo.");
+            cBaseDatos.Ejecutar("UPDATE Configuracion SET servidorSmtp = @p0, puertoSmtp = @p1, sslSmtp = @p2 WHERE id = 1", servidor.Trim(), puerto, ssl);
+            Cargar();
+        }
+
+        /// <summary>
+        /// La seña y el contra asiento pueden quedar en null (ninguno).
+        /// </summary>
+        public void GuardarSistema(int alturaFilas, bool enviarEmail, cEstado vencido, cSubconcepto aCuenta, cSubconcepto senia, cFormaDePago contraAsiento)
+        {
+            if (vencido == null || aCuenta == null) throw new Exception("Elija el estado vencido y el subconcepto a cuenta.");
+            cBaseDatos.Ejecutar("UPDATE Configuracion SET alturaFilas = @p0, enviarEmail = @p1, idEstadoVencido = @p2, idSubconceptoACuenta = @p3, idSubconceptoSenia = @p4, idFormaPagoContraAsiento = @p5 WHERE id = 1",
+                alturaFilas, enviarEmail, vencido.ID(), aCuenta.ID(), senia?.ID(), contraAsiento?.ID());
+            Cargar();
+        }
+
+        public void GuardarCheckInOut(TimeSpan entrada, TimeSpan salida)
+        {
+            cBaseDatos.Ejecutar("UPDATE Configuracion SET horaCheckIn = @p0, horaCheckOut = @p1 WHERE id = 1", entrada, salida);
+            Cargar();
         }
         #endregion
 

@@ -172,7 +172,7 @@ namespace CONTROLADORA
 
         public static void Notas(cRegistro registro)
         {
-            throw new NotImplementedException();
+            ctrlNotas.Recargar(registro.Venta);
         }
 
         public static cLugar AgregarLugar(int idLugar)

@@ -1,0 +1,272 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CLASES;
+using CONTROLADORA;
+using CONTROLES;
+using MySqlConnector;
+using Xunit;
+
+namespace ObnoRen.Tests
+{
+    /// <summary>
+    /// Ingreso y salida de la sesión, notas entre usuarios y el asistente del primer ingreso.
+    /// </summary>
+    public class SesionPruebas
+    {
+        public SesionPruebas()
+        {
+            Entorno.Preparar();
+        }
+
+        #region Ayudas
+        private static ToolStripMenuItem Menu(Frm_index principal, string nombre)
+        {
+            return (ToolStripMenuItem)typeof(Frm_index).GetField(nombre, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(principal);
+        }
+
+        private static void Clic(Form f, string boton)
+        {
+            ((Button)f.Controls.Find(boton, true)[0]).PerformClick();
+        }
+
+        private static cUsuario Usuario(string nombre, string clave = "x")
+        {
+            return new ctrlUsuarios().Buscar(Entorno.Insertar("INSERT INTO Usuarios (nombre, dni, mail, clave, idPermiso, idInterfaz) VALUES (@p0, 1, 'u@example.com', @p1, 1, 1)", nombre, clave));
+        }
+
+        /// <summary>
+        /// Login: elige al usuario en la lista y escribe la clave.
+        /// </summary>
+        private static void Ingresar(Frm_index principal, string usuario, string clave)
+        {
+            using (new Dialogos(f =>
+            {
+                if (f is frm_seleccion)
+                {
+                    DataGridView grilla = Entorno.Buscar<DataGridView>(f)[0];
+                    grilla.CurrentCell = grilla.Rows.Cast<DataGridViewRow>().First(r => r.DataBoundItem.ToString() == usuario).Cells[0];
+                }
+                else if (f is frm_clave)
+                    Entorno.Buscar<TextBox>(f)[0].Text = clave;
+                else return false;
+                Clic(f, "btn_guardar");
+                return true;
+            }))
+                Menu(principal, "ts_login").PerformClick();
+        }
+
+        /// <summary>
+        /// Nueva en la ventana de notas, escribiendo en frm_abmNotas.
+        /// </summary>
+        private static Dialogos Escribir(frm_notas ventana, string para, string texto)
+        {
+            Dialogos dialogos = new Dialogos(f =>
+            {
+                if (!(f is frm_abmNotas)) return false;
+                if (para != null) f.Controls.Find("cb_receptores", true)[0].Text = para;
+                f.Controls.Find("txt_nota", true)[0].Text = texto;
+                Clic(f, "btn_guardar");
+                return true;
+            });
+            Clic(ventana, "btn_guardar");
+            dialogos.Dispose();
+            return dialogos;
+        }
+
+        private static DataGridViewRow[] Filas(frm_notas ventana)
+        {
+            return Entorno.Buscar<DataGridView>(ventana)[0].Rows.Cast<DataGridViewRow>().ToArray();
+        }
+        #endregion
+
+        [Fact]
+        public void IngresaConLaClaveCorrectaYAbreLasNovedadesConOtraNo()
+        {
+            cUsuario usuario = Usuario("Login Prueba", "secreta");
+            cConfiguracion.UsuarioLogueado = null;
+            Frm_index principal = new Frm_index(null, null, null, null, null);
+            int novedades = Application.OpenForms.OfType<frm_notas>().Count();
+
+            Ingresar(principal, "Login Prueba", "equivocada");
+            Assert.Null(cConfiguracion.UsuarioLogueado);
+            Assert.False(Menu(principal, "ts_reservas").Enabled);
+            Assert.Equal(novedades, Application.OpenForms.OfType<frm_notas>().Count());
+
+            Ingresar(principal, "Login Prueba", "secreta");
+            Assert.Same(usuario, cConfiguracion.UsuarioLogueado);
+            Assert.Equal("Login Prueba", Menu(principal, "ts_login").Text);
+            Assert.True(Menu(principal, "ts_reservas").Enabled && Menu(principal, "ts_configuracion").Enabled);
+            frm_notas ventana = Application.OpenForms.OfType<frm_notas>().Last();
+            Assert.Equal(novedades + 1, Application.OpenForms.OfType<frm_notas>().Count());
+            ventana.Close();
+            principal.Dispose();
+        }
+
+        [Fact]
+        public void CerrarSesionDejaSinUsuarioYLosMenusDeshabilitados()
+        {
+            Usuario("Salida Prueba", "clave");
+            cConfiguracion.UsuarioLogueado = null;
+            Frm_index principal = new Frm_index(null, null, null, null, null);
+            Ingresar(principal, "Salida Prueba", "clave");
+            Application.OpenForms.OfType<frm_notas>().Last().Close();
+            Assert.True(Menu(principal, "ts_caja").Enabled);
+
+            Menu(principal, "tsm_cerrarSesion").PerformClick();
+
+            Assert.Null(cConfiguracion.UsuarioLogueado);
+            Assert.Equal("Login", Menu(principal, "ts_login").Text);
+            Assert.DoesNotContain(new[] { "ts_reservas", "ts_caja", "ts_configuracion", "ts_usuarios" }, m => Menu(principal, m).Enabled);
+            principal.Dispose();
+        }
+
+        /// <summary>
+        /// Login ▸ Novedades: Ana escribe a Beto; Beto la ve en sus novedades, no en sus mantenimientos.
+        /// </summary>
+        [Fact]
+        public void UnaNotaEnviadaLaVeSuReceptor()
+        {
+            cUsuario ana = Usuario("Ana Notas");
+            Usuario("Beto Notas");
+            cConfiguracion.UsuarioLogueado = ana;
+            cConfiguracion.UltimoRegistro = DateTime.Now;
+            Frm_index principal = new Frm_index(null, null, null, null, null);
+            Menu(principal, "tsm_notas").PerformClick();
+            frm_notas deAna = (frm_notas)ctrlFormsNotas.Activa().BuscarForm(false);
+
+            Escribir(deAna, "Beto Notas", "Revisar la caldera");
+            deAna.Close();
+
+            int id = (int)cBaseDatos.Valor("SELECT id FROM Notas WHERE nota = 'Revisar la caldera'");
+            Assert.Equal(1L, cBaseDatos.Valor("SELECT COUNT(*) FROM Registros WHERE venta = @p0 AND agregar = 1 AND reserva = 0 AND operacion = 0", id));
+            cConfiguracion.UsuarioLogueado = new ctrlUsuarios().DevolverLista().Single(u => u.Nombre == "Beto Notas");
+            DataGridViewRow fila = Assert.Single(Filas(new frm_notas(false)), f => (string)f.Cells[2].Value == "Revisar la caldera");
+            Assert.Equal("Ana Notas", fila.Cells[1].Value);
+            Assert.Empty(Filas(new frm_notas(true)));
+            principal.Dispose();
+        }
+
+        /// <summary>
+        /// Login ▸ Mantenimientos: una nota vacía no se guarda; la guardada va al mismo usuario, y
+        /// cuando otro puesto la modifica la ventana abierta se recarga con la misma instancia.
+        /// </summary>
+        [Fact]
+        public void LaNotaQueModificaOtroPuestoSeRecargaEnLaVentanaAbierta()
+        {
+            cConfiguracion.UsuarioLogueado = Usuario("Caro Notas");
+            Frm_index principal = new Frm_index(null, null, null, null, null);
+            Menu(principal, "tsm_mantenimiento").PerformClick();
+            frm_notas ventana = (frm_notas)ctrlFormsNotas.Activa().BuscarForm(true);
+
+            Assert.Contains(Escribir(ventana, null, " ").Vistos, d => d.Contains("Escriba la nota."));
+            Escribir(ventana, null, "Cambiar la lámpara de la 12");
+            cNota nota = (cNota)Assert.Single(Filas(ventana)).Tag;
+            Assert.Same(cConfiguracion.UsuarioLogueado, nota.Receptor());
+
+            cBaseDatos.Ejecutar("UPDATE Notas SET nota = 'Lámpara cambiada' WHERE id = @p0", nota.ID());
+            cConfiguracion.UltimoRegistro = DateTime.Now.AddSeconds(-1);
+            Entorno.Insertar("INSERT INTO Registros (ocupacion, reserva, operacion, venta, lugar, agregar, modificar, eliminar, fecha, equipo) VALUES (0, 0, 0, @p0, 0, 0, 1, 0, NOW(3), 'otro puesto')", nota.ID());
+            MetodoDeActualizacion.Actualizar(null);
+
+            Assert.Equal("Lámpara cambiada", nota.Nota);
+            Assert.Equal("Lámpara cambiada", Assert.Single(Filas(ventana)).Cells[2].Value);
+            ventana.Close();
+            principal.Dispose();
+        }
+
+        /// <summary>
+        /// Sin usuarios, el login corre el asistente. Va en un dominio propio (estado estático
+        /// nuevo) sobre una base propia vacía.
+        /// </summary>
+        [Fact]
+        public void ElAsistenteInicialDejaUsuarioHotelPropietarioCuentaContratoYUnidad()
+        {
+            AppDomain dominio = AppDomain.CreateDomain("asistente", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
+            try
+            {
+                dominio.DoCallBack(Asistente);
+                Assert.Null(dominio.GetData("error"));
+            }
+            finally
+            {
+                AppDomain.Unload(dominio);
+            }
+        }
+
+        private static void Asistente()
+        {
+            try
+            {
+                Correo.Iniciar();
+                string base_ = Entorno.Base + "_asistente", hotel = "Hotel Asistente " + DateTime.Now.Ticks;
+                using (MySqlConnection con = new MySqlConnection("Server=127.0.0.1;User ID=hotel"))
+                {
+                    con.Open();
+                    new MySqlCommand("DROP DATABASE IF EXISTS " + base_ + "; CREATE DATABASE " + base_ + " CHARACTER SET utf8mb4 COLLATE utf8mb4_spanish_ci; USE " + base_ + ";"
+                        + File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Hotel.sql")) + File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Predefinido.sql")), con).ExecuteNonQuery();
+                }
+                new ctrlConfiguracion(new cConeccionBD { Modo = "Local", Descripcion = "127.0.0.1", Usuario = "hotel", BaseDeDatos = base_ });
+                Frm_index principal = new Frm_index(null, null, null, null, null);
+                using (Dialogos dialogos = new Dialogos(f =>
+                {
+                    // Stand-ins until the user, account and unit forms are merged: each saves its row as the form would.
+                    if (f is frm_abmUsuarios)
+                        Entorno.Insertar("INSERT INTO Usuarios (nombre, dni, telefono, celular, direccion, mail, clave, idLocalidad, idPermiso, idInterfaz) " +
+                            "VALUES ('Admin Asistente', 20111222, '0223-111', '', 'Colón 1', 'admin@example.com', 'clave', 1, 1, 1)");
+                    else if (f is frm_abmCuentas)
+                        Entorno.Insertar("INSERT INTO Cuentas (idBanco, numero, sucursal, idPropietario, propia) VALUES (@p0, '123-4', 'Centro', (SELECT MAX(id) FROM Propietarios), 1)",
+                            Entorno.Insertar("INSERT INTO Bancos (nombre) VALUES ('Banco Asistente')"));
+                    else if (f is frm_abmUnidades)
+                        Entorno.Insertar("INSERT INTO Lugares (nombre, idTipoLugar, idTipoCondicion, idTipoReserva) VALUES ('001', 1, 1, 1)");
+                    else if (f is frm_configHotel)
+                    {
+                        f.Controls.Find("txt_nombre", true)[0].Text = hotel;
+                        f.Controls.Find("txt_direccion", true)[0].Text = "Costanera 1";
+                        Clic(f, "btn_guardar");
+                        return true;
+                    }
+                    // Every question is answered yes: bank assistant, owner from the user, automatic contract.
+                    else if (f is frm_confirmacion && f.Controls.Find("btn_cancelar", true)[0].Visible)
+                    {
+                        Clic(f, "btn_guardar");
+                        return true;
+                    }
+                    return false;
+                }))
+                {
+                    Menu(principal, "ts_login").PerformClick();
+                    Assert.Contains(dialogos.Vistos, d => d.Contains("¡Hemos terminado!"));
+                }
+
+                Assert.Equal("Admin Asistente", cConfiguracion.UsuarioLogueado.Nombre);
+                Assert.Equal(new[] { hotel, "Costanera 1" }, new[] { cConfiguracion.Hotel.Nombre, cConfiguracion.Hotel.Direccion });
+                Assert.Equal(20111222, cBaseDatos.Valor("SELECT dni FROM Propietarios"));
+                Assert.Single(new ctrlCuentas().DevolverLista());
+                Assert.Equal("Creado por el sistema", Assert.Single(new ctrlContratos().DevolverLista()).Descripcion);
+                Assert.Contains("Última reserva: 0", Assert.Single(Correo.Buscar("Instalación de " + hotel)).Item2);
+
+                // The board of the next start shows the unit.
+                Frm_index tablero = new Frm_index(new ctrlConfiguracion(), new ctrlUnidades(), new ctrlReservas(), new ctrlCajas(), new ctrlOcupaciones());
+                bool cerrar = false;
+                PanelLugar[] filas = null;
+                tablero.FormClosing += (s, e) => e.Cancel = !cerrar;
+                tablero.Shown += (s, e) =>
+                {
+                    filas = Entorno.Buscar<PanelLugar>(tablero).ToArray();
+                    cerrar = true;
+                    tablero.BeginInvoke(new Action(tablero.Close));
+                };
+                using (new Dialogos())
+                    Application.Run(tablero);
+                Assert.Equal("001", Assert.Single(filas).oLugar.Nombre);
+            }
+            catch (Exception ex)
+            {
+                AppDomain.CurrentDomain.SetData("error", ex.ToString());
+            }
+        }
+    }
+}
