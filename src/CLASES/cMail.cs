@@ -68,6 +68,8 @@ namespace CLASES
         public void EnviarMailDeErrores(string destino, string asunto, string cuerpo, string clave, cUsuario usuario)
         {
             string origen = usuario != null ? usuario.Mail() : cConfiguracion.Hotel.Mail;
+            // Without a sender account (no user, hotel mail left empty) it goes from the support address.
+            if (origen == "") origen = destino;
             EnviarMail(origen, clave, destino, asunto, WebUtility.HtmlEncode(cuerpo), usuario);
         }
         #endregion

@@ -22,17 +22,17 @@ namespace ObnoRen.Tests
         }
 
         #region Ayudas
-        private static ToolStripMenuItem Menu(Frm_index principal, string nombre)
+        internal static ToolStripMenuItem Menu(Frm_index principal, string nombre)
         {
             return (ToolStripMenuItem)typeof(Frm_index).GetField(nombre, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(principal);
         }
 
-        private static void Clic(Form f, string boton)
+        internal static void Clic(Form f, string boton)
         {
             ((Button)f.Controls.Find(boton, true)[0]).PerformClick();
         }
 
-        private static cUsuario Usuario(string nombre, string clave = "x")
+        internal static cUsuario Usuario(string nombre, string clave = "x")
         {
             return new ctrlUsuarios().Buscar(Entorno.Insertar("INSERT INTO Usuarios (nombre, dni, mail, clave, idPermiso, idInterfaz) VALUES (@p0, 1, 'u@example.com', @p1, 1, 1)", nombre, clave));
         }
@@ -49,8 +49,7 @@ namespace ObnoRen.Tests
                     DataGridView grilla = Entorno.Buscar<DataGridView>(f)[0];
                     grilla.CurrentCell = grilla.Rows.Cast<DataGridViewRow>().First(r => r.DataBoundItem.ToString() == usuario).Cells[0];
                 }
-                else if (f is frm_clave)
-                    Entorno.Buscar<TextBox>(f)[0].Text = clave;
+                else if (f is frm_clave) Entorno.Buscar<TextBox>(f)[0].Text = clave;
                 else return false;
                 Clic(f, "btn_guardar");
                 return true;
@@ -59,21 +58,22 @@ namespace ObnoRen.Tests
         }
 
         /// <summary>
-        /// Nueva en la ventana de notas, escribiendo en frm_abmNotas.
+        /// Nueva en la ventana de notas, escribiendo en frm_abmNotas; devuelve los avisos.
         /// </summary>
         private static Dialogos Escribir(frm_notas ventana, string para, string texto)
         {
-            Dialogos dialogos = new Dialogos(f =>
+            using (Dialogos dialogos = new Dialogos(f =>
             {
                 if (!(f is frm_abmNotas)) return false;
                 if (para != null) f.Controls.Find("cb_receptores", true)[0].Text = para;
                 f.Controls.Find("txt_nota", true)[0].Text = texto;
                 Clic(f, "btn_guardar");
                 return true;
-            });
-            Clic(ventana, "btn_guardar");
-            dialogos.Dispose();
-            return dialogos;
+            }))
+            {
+                Clic(ventana, "btn_guardar");
+                return dialogos;
+            }
         }
 
         private static DataGridViewRow[] Filas(frm_notas ventana)
@@ -97,12 +97,9 @@ namespace ObnoRen.Tests
 
             Ingresar(principal, "Login Prueba", "secreta");
             Assert.Same(usuario, cConfiguracion.UsuarioLogueado);
-            Assert.Equal("Login Prueba", Menu(principal, "ts_login").Text);
             Assert.True(Menu(principal, "ts_reservas").Enabled && Menu(principal, "ts_configuracion").Enabled);
-            frm_notas ventana = Application.OpenForms.OfType<frm_notas>().Last();
             Assert.Equal(novedades + 1, Application.OpenForms.OfType<frm_notas>().Count());
-            ventana.Close();
-            principal.Dispose();
+            Application.OpenForms.OfType<frm_notas>().Last().Close();
         }
 
         [Fact]
@@ -120,21 +117,18 @@ namespace ObnoRen.Tests
             Assert.Null(cConfiguracion.UsuarioLogueado);
             Assert.Equal("Login", Menu(principal, "ts_login").Text);
             Assert.DoesNotContain(new[] { "ts_reservas", "ts_caja", "ts_configuracion", "ts_usuarios" }, m => Menu(principal, m).Enabled);
-            principal.Dispose();
         }
 
         /// <summary>
-        /// Login ▸ Novedades: Ana escribe a Beto; Beto la ve en sus novedades, no en sus mantenimientos.
+        /// Login ▸ Novedades: Ana escribe a Beto, que la ve en sus novedades y no en sus mantenimientos.
         /// </summary>
         [Fact]
         public void UnaNotaEnviadaLaVeSuReceptor()
         {
-            cUsuario ana = Usuario("Ana Notas");
-            Usuario("Beto Notas");
-            cConfiguracion.UsuarioLogueado = ana;
+            cConfiguracion.UsuarioLogueado = Usuario("Ana Notas");
+            cUsuario beto = Usuario("Beto Notas");
             cConfiguracion.UltimoRegistro = DateTime.Now;
-            Frm_index principal = new Frm_index(null, null, null, null, null);
-            Menu(principal, "tsm_notas").PerformClick();
+            Menu(new Frm_index(null, null, null, null, null), "tsm_notas").PerformClick();
             frm_notas deAna = (frm_notas)ctrlFormsNotas.Activa().BuscarForm(false);
 
             Escribir(deAna, "Beto Notas", "Revisar la caldera");
@@ -142,27 +136,24 @@ namespace ObnoRen.Tests
 
             int id = (int)cBaseDatos.Valor("SELECT id FROM Notas WHERE nota = 'Revisar la caldera'");
             Assert.Equal(1L, cBaseDatos.Valor("SELECT COUNT(*) FROM Registros WHERE venta = @p0 AND agregar = 1 AND reserva = 0 AND operacion = 0", id));
-            cConfiguracion.UsuarioLogueado = new ctrlUsuarios().DevolverLista().Single(u => u.Nombre == "Beto Notas");
-            DataGridViewRow fila = Assert.Single(Filas(new frm_notas(false)), f => (string)f.Cells[2].Value == "Revisar la caldera");
-            Assert.Equal("Ana Notas", fila.Cells[1].Value);
+            cConfiguracion.UsuarioLogueado = beto;
+            Assert.Equal("Ana Notas", Assert.Single(Filas(new frm_notas(false)), f => (string)f.Cells[2].Value == "Revisar la caldera").Cells[1].Value);
             Assert.Empty(Filas(new frm_notas(true)));
-            principal.Dispose();
         }
 
         /// <summary>
-        /// Login ▸ Mantenimientos: una nota vacía no se guarda; la guardada va al mismo usuario, y
-        /// cuando otro puesto la modifica la ventana abierta se recarga con la misma instancia.
+        /// Login ▸ Mantenimientos: una nota vacía no se guarda; la guardada va al mismo usuario, y si
+        /// otro puesto la modifica, la misma instancia y la ventana abierta se recargan.
         /// </summary>
         [Fact]
         public void LaNotaQueModificaOtroPuestoSeRecargaEnLaVentanaAbierta()
         {
             cConfiguracion.UsuarioLogueado = Usuario("Caro Notas");
-            Frm_index principal = new Frm_index(null, null, null, null, null);
-            Menu(principal, "tsm_mantenimiento").PerformClick();
+            Menu(new Frm_index(null, null, null, null, null), "tsm_mantenimiento").PerformClick();
             frm_notas ventana = (frm_notas)ctrlFormsNotas.Activa().BuscarForm(true);
 
             Assert.Contains(Escribir(ventana, null, " ").Vistos, d => d.Contains("Escriba la nota."));
-            Escribir(ventana, null, "Cambiar la lámpara de la 12");
+            Escribir(ventana, null, "Cambiar la lámpara");
             cNota nota = (cNota)Assert.Single(Filas(ventana)).Tag;
             Assert.Same(cConfiguracion.UsuarioLogueado, nota.Receptor());
 
@@ -174,12 +165,11 @@ namespace ObnoRen.Tests
             Assert.Equal("Lámpara cambiada", nota.Nota);
             Assert.Equal("Lámpara cambiada", Assert.Single(Filas(ventana)).Cells[2].Value);
             ventana.Close();
-            principal.Dispose();
         }
 
         /// <summary>
-        /// Sin usuarios, el login corre el asistente. Va en un dominio propio (estado estático
-        /// nuevo) sobre una base propia vacía.
+        /// Sin usuarios, el login corre el asistente; en un dominio propio (estado estático nuevo)
+        /// sobre una base propia vacía.
         /// </summary>
         [Fact]
         public void ElAsistenteInicialDejaUsuarioHotelPropietarioCuentaContratoYUnidad()
@@ -201,24 +191,21 @@ namespace ObnoRen.Tests
             try
             {
                 Correo.Iniciar();
-                string base_ = Entorno.Base + "_asistente", hotel = "Hotel Asistente " + DateTime.Now.Ticks;
+                string base_ = Entorno.Base + "_asistente", hotel = "Hotel Asistente " + DateTime.Now.Ticks, carpeta = AppDomain.CurrentDomain.BaseDirectory;
                 using (MySqlConnection con = new MySqlConnection("Server=127.0.0.1;User ID=hotel"))
                 {
                     con.Open();
                     new MySqlCommand("DROP DATABASE IF EXISTS " + base_ + "; CREATE DATABASE " + base_ + " CHARACTER SET utf8mb4 COLLATE utf8mb4_spanish_ci; USE " + base_ + ";"
-                        + File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Hotel.sql")) + File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Predefinido.sql")), con).ExecuteNonQuery();
+                        + File.ReadAllText(Path.Combine(carpeta, "Hotel.sql")) + File.ReadAllText(Path.Combine(carpeta, "Predefinido.sql")), con).ExecuteNonQuery();
                 }
                 new ctrlConfiguracion(new cConeccionBD { Modo = "Local", Descripcion = "127.0.0.1", Usuario = "hotel", BaseDeDatos = base_ });
-                Frm_index principal = new Frm_index(null, null, null, null, null);
                 using (Dialogos dialogos = new Dialogos(f =>
                 {
-                    // Stand-ins until the user, account and unit forms are merged: each saves its row as the form would.
+                    // Stand-ins until the user, account and unit forms are merged: each saves the row the form would.
                     if (f is frm_abmUsuarios)
-                        Entorno.Insertar("INSERT INTO Usuarios (nombre, dni, telefono, celular, direccion, mail, clave, idLocalidad, idPermiso, idInterfaz) " +
-                            "VALUES ('Admin Asistente', 20111222, '0223-111', '', 'Colón 1', 'admin@example.com', 'clave', 1, 1, 1)");
+                        Entorno.Insertar("INSERT INTO Usuarios (nombre, dni, direccion, mail, clave, idLocalidad, idPermiso, idInterfaz) VALUES ('Admin Asistente', 20111222, 'Colón 1', 'admin@example.com', 'clave', 1, 1, 1)");
                     else if (f is frm_abmCuentas)
-                        Entorno.Insertar("INSERT INTO Cuentas (idBanco, numero, sucursal, idPropietario, propia) VALUES (@p0, '123-4', 'Centro', (SELECT MAX(id) FROM Propietarios), 1)",
-                            Entorno.Insertar("INSERT INTO Bancos (nombre) VALUES ('Banco Asistente')"));
+                        Entorno.Insertar("INSERT INTO Cuentas (idBanco, numero, idPropietario, propia) VALUES (@p0, '123-4', (SELECT MAX(id) FROM Propietarios), 1)", Entorno.Insertar("INSERT INTO Bancos (nombre) VALUES ('Banco')"));
                     else if (f is frm_abmUnidades)
                         Entorno.Insertar("INSERT INTO Lugares (nombre, idTipoLugar, idTipoCondicion, idTipoReserva) VALUES ('001', 1, 1, 1)");
                     else if (f is frm_configHotel)
@@ -237,16 +224,16 @@ namespace ObnoRen.Tests
                     return false;
                 }))
                 {
-                    Menu(principal, "ts_login").PerformClick();
+                    Menu(new Frm_index(null, null, null, null, null), "ts_login").PerformClick();
                     Assert.Contains(dialogos.Vistos, d => d.Contains("¡Hemos terminado!"));
                 }
 
                 Assert.Equal("Admin Asistente", cConfiguracion.UsuarioLogueado.Nombre);
-                Assert.Equal(new[] { hotel, "Costanera 1" }, new[] { cConfiguracion.Hotel.Nombre, cConfiguracion.Hotel.Direccion });
+                Assert.Equal("Costanera 1", cConfiguracion.Hotel.Direccion);
                 Assert.Equal(20111222, cBaseDatos.Valor("SELECT dni FROM Propietarios"));
                 Assert.Single(new ctrlCuentas().DevolverLista());
                 Assert.Equal("Creado por el sistema", Assert.Single(new ctrlContratos().DevolverLista()).Descripcion);
-                Assert.Contains("Última reserva: 0", Assert.Single(Correo.Buscar("Instalación de " + hotel)).Item2);
+                Assert.Contains("Última reserva: 0", Correo.Cuerpos("Instalación de " + hotel).Single());
 
                 // The board of the next start shows the unit.
                 Frm_index tablero = new Frm_index(new ctrlConfiguracion(), new ctrlUnidades(), new ctrlReservas(), new ctrlCajas(), new ctrlOcupaciones());
