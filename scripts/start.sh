@@ -3,6 +3,7 @@
 set -e
 cd "$(dirname "$0")/.."
 scripts/db.sh
+scripts/impresora.sh
 dotnet build src/ObnoRen.csproj
 export LANG=es_AR.UTF-8 MONO_IOMAP=all
 cd src/bin/Debug/net48

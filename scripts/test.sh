@@ -11,6 +11,7 @@ if [ -n "$faltan" ]; then
     apt-get update -q && DEBIAN_FRONTEND=noninteractive apt-get install -y -q $faltan
 fi
 scripts/db.sh
+scripts/impresora.sh
 dotnet build tests/ObnoRen.Tests
 export LANG=es_AR.UTF-8 MONO_IOMAP=all
 # The console runner sits beside the program (see tests/ObnoRen.Tests/ObnoRen.Tests.csproj).

@@ -284,3 +284,14 @@ CREATE TABLE TiposCambios (
   descripcion VARCHAR(60) NOT NULL,
   frecuencia INT NOT NULL
 );
+
+-- Mucamas y las unidades que limpia cada una (una mucama por unidad).
+CREATE TABLE Mucamas (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  nombre VARCHAR(60) NOT NULL
+);
+
+CREATE TABLE AsignacionesMucamas (
+  idLugar INT PRIMARY KEY REFERENCES Lugares(id),
+  idMucama INT NOT NULL REFERENCES Mucamas(id)
+);

@@ -1,14 +1,24 @@
-// Provisional: a compiling class with the members its callers use; its issue completes it.
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Windows.Forms;
+using System.Linq;
 using CLASES;
 
 namespace REPORTES
 {
-    public class BolsoPlayeroFrm : Form
+    /// <summary>
+    /// Beach bags of the day: one per guest of each unit in the house, with the total.
+    /// </summary>
+    public class BolsoPlayeroFrm : ReporteFrm
     {
-        public BolsoPlayeroFrm(DateTime fecha) { }
+        public BolsoPlayeroFrm(DateTime fecha)
+        {
+            DataTable tabla = Tabla("Unidad", "Huésped", "Bolsos");
+            List<cEstadiaCompleja> alojados = Alojados(fecha);
+            foreach (cEstadiaCompleja e in alojados)
+                tabla.Rows.Add(e.Lugar.Nombre, Huesped(e), e.Pax);
+            tabla.Rows.Add("Total", "", alojados.Sum(e => e.Pax));
+            Mostrar("Bolso playero del " + fecha.ToShortDateString(), tabla);
+        }
     }
 }

@@ -1,14 +1,22 @@
-// Provisional: a compiling class with the members its callers use; its issue completes it.
 using System;
-using System.Collections.Generic;
 using System.Data;
-using System.Windows.Forms;
 using CLASES;
 
 namespace REPORTES
 {
-    public class In_OutFrm : Form
+    /// <summary>
+    /// Who arrives (Check-In) and who leaves (Check-Out) on the date.
+    /// </summary>
+    public class In_OutFrm : ReporteFrm
     {
-        public In_OutFrm(DateTime fecha) { }
+        public In_OutFrm(DateTime fecha)
+        {
+            DataTable tabla = Tabla("Movimiento", "Unidad", "Huésped", "Teléfono", "Pax", "Desde", "Hasta");
+            foreach (cEstadiaCompleja e in Llegadas(fecha))
+                tabla.Rows.Add("Check-In", e.Lugar.Nombre, Huesped(e), e.Reserva().Cliente.Telefono(), e.Pax, e.Desde.ToShortDateString(), e.Hasta.ToShortDateString());
+            foreach (cEstadiaCompleja e in Salidas(fecha))
+                tabla.Rows.Add("Check-Out", e.Lugar.Nombre, Huesped(e), e.Reserva().Cliente.Telefono(), e.Pax, e.Desde.ToShortDateString(), e.Hasta.ToShortDateString());
+            Mostrar("Check-In y Check-Out del " + fecha.ToShortDateString(), tabla);
+        }
     }
 }

@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Linq;
 using System.Windows.Forms;
+using CLASES;
+using CONTROLADORA;
 
 namespace REPORTES
 {
@@ -31,6 +35,46 @@ namespace REPORTES
             lbl_titulo.Text = titulo;
             dgrid_datos.DataSource = datos;
         }
+
+        #region Datos de las planillas
+        /// <summary>
+        /// Unit stays of reservations not cancelled that spend the night of fecha in the house
+        /// (desde &lt;= fecha &lt; hasta), by unit. With the day before: those that slept there and
+        /// leave or go on today.
+        /// </summary>
+        protected static List<cEstadiaCompleja> Alojados(DateTime fecha)
+        {
+            return new ctrlReservas().OcupacionesDelDia(fecha.Date).OrderBy(e => e.Lugar.Nombre).ToList();
+        }
+
+        protected static List<cEstadiaCompleja> Llegadas(DateTime fecha)
+        {
+            return Alojados(fecha).Where(e => e.Desde.Date == fecha.Date).ToList();
+        }
+
+        protected static List<cEstadiaCompleja> Salidas(DateTime fecha)
+        {
+            return Alojados(fecha.AddDays(-1)).Where(e => e.Hasta.Date == fecha.Date).ToList();
+        }
+
+        protected static bool DelTipo(cOcupacion ocupacion, cTipoLugar tipo)
+        {
+            return ocupacion.Lugar.oTipoLugar().ID() == tipo.ID();
+        }
+
+        protected static string Huesped(cEstadia estadia)
+        {
+            return estadia.Reserva().Cliente.Nombre;
+        }
+
+        protected static DataTable Tabla(params string[] columnas)
+        {
+            DataTable tabla = new DataTable();
+            foreach (string c in columnas)
+                tabla.Columns.Add(c);
+            return tabla;
+        }
+        #endregion
 
         #region Impresion
         private void btn_imprimir_Click(object sender, EventArgs e)
