@@ -131,6 +131,22 @@ CREATE TABLE Origenes (
   descripcion VARCHAR(60) NOT NULL
 );
 
+-- Catálogos que sólo tienen nombre.
+CREATE TABLE Servicios (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  nombre VARCHAR(50) NOT NULL
+);
+
+CREATE TABLE Paquetes (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  nombre VARCHAR(50) NOT NULL
+);
+
+CREATE TABLE TiposReparaciones (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  nombre VARCHAR(50) NOT NULL
+);
+
 CREATE TABLE Conceptos (
   id INT AUTO_INCREMENT PRIMARY KEY,
   descripcion VARCHAR(60) NOT NULL

@@ -29,6 +29,9 @@ INSERT INTO EstadosSiguientes (idEstado, idSiguiente) VALUES
 
 INSERT INTO Origenes (id, descripcion) VALUES (1, 'Directo'), (2, 'Teléfono'), (3, 'Página web');
 
+INSERT INTO Servicios (nombre) VALUES ('Desayuno'), ('Cochera'), ('Wi-Fi');
+INSERT INTO Paquetes (nombre) VALUES ('Fin de semana largo'), ('Semana completa');
+
 INSERT INTO FormasDePago (id, nombre, alteraCaja, verCuentas, enviarDatos, senia, pago, venta, ingreso, egreso) VALUES
 (1, 'Efectivo', 1, 0, 0, 1, 1, 1, 1, 1),
 (2, 'Transferencia', 0, 1, 1, 1, 1, 0, 1, 1),

@@ -1,14 +1,36 @@
-// Provisional: a compiling class with the members its callers use; its issue completes it.
-using System;
-using System.Collections.Generic;
-using System.Data;
-using System.Windows.Forms;
+using System.Collections;
 using CLASES;
+using CONTROLADORA;
 
 namespace ObnoRen
 {
-    public class frm_abmAdicionales : Form
+    /// <summary>
+    /// Items adicionales (lugares) de un tipo que no es de unidades.
+    /// </summary>
+    public class frm_abmAdicionales : frm_abmCatalogo
     {
-        public frm_abmAdicionales(cTipoLugar tipo) { }
+        private readonly cTipoLugar _tipo;
+
+        public frm_abmAdicionales(cTipoLugar tipo)
+            : base("Adicionales: " + tipo.Descripcion)
+        {
+            _tipo = tipo;
+        }
+
+        protected override IList Lista(string filtro)
+        {
+            return Filtrar(new ctrlAdicionales().DevolverLista(_tipo), filtro);
+        }
+
+        protected override void Guardar(object viejo, string nombre)
+        {
+            ActualizarGrillaPrincipal(new ctrlLugares().Guardar((cLugar)viejo, new cLugar(nombre, _tipo)));
+        }
+
+        protected override void Eliminar(object o)
+        {
+            new ctrlLugares().Eliminar((cLugar)o);
+            ActualizarGrillaPrincipal(null);
+        }
     }
 }

@@ -60,6 +60,9 @@ namespace ObnoRen
         #region Privados
         private void ActualizarGrilla(List<CLASES.cLeyenda> lista)
         {
+            // Unbound while the list is swapped: under Mono a bound grid kept an empty row for a
+            // deleted last item.
+            dgrid_objetos.DataSource = null;
             bs_objetos.ResetBindings(true);
             bs_objetos.DataSource = lista;
             dgrid_objetos.DataSource = bs_objetos;

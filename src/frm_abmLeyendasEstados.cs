@@ -35,6 +35,9 @@ namespace ObnoRen
         /// </summary>
         private void ActualizarGrilla(List<cLeyendaEstado> lista)
         {
+            // Unbound while the list is swapped: under Mono a bound grid kept an empty row for a
+            // deleted last item.
+            dgrid_objetos.DataSource = null;
             bs_objetos.ResetBindings(true);
             bs_objetos.DataSource = lista;
             dgrid_objetos.DataSource = bs_objetos;
@@ -44,7 +47,8 @@ namespace ObnoRen
         /// </summary>
         private void ActualizarCB(List<cFormaDePago> lista)
         {
-            bs_formasPagos.ResetBindings(true);
+            // No ResetBindings of the old list here: it selected the "add new" item again and
+            // reopened the payment-method form without end.
             bs_formasPagos.DataSource = lista;
             cb_formasPagos.DataSource = bs_formasPagos;
         }

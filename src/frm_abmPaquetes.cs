@@ -1,15 +1,42 @@
-// Provisional: a compiling class with the members its callers use; its issue completes it.
-using System;
-using System.Collections.Generic;
-using System.Data;
-using System.Windows.Forms;
+using System.Collections;
 using CLASES;
+using CONTROLADORA;
 
 namespace ObnoRen
 {
-    public class frm_abmPaquetes : Form
+    /// <summary>
+    /// Paquetes de estadía que ofrece el establecimiento.
+    /// </summary>
+    public class frm_abmPaquetes : frm_abmCatalogo
     {
         private static frm_abmPaquetes frm;
-        public static frm_abmPaquetes AbrirForm() { if (frm == null || frm.IsDisposed) frm = new frm_abmPaquetes(); frm.Focus(); return frm; }
+        private ctrlPaquetes _ctrl = new ctrlPaquetes();
+
+        public frm_abmPaquetes()
+            : base("ABM Paquetes")
+        {
+        }
+
+        public static frm_abmPaquetes AbrirForm()
+        {
+            if (frm == null || frm.IsDisposed) frm = new frm_abmPaquetes();
+            frm.Focus();
+            return frm;
+        }
+
+        protected override IList Lista(string filtro)
+        {
+            return Filtrar(_ctrl.DevolverLista(), filtro);
+        }
+
+        protected override void Guardar(object viejo, string nombre)
+        {
+            _ctrl.Guardar((cPaquete)viejo, new cPaquete(nombre));
+        }
+
+        protected override void Eliminar(object o)
+        {
+            _ctrl.Eliminar((cPaquete)o);
+        }
     }
 }

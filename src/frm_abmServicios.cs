@@ -1,15 +1,42 @@
-// Provisional: a compiling class with the members its callers use; its issue completes it.
-using System;
-using System.Collections.Generic;
-using System.Data;
-using System.Windows.Forms;
+using System.Collections;
 using CLASES;
+using CONTROLADORA;
 
 namespace ObnoRen
 {
-    public class frm_abmServicios : Form
+    /// <summary>
+    /// Servicios que ofrece el establecimiento.
+    /// </summary>
+    public class frm_abmServicios : frm_abmCatalogo
     {
         private static frm_abmServicios frm;
-        public static frm_abmServicios AbrirForm() { if (frm == null || frm.IsDisposed) frm = new frm_abmServicios(); frm.Focus(); return frm; }
+        private ctrlServicios _ctrl = new ctrlServicios();
+
+        public frm_abmServicios()
+            : base("ABM Servicios")
+        {
+        }
+
+        public static frm_abmServicios AbrirForm()
+        {
+            if (frm == null || frm.IsDisposed) frm = new frm_abmServicios();
+            frm.Focus();
+            return frm;
+        }
+
+        protected override IList Lista(string filtro)
+        {
+            return Filtrar(_ctrl.DevolverLista(), filtro);
+        }
+
+        protected override void Guardar(object viejo, string nombre)
+        {
+            _ctrl.Guardar((cServicio)viejo, new cServicio(nombre));
+        }
+
+        protected override void Eliminar(object o)
+        {
+            _ctrl.Eliminar((cServicio)o);
+        }
     }
 }

@@ -1,13 +1,51 @@
-// Provisional: a compiling class with the members its callers use; its issue completes it.
-using System;
-using System.Collections.Generic;
-using System.Data;
+using System.Collections;
 using System.Windows.Forms;
 using CLASES;
+using CONTROLADORA;
 
 namespace ObnoRen
 {
-    public class frm_abmTiposCondiciones : Form
+    /// <summary>
+    /// Tipos de condición de las unidades con su color; el menú "Cambiar condición" de la grilla
+    /// los lista.
+    /// </summary>
+    public class frm_abmTiposCondiciones : frm_abmCatalogo
     {
+        private ctrlTiposCondiciones _ctrl = new ctrlTiposCondiciones();
+        private Label lbl_color;
+
+        public frm_abmTiposCondiciones()
+            : base("ABM Tipos de condiciones")
+        {
+            InitializeComponent();
+        }
+
+        protected override IList Lista(string filtro)
+        {
+            return Filtrar(_ctrl.DevolverLista(), filtro);
+        }
+
+        public override void Ver(object o)
+        {
+            base.Ver(o);
+            lbl_color.BackColor = ((cTipoCondicion)o).oColor().COLOR;
+        }
+
+        protected override void Guardar(object viejo, string nombre)
+        {
+            _ctrl.Guardar((cTipoCondicion)viejo, new cTipoCondicion(nombre, lbl_color.BackColor));
+        }
+
+        protected override void Eliminar(object o)
+        {
+            _ctrl.Eliminar((cTipoCondicion)o);
+        }
+
+        #region Diseñador
+        private void InitializeComponent()
+        {
+            this.lbl_color = CampoColor();
+        }
+        #endregion
     }
 }

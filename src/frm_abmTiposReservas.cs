@@ -1,15 +1,42 @@
-// Provisional: a compiling class with the members its callers use; its issue completes it.
-using System;
-using System.Collections.Generic;
-using System.Data;
-using System.Windows.Forms;
+using System.Collections;
 using CLASES;
+using CONTROLADORA;
 
 namespace ObnoRen
 {
-    public class frm_abmTiposReservas : Form
+    /// <summary>
+    /// Armados de las unidades; el menú "Cambiar armado" de la grilla los lista.
+    /// </summary>
+    public class frm_abmTiposReservas : frm_abmCatalogo
     {
         private static frm_abmTiposReservas frm;
-        public static frm_abmTiposReservas AbrirForm() { if (frm == null || frm.IsDisposed) frm = new frm_abmTiposReservas(); frm.Focus(); return frm; }
+        private ctrlTiposReservas _ctrl = new ctrlTiposReservas();
+
+        public frm_abmTiposReservas()
+            : base("ABM Tipos de reserva")
+        {
+        }
+
+        public static frm_abmTiposReservas AbrirForm()
+        {
+            if (frm == null || frm.IsDisposed) frm = new frm_abmTiposReservas();
+            frm.Focus();
+            return frm;
+        }
+
+        protected override IList Lista(string filtro)
+        {
+            return Filtrar(_ctrl.DevolverLista(), filtro);
+        }
+
+        protected override void Guardar(object viejo, string nombre)
+        {
+            _ctrl.Guardar((cTipoReserva)viejo, new cTipoReserva(nombre));
+        }
+
+        protected override void Eliminar(object o)
+        {
+            _ctrl.Eliminar((cTipoReserva)o);
+        }
     }
 }

@@ -13,5 +13,10 @@ namespace CLASES
 
         public cTipoCondicion TipoCondicion { get; private set; }
         public cTipoReserva TipoReserva { get; private set; }
+
+        /// <summary>
+        /// Texto de la columna Condicion en la grilla de unidades.
+        /// </summary>
+        public override string ToString() { return TipoCondicion + " / " + TipoReserva; }
     }
 }

@@ -1,4 +1,6 @@
 using System.Collections;
+using System.Collections.Generic;
+using CLASES;
 
 namespace CONTROLADORA
 {
@@ -17,6 +19,14 @@ namespace CONTROLADORA
         public IList DevolverLista()
         {
             return ctrlLugares.Lista("WHERE NOT t.unidad AND NOT t.unidadExterna");
+        }
+
+        /// <summary>
+        /// Los items de un tipo de adicional.
+        /// </summary>
+        public List<cLugar> DevolverLista(cTipoLugar tipo)
+        {
+            return ctrlLugares.Lista("WHERE t.id = @p0", tipo.ID());
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
@@ -42,6 +43,31 @@ namespace CONTROLADORA
         {
             DevolverLista();
             return Traer(estado.ID()).Siguientes();
+        }
+        #endregion
+
+        #region ABM
+        /// <summary>
+        /// Guarda también los estados siguientes que trae nuevo.Siguientes().
+        /// </summary>
+        public void Guardar(cEstado viejo, cEstado nuevo)
+        {
+            if (nuevo.Nombre.Trim() == "") throw new Exception("Ingrese el nombre del estado.");
+            nuevo._id = cAbm.Guardar("Estados", viejo == null ? 0 : viejo.ID(), "nombre, color, cancelada", nuevo.Nombre, nuevo.Color.ToArgb(), nuevo.Cancelada);
+            cBaseDatos.Ejecutar("DELETE FROM EstadosSiguientes WHERE idEstado = @p0", nuevo._id);
+            foreach (cEstado siguiente in nuevo.Siguientes())
+                cBaseDatos.Ejecutar("INSERT INTO EstadosSiguientes (idEstado, idSiguiente) VALUES (@p0, @p1)", nuevo._id, siguiente.ID());
+            cAbm.EnMemoria(_estados, nuevo._id, viejo, nuevo);
+        }
+
+        public void Eliminar(cEstado estado)
+        {
+            cAbm.EnUso("SELECT (SELECT COUNT(*) FROM Reservas WHERE idEstado = @p0) + (SELECT COUNT(*) FROM Leyendas WHERE idEstado = @p0)"
+                + " + (SELECT COUNT(*) FROM Configuracion WHERE idEstadoVencido = @p0)", estado.ID(), "El estado está en uso (reservas, leyendas o configuración); no se puede eliminar.");
+            cBaseDatos.Ejecutar("DELETE FROM EstadosSiguientes WHERE idEstado = @p0 OR idSiguiente = @p0", estado.ID());
+            cBaseDatos.Ejecutar("DELETE FROM Estados WHERE id = @p0", estado.ID());
+            _estados.Remove(estado.ID());
+            foreach (cEstado otro in _estados.Values) otro._siguientes.Remove(estado);
         }
         #endregion
 

@@ -31,6 +31,35 @@ namespace CONTROLADORA
                 desde, hasta, ocupacion == null ? (object)null : ocupacion.Lugar.oTipoLugar().Unidad, ocupacion == null ? 0 : ocupacion.ID());
         }
 
+        #region ABM
+        /// <summary>
+        /// Alta (viejo null) o modificación de un lugar según su clase: unidad con condición y
+        /// armado, unidad de terceros además con descripción y propietario, o item adicional. El
+        /// alta devuelve el registro con que los otros puestos agregan la fila; la modificación, null.
+        /// </summary>
+        public cRegistro Guardar(cLugar viejo, cLugar nuevo)
+        {
+            cUnidad unidad = nuevo as cUnidad;
+            cUnidadExterna externa = nuevo as cUnidadExterna;
+            if (nuevo.Nombre.Trim() == "") throw new Exception("Ingrese el nombre.");
+            if (unidad != null && (unidad.Condicion.TipoCondicion == null || unidad.Condicion.TipoReserva == null))
+                throw new Exception("Elija la condición y el armado de la unidad.");
+            if (externa != null && externa.oPropietario() == null) throw new Exception("Elija el propietario de la unidad.");
+            nuevo._id = cAbm.Guardar("Lugares", viejo == null ? 0 : viejo.ID(), "nombre, idTipoLugar, idTipoCondicion, idTipoReserva, descripcion, idPropietario",
+                nuevo.Nombre, nuevo.oTipoLugar().ID(), unidad?.Condicion.TipoCondicion.ID(), unidad?.Condicion.TipoReserva.ID(), externa?.Descripcion, externa?.oPropietario().ID());
+            cAbm.EnMemoria(_lugares, nuevo._id, viejo, nuevo);
+            return viejo == null ? new cRegistro(0, 0, 0, 0, nuevo._id, true, false, false) : null;
+        }
+
+        public void Eliminar(cLugar lugar)
+        {
+            cAbm.EnUso("SELECT (SELECT COUNT(*) FROM Ocupaciones WHERE idLugar = @p0) + (SELECT COUNT(*) FROM Subconceptos WHERE idUnidadExterna = @p0)",
+                lugar.ID(), "El lugar tiene ocupaciones o subconceptos; no se puede eliminar.");
+            cBaseDatos.Ejecutar("DELETE FROM Lugares WHERE id = @p0", lugar.ID());
+            _lugares.Remove(lugar.ID());
+        }
+        #endregion
+
         #region Carga
         internal static cLugar Traer(int id)
         {

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using CLASES;
@@ -21,6 +22,22 @@ namespace CONTROLADORA
         {
             return Lista("SELECT * FROM Origenes ORDER BY id");
         }
+
+        #region ABM
+        public void Guardar(cOrigen viejo, cOrigen nuevo)
+        {
+            if (nuevo.Descripcion.Trim() == "") throw new Exception("Ingrese el nombre del origen.");
+            nuevo._id = cAbm.Guardar("Origenes", viejo == null ? 0 : viejo.ID(), "descripcion", nuevo.Descripcion);
+            cAbm.EnMemoria(_origenes, nuevo._id, viejo, nuevo);
+        }
+
+        public void Eliminar(cOrigen origen)
+        {
+            cAbm.EnUso("SELECT COUNT(*) FROM Reservas WHERE idOrigen = @p0", origen.ID(), "Hay reservas con este origen; no se puede eliminar.");
+            cBaseDatos.Ejecutar("DELETE FROM Origenes WHERE id = @p0", origen.ID());
+            _origenes.Remove(origen.ID());
+        }
+        #endregion
 
         #region Carga
         internal static cOrigen Traer(int id)

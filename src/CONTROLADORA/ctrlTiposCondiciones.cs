@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
@@ -22,6 +23,22 @@ namespace CONTROLADORA
         {
             return Lista("SELECT * FROM TiposCondiciones ORDER BY id");
         }
+
+        #region ABM
+        public void Guardar(cTipoCondicion viejo, cTipoCondicion nuevo)
+        {
+            if (nuevo.Nombre.Trim() == "") throw new Exception("Ingrese el nombre de la condición.");
+            nuevo._id = cAbm.Guardar("TiposCondiciones", viejo == null ? 0 : viejo.ID(), "nombre, color", nuevo.Nombre, nuevo.oColor().COLOR.ToArgb());
+            cAbm.EnMemoria(_tipos, nuevo._id, viejo, nuevo);
+        }
+
+        public void Eliminar(cTipoCondicion tipo)
+        {
+            cAbm.EnUso("SELECT COUNT(*) FROM Lugares WHERE idTipoCondicion = @p0", tipo.ID(), "Hay unidades en esta condición; cámbiela antes de eliminarla.");
+            cBaseDatos.Ejecutar("DELETE FROM TiposCondiciones WHERE id = @p0", tipo.ID());
+            _tipos.Remove(tipo.ID());
+        }
+        #endregion
 
         #region Carga
         internal static cTipoCondicion Traer(int id)

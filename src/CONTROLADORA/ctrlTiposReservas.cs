@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using CLASES;
@@ -21,6 +22,22 @@ namespace CONTROLADORA
         {
             return Lista("SELECT * FROM TiposReservas ORDER BY id");
         }
+
+        #region ABM
+        public void Guardar(cTipoReserva viejo, cTipoReserva nuevo)
+        {
+            if (nuevo.Nombre.Trim() == "") throw new Exception("Ingrese el nombre del armado.");
+            nuevo._id = cAbm.Guardar("TiposReservas", viejo == null ? 0 : viejo.ID(), "nombre", nuevo.Nombre);
+            cAbm.EnMemoria(_tipos, nuevo._id, viejo, nuevo);
+        }
+
+        public void Eliminar(cTipoReserva tipo)
+        {
+            cAbm.EnUso("SELECT COUNT(*) FROM Lugares WHERE idTipoReserva = @p0", tipo.ID(), "Hay unidades con este armado; cámbielo antes de eliminarlo.");
+            cBaseDatos.Ejecutar("DELETE FROM TiposReservas WHERE id = @p0", tipo.ID());
+            _tipos.Remove(tipo.ID());
+        }
+        #endregion
 
         #region Carga
         internal static cTipoReserva Traer(int id)

@@ -36,6 +36,11 @@ namespace CONTROLADORA
         {
             return ctrlLugares.Lista("WHERE t.unidad AND NOT t.unidadExterna").Cast<cUnidad>().ToList();
         }
+
+        public List<cUnidad> DevolverLista(cTipoLugar tipo)
+        {
+            return ctrlLugares.Lista("WHERE t.id = @p0", tipo.ID()).Cast<cUnidad>().ToList();
+        }
         #endregion
 
         #region Condición

@@ -17,5 +17,10 @@ namespace CONTROLADORA
         {
             return ctrlLugares.Lista("WHERE t.unidadExterna").Cast<cUnidadExterna>().ToList();
         }
+
+        public List<cUnidadExterna> DevolverLista(cTipoLugar tipo)
+        {
+            return ctrlLugares.Lista("WHERE t.id = @p0", tipo.ID()).Cast<cUnidadExterna>().ToList();
+        }
     }
 }
