@@ -225,7 +225,7 @@ namespace ObnoRen.Tests
                 PanelLugar fila = Filas(f).Single(p => p.oLugar.ID() == lugar);
                 Label etiqueta = fila.Controls.OfType<Label>().Single();
                 Menu(f, "cms_opcionesUnidad", etiqueta);
-                Assert.Equal(2, Submenu(f, "tsm_cambiarCondicion").DropDownItems.Count);
+                Assert.Equal(new ctrlTiposCondiciones().DevolverLista().Count - 1, Submenu(f, "tsm_cambiarCondicion").DropDownItems.Count);
                 Elegir(Submenu(f, "tsm_cambiarCondicion"), "Sucia");
                 Elegir(Submenu(f, "tsm_cambiaArmado"), "Triple");
                 Assert.Equal(((cUnidad)fila.oLugar).Condicion.TipoCondicion.oColor().COLOR.ToArgb(), etiqueta.BackColor.ToArgb());
