@@ -58,11 +58,9 @@ namespace ObnoRen
 
         private void ActualizarGrilla(List<cCliente> _lista)
         {
-            // Resets the bindings before swapping the list so the grid drops its rows from the
-            // previous list.
-            bs_objetos.ResetBindings(false);
-            bs_objetos.DataSource = _lista;
-            dgrid_objetos.DataSource = bs_objetos;
+            // Bound to each new list, not through bs_objetos: under Mono a reused binding source
+            // keeps its old position and fails once the list got shorter.
+            dgrid_objetos.DataSource = _lista;
         }
 
         public override void Ver(object o)
@@ -74,8 +72,11 @@ namespace ObnoRen
             txt_tel.Text = oCliente.Telefono();
             txt_cel.Text = oCliente.Celular();
             txt_direccion.Text = oCliente.Direccion();
-            cb_provincias.Text = _ctrlLocalidades.BuscarProvinciaDe(oCliente.oLocalidad()).Nombre;
-            cb_localidades.Text = oCliente.oLocalidad().Nombre;
+            if (oCliente.oLocalidad() != null)
+            {
+                cb_provincias.Text = _ctrlLocalidades.BuscarProvinciaDe(oCliente.oLocalidad()).Nombre;
+                cb_localidades.Text = oCliente.oLocalidad().Nombre;
+            }
             txt_profesion.Text = oCliente.Profesion();
             dtp_nacimiento.Value = oCliente.FechaNac();
         }
@@ -114,10 +115,9 @@ namespace ObnoRen
                 // A blank or non-numeric DNI, or one beyond the int range, throws here and is
                 // shown in the error dialog.
                 var nuevo = new cCliente(Convert.ToInt32(txt_dni.Text), txt_nombre.Text, txt_tel.Text, txt_cel.Text, txt_direccion.Text, txt_mail.Text, localidad, txt_profesion.Text, dtp_nacimiento.Value, "");
-                // Only when editing a row picked from a search is the stored client reloaded by
-                // DNI, so its Patente is carried over to the new object, which is built with an
-                // empty last argument.
-                if (_oCliente != null && _busqueda)
+                // When editing, the stored client is reloaded by DNI so its Patente is carried
+                // over to the new object, which is built with an empty last argument.
+                if (_oCliente != null)
                 {
                     _oCliente = _ctrl.Buscar(_oCliente.DNI);
                     nuevo.Patente(_oCliente.Patente());
@@ -191,7 +191,9 @@ namespace ObnoRen
                    
                     // The file name carries the chosen start date as day-month-year, so exporting
                     // again from the same date overwrites that file.
-                    var sw = new System.IO.StreamWriter(@"C:\\Users\\" + Environment.UserName + "\\Desktop\\Mails-" + fechas.Fecha.Day + "-" + fechas.Fecha.Month + "-" + fechas.Fecha.Year + ".txt");
+                    string escritorio = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
+                    System.IO.Directory.CreateDirectory(escritorio);
+                    var sw = new System.IO.StreamWriter(System.IO.Path.Combine(escritorio, "Mails-" + fechas.Fecha.Day + "-" + fechas.Fecha.Month + "-" + fechas.Fecha.Year + ".txt"));
                     // The upper bound is two years from today, not from the chosen date, so
                     // bookings already made for future dates are included. Each address is written
                     // once. The match is on the exact string, so case or spacing differences count

@@ -64,6 +64,70 @@ namespace CONTROLADORA
             return lista;
         }
 
+        /// <summary>
+        /// Todos los subconceptos, por concepto.
+        /// </summary>
+        public List<cSubconcepto> DevolverListaSubconceptos()
+        {
+            List<cSubconcepto> lista = new List<cSubconcepto>();
+            foreach (DataRow fila in cBaseDatos.Consultar("SELECT s.* FROM Subconceptos s JOIN Conceptos c ON c.id = s.idConcepto ORDER BY c.descripcion, s.descripcion").Rows)
+                lista.Add(CrearSubconcepto(fila));
+            return lista;
+        }
+
+        /// <summary>
+        /// viejo null agrega el subconcepto nuevo; si no, lo guarda en lugar de viejo y copia sus
+        /// datos en viejo. Un concepto sin guardar (ID() 0) se agrega antes, y el que queda sin
+        /// subconceptos se borra; los conceptos tocados recargan su lista de subconceptos.
+        /// </summary>
+        public void GuardarSubconcepto(cSubconcepto viejo, cSubconcepto nuevo)
+        {
+            if (nuevo.Descripcion.Trim() == "") throw new Exception("Ingrese la descripción del subconcepto.");
+            cConcepto concepto = nuevo.oConcepto();
+            if (concepto.Descripcion.Trim() == "") throw new Exception("Ingrese el concepto del subconcepto.");
+            if (concepto.ID() == 0)
+            {
+                concepto._id = cBaseDatos.Insertar("INSERT INTO Conceptos (descripcion) VALUES (@p0)", concepto.Descripcion);
+                _conceptos[concepto._id] = concepto;
+            }
+            object[] valores = { concepto.ID(), nuevo.Descripcion, nuevo.CA, nuevo.DerivacionAUnidad?.ID(), viejo?.ID() };
+            if (viejo == null)
+            {
+                nuevo._id = cBaseDatos.Insertar("INSERT INTO Subconceptos (idConcepto, descripcion, ca, idUnidadExterna) VALUES (@p0, @p1, @p2, @p3)", valores);
+                _subconceptos[nuevo._id] = nuevo;
+            }
+            else
+            {
+                cBaseDatos.Ejecutar("UPDATE Subconceptos SET idConcepto = @p0, descripcion = @p1, ca = @p2, idUnidadExterna = @p3 WHERE id = @p4", valores);
+                cConcepto anterior = viejo.oConcepto();
+                nuevo._id = viejo._id;
+                cBaseDatos.Copiar(nuevo, viejo);
+                Recargar(anterior);
+            }
+            Recargar(concepto);
+        }
+
+        public void EliminarSubconcepto(cSubconcepto subconcepto)
+        {
+            if (Convert.ToInt32(cBaseDatos.Valor("SELECT (SELECT COUNT(*) FROM Operaciones WHERE idSubconcepto = @p0)" +
+                " + (SELECT COUNT(*) FROM Configuracion WHERE idSubconceptoACuenta = @p0 OR idSubconceptoSenia = @p0)", subconcepto.ID())) > 0)
+                throw new Exception("No se puede eliminar " + subconcepto.Descripcion + " porque lo usan operaciones o la configuración.");
+            cBaseDatos.Ejecutar("DELETE FROM Subconceptos WHERE id = @p0", subconcepto.ID());
+            _subconceptos.Remove(subconcepto.ID());
+            Recargar(subconcepto.oConcepto());
+        }
+
+        /// <summary>
+        /// Borra el concepto si quedó sin subconceptos; si no, vuelve a cargar su lista.
+        /// </summary>
+        private static void Recargar(cConcepto concepto)
+        {
+            if (cBaseDatos.Ejecutar("DELETE FROM Conceptos WHERE id = @p0 AND NOT EXISTS (SELECT * FROM Subconceptos WHERE idConcepto = @p0)", concepto.ID()) > 0)
+                _conceptos.Remove(concepto.ID());
+            else
+                Crear(cBaseDatos.Consultar("SELECT * FROM Conceptos WHERE id = @p0", concepto.ID()).Rows[0]);
+        }
+
         internal static cSubconcepto TraerSubconcepto(int id)
         {
             cSubconcepto subconcepto;

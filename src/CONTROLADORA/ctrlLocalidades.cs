@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using CLASES;
@@ -54,6 +55,61 @@ namespace CONTROLADORA
             foreach (DataRow fila in cBaseDatos.Consultar("SELECT * FROM Localidades WHERE idProvincia = @p0 ORDER BY nombre", provincia.ID()).Rows)
                 lista.Add(Crear(fila));
             return lista;
+        }
+
+        /// <summary>
+        /// Todas las localidades, por provincia.
+        /// </summary>
+        public List<cLocalidad> DevolverLista()
+        {
+            List<cLocalidad> lista = new List<cLocalidad>();
+            foreach (DataRow fila in cBaseDatos.Consultar("SELECT l.* FROM Localidades l JOIN Provincias p ON p.id = l.idProvincia ORDER BY p.nombre, l.nombre").Rows)
+                lista.Add(Crear(fila));
+            return lista;
+        }
+
+        /// <summary>
+        /// viejo null agrega la localidad nueva; si no, la guarda en lugar de viejo y copia sus
+        /// datos en viejo. Una provincia sin guardar (ID() 0) se agrega antes, y la que queda sin
+        /// localidades se borra.
+        /// </summary>
+        public void Guardar(cLocalidad viejo, cLocalidad nuevo)
+        {
+            if (nuevo.Nombre.Trim() == "") throw new Exception("Ingrese el nombre de la localidad.");
+            cProvincia provincia = nuevo.oProvincia();
+            if (provincia.Nombre.Trim() == "") throw new Exception("Ingrese la provincia de la localidad.");
+            if (provincia.ID() == 0)
+            {
+                provincia._id = cBaseDatos.Insertar("INSERT INTO Provincias (nombre) VALUES (@p0)", provincia.Nombre);
+                _provincias[provincia._id] = provincia;
+            }
+            if (viejo == null)
+            {
+                nuevo._id = cBaseDatos.Insertar("INSERT INTO Localidades (nombre, idProvincia) VALUES (@p0, @p1)", nuevo.Nombre, provincia.ID());
+                _localidades[nuevo._id] = nuevo;
+                return;
+            }
+            cBaseDatos.Ejecutar("UPDATE Localidades SET nombre = @p0, idProvincia = @p1 WHERE id = @p2", nuevo.Nombre, provincia.ID(), viejo.ID());
+            cProvincia anterior = viejo.oProvincia();
+            nuevo._id = viejo._id;
+            cBaseDatos.Copiar(nuevo, viejo);
+            BorrarSiQuedaVacia(anterior);
+        }
+
+        public void Eliminar(cLocalidad localidad)
+        {
+            if (Convert.ToInt32(cBaseDatos.Valor("SELECT (SELECT COUNT(*) FROM Usuarios WHERE idLocalidad = @p0) + (SELECT COUNT(*) FROM Clientes WHERE idLocalidad = @p0)" +
+                " + (SELECT COUNT(*) FROM Propietarios WHERE idLocalidad = @p0)", localidad.ID())) > 0)
+                throw new Exception("No se puede eliminar " + localidad.Nombre + " porque la usan usuarios, clientes o propietarios.");
+            cBaseDatos.Ejecutar("DELETE FROM Localidades WHERE id = @p0", localidad.ID());
+            _localidades.Remove(localidad.ID());
+            BorrarSiQuedaVacia(localidad.oProvincia());
+        }
+
+        private static void BorrarSiQuedaVacia(cProvincia provincia)
+        {
+            if (cBaseDatos.Ejecutar("DELETE FROM Provincias WHERE id = @p0 AND NOT EXISTS (SELECT * FROM Localidades WHERE idProvincia = @p0)", provincia.ID()) > 0)
+                _provincias.Remove(provincia.ID());
         }
 
         internal static cLocalidad Traer(int id)

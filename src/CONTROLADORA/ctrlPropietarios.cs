@@ -28,6 +28,33 @@ namespace CONTROLADORA
         }
 
         /// <summary>
+        /// viejo null agrega el propietario nuevo; si no, lo guarda en lugar de viejo y copia sus
+        /// datos en viejo, la instancia que comparten cuentas y unidades.
+        /// </summary>
+        public void Guardar(cPropietario viejo, cPropietario nuevo)
+        {
+            if (nuevo.DNI <= 0) throw new Exception("Ingrese el DNI del propietario.");
+            if (viejo == null)
+            {
+                Agregar(nuevo);
+                return;
+            }
+            if (nuevo.Nombre.Trim() == "") throw new Exception("Ingrese el nombre del propietario.");
+            cBaseDatos.Ejecutar("UPDATE Propietarios SET dni = @p0, nombre = @p1, telefono = @p2, celular = @p3, direccion = @p4, mail = @p5, idLocalidad = @p6 WHERE id = @p7",
+                nuevo.DNI, nuevo.Nombre, nuevo.Telefono(), nuevo.Celular(), nuevo.Direccion(), nuevo.Mail(), nuevo.oLocalidad()?.ID(), viejo.ID());
+            nuevo._id = viejo._id;
+            cBaseDatos.Copiar(nuevo, viejo);
+        }
+
+        public void Eliminar(cPropietario propietario)
+        {
+            if (Convert.ToInt32(cBaseDatos.Valor("SELECT (SELECT COUNT(*) FROM Cuentas WHERE idPropietario = @p0) + (SELECT COUNT(*) FROM Lugares WHERE idPropietario = @p0)", propietario.ID())) > 0)
+                throw new Exception("No se puede eliminar a " + propietario.Nombre + " porque tiene cuentas o unidades.");
+            cBaseDatos.Ejecutar("DELETE FROM Propietarios WHERE id = @p0", propietario.ID());
+            _propietarios.Remove(propietario.ID());
+        }
+
+        /// <summary>
         /// Lista de cPropietario.
         /// </summary>
         public IList DevolverLista()
