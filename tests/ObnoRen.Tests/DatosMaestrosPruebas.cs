@@ -481,10 +481,9 @@ namespace ObnoRen.Tests
                     Agregar(f, "cb_articulos", cerveza, "nud_cantidad", 1, "nud_importe", 3.5);
                     Modificar<cVenta>(f, v => v.Cantidad == 2, "nud_cantidad", 3);
                     Eliminar<cVenta>(f, v => v.Cantidad == 1);
-                    Agregar(f, "cb_articulos", null);
                 });
-                Aviso(dialogos, "artículo consumido");
             }
+            Assert.Throws<Exception>(() => articulos.GuardarConsumo(null, new cVenta(ocupacion, null, 1, 1, DateTime.Today)));
             Assert.Equal("3 12,00", string.Join(" ", articulos.DevolverConsumos(estadia).Select(v => v.Cantidad + " " + v.Importe)));
             Assert.Throws<Exception>(() => articulos.Eliminar(cerveza));
             // Each change is a sale record (stay, 0, 0, sale) for the other workstations.

@@ -135,7 +135,7 @@ namespace ObnoRen.Tests
             deAna.Close();
 
             int id = (int)cBaseDatos.Valor("SELECT id FROM Notas WHERE nota = 'Revisar la caldera'");
-            Assert.Equal(1L, cBaseDatos.Valor("SELECT COUNT(*) FROM Registros WHERE venta = @p0 AND agregar = 1 AND reserva = 0 AND operacion = 0", id));
+            Assert.Equal(1L, cBaseDatos.Valor("SELECT COUNT(*) FROM Registros WHERE venta = @p0 AND agregar = 1 AND ocupacion = 0 AND reserva = 0 AND operacion = 0", id));
             cConfiguracion.UsuarioLogueado = beto;
             Assert.Equal("Ana Notas", Assert.Single(Filas(new frm_notas(false)), f => (string)f.Cells[2].Value == "Revisar la caldera").Cells[1].Value);
             Assert.Empty(Filas(new frm_notas(true)));
