@@ -186,6 +186,21 @@ namespace ObnoRen.Tests
             }
         }
 
+        /// <summary>
+        /// Fills an ABM form the wizard shows (in add mode when agregar), saves and, if it is still
+        /// open, closes it; combos keep their first item.
+        /// </summary>
+        private static void Llenar(Form f, bool agregar, params string[] campos)
+        {
+            if (agregar) Clic(f, "btn_agregar");
+            for (int i = 0; i < campos.Length; i += 2)
+                f.Controls.Find(campos[i], true)[0].Text = campos[i + 1];
+            foreach (ComboBox combo in Entorno.Buscar<ComboBox>(f).Where(c => c.DropDownStyle == ComboBoxStyle.DropDownList && c.SelectedIndex < 0 && c.Items.Count > 0))
+                combo.SelectedIndex = 0;
+            Clic(f, "btn_guardar");
+            if (!f.IsDisposed) f.Close();
+        }
+
         private static void Asistente()
         {
             try
@@ -201,13 +216,13 @@ namespace ObnoRen.Tests
                 new ctrlConfiguracion(new cConeccionBD { Modo = "Local", Descripcion = "127.0.0.1", Usuario = "hotel", BaseDeDatos = base_ });
                 using (Dialogos dialogos = new Dialogos(f =>
                 {
-                    // Stand-ins until the user, account and unit forms are merged: each saves the row the form would.
+                    // The wizard's forms, filled as a new user would: the administrator, the account, the first unit.
                     if (f is frm_abmUsuarios)
-                        Entorno.Insertar("INSERT INTO Usuarios (nombre, dni, direccion, mail, clave, idLocalidad, idPermiso, idInterfaz) VALUES ('Admin Asistente', 20111222, 'Colón 1', 'admin@example.com', 'clave', 1, 1, 1)");
+                        Llenar(f, false, "txt_dni", "20111222", "txt_nombre", "Admin Asistente", "txt_direccion", "Colón 1", "txt_mail", "admin@example.com", "txt_clave", "clave");
                     else if (f is frm_abmCuentas)
-                        Entorno.Insertar("INSERT INTO Cuentas (idBanco, numero, idPropietario, propia) VALUES (@p0, '123-4', (SELECT MAX(id) FROM Propietarios), 1)", Entorno.Insertar("INSERT INTO Bancos (nombre) VALUES ('Banco')"));
+                        Llenar(f, true, "cb_bancos", "Banco", "txt_numero", "123-4");
                     else if (f is frm_abmUnidades)
-                        Entorno.Insertar("INSERT INTO Lugares (nombre, idTipoLugar, idTipoCondicion, idTipoReserva) VALUES ('001', 1, 1, 1)");
+                        Llenar(f, true, "txt_nombre", "001");
                     else if (f is frm_configHotel)
                     {
                         f.Controls.Find("txt_nombre", true)[0].Text = hotel;
@@ -221,7 +236,8 @@ namespace ObnoRen.Tests
                         Clic(f, "btn_guardar");
                         return true;
                     }
-                    return false;
+                    else return false;
+                    return true;
                 }))
                 {
                     Menu(new Frm_index(null, null, null, null, null), "ts_login").PerformClick();
@@ -231,7 +247,7 @@ namespace ObnoRen.Tests
                 Assert.Equal("Admin Asistente", cConfiguracion.UsuarioLogueado.Nombre);
                 Assert.Equal("Costanera 1", cConfiguracion.Hotel.Direccion);
                 Assert.Equal(20111222, cBaseDatos.Valor("SELECT dni FROM Propietarios"));
-                Assert.Single(new ctrlCuentas().DevolverLista());
+                Assert.Equal("Banco 123-4 - Admin Asistente", Assert.Single(new ctrlCuentas().DevolverLista()).ToString());
                 Assert.Equal("Creado por el sistema", Assert.Single(new ctrlContratos().DevolverLista()).Descripcion);
                 Assert.Contains("Última reserva: 0", Correo.Cuerpos("Instalación de " + hotel).Single());
 
