@@ -1041,10 +1041,10 @@ namespace ObnoRen
             {
                 this.tsm_cambiarCliente.Visible = false;
                 this.tsm_historialCliente.Visible = false;
-                // For any other label on an open booking, the whole menu is disabled. On a closed
-                // booking it stays as ConfiguracionDeEstado left it.
+                // For any other label on an open booking, the menu follows the occupations right
+                // (as Permisos). On a closed booking it stays as ConfiguracionDeEstado left it.
                 if (!this._obj.Cerrada())
-                    this.cms_modReserva.Enabled = false;
+                    this.cms_modReserva.Enabled = cConfiguracion.UsuarioLogueado.Permiso.Ocupaciones();
             }
         }
 
