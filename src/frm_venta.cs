@@ -13,7 +13,6 @@ namespace ObnoRen
             : base(estadia.Reserva(), estadia)
         {
             Text = "Ventas de " + estadia.Lugar.Nombre + " - Reserva Nro " + estadia.Reserva().ID();
-            Name = "frm_venta";
         }
 
         /// <summary>

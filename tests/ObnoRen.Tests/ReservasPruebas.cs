@@ -349,6 +349,9 @@ namespace ObnoRen.Tests
                     Item(ventana, "tsm_nuevaSenia");
                     cSenia otra = reserva.Pagos().OfType<cSenia>().Single(s => s.Pendiente);
                     Fila(pagos, o => o == otra);
+                    responder = f => f is frm_opeSenia && Operacion(f, "120");
+                    Item(ventana, "tsm_modificarSenia");
+                    Assert.Equal(120m, Valor("SELECT importe FROM Operaciones WHERE id = @p0 AND pendiente", otra.ID()));
                     responder = f => f is frm_confirmacion && Si(f);
                     Item(ventana, "tsm_eliminarSenia");
                     Assert.Equal(0L, Valor("SELECT COUNT(*) FROM Operaciones WHERE id = @p0", otra.ID()));
