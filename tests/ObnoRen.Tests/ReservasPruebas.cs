@@ -421,7 +421,8 @@ namespace ObnoRen.Tests
                     Assert.Equal("Media pensión con almuerzo", C<Label>(ventana, "lbl_mediaPension").Text);
                     responder = f => f is frm_seleccion && Elegir(f, o => o.ToString() == "Teléfono");
                     menu("lbl_origen", "tsm_modReserva");
-                    responder = f => f is frm_seleccion && Elegir(f, o => o.ToString() == "Confirmada");
+                    // The state's legend, if some test gave it one, offers the mail: "Ninguno" sends none.
+                    responder = f => f is frm_seleccion && Elegir(f, o => o.ToString() == "Confirmada" || o.ToString() == "Ninguno");
                     menu("lbl_estado", "tsm_modReserva");
                     Assert.Equal(reserva.Estado.Color.ToArgb(), barra.BackColor.ToArgb());
 

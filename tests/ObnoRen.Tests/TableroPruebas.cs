@@ -178,7 +178,8 @@ namespace ObnoRen.Tests
                 Elegir((ToolStripMenuItem)mostrar.DropDownItems[mostrar.DropDownItems.Count - 1], "G-Twin");
                 Assert.Equal(new ctrlUnidades().DevolverLista().Count, Filas(f).Count);
                 Elegir(mostrar, "Cocheras");
-                Assert.Equal("Vista cochera", Assert.Single(Filas(f)).oLugar.Nombre);
+                Assert.All(Filas(f), p => Assert.Equal("Cocheras", p.oLugar.oTipoLugar().Descripcion));
+                Assert.Contains(Filas(f), p => p.oLugar.Nombre == "Vista cochera");
                 Elegir(mostrar, "Disponibles");
                 Assert.Contains(Filas(f), p => p.oLugar.ID() == matrimonial);
                 Assert.DoesNotContain(Filas(f), p => p.oLugar.ID() == ocupada);
