@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
 using System.Linq;
 
@@ -38,11 +39,22 @@ namespace CLASES
         public List<cOperacion> Operaciones() { return _operaciones; }
 
         /// <summary>
-        /// Operaciones realizadas; las señas pendientes sólo con incluirPendientes.
+        /// Operaciones realizadas, por fecha como al cargarlas; las señas pendientes sólo con incluirPendientes.
         /// </summary>
         public List<cOperacion> OperacionesConcretadas(bool incluirPendientes)
         {
-            return _operaciones.Where(o => incluirPendientes || !(o is cSenia && ((cSenia)o).Pendiente)).ToList();
+            return new Lista(_operaciones.Where(o => incluirPendientes || !(o is cSenia && ((cSenia)o).Pendiente)).OrderBy(o => o.Fecha).ThenBy(o => o.ID()));
+        }
+
+        /// <summary>
+        /// Binds with the columns of cOperacion whatever the type of its first item (Mono takes the
+        /// columns of a list from its first item, so a payment first broke the other rows).
+        /// </summary>
+        internal class Lista : List<cOperacion>, ITypedList
+        {
+            public Lista(IEnumerable<cOperacion> operaciones) : base(operaciones) { }
+            public PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] accesos) { return TypeDescriptor.GetProperties(typeof(cOperacion)); }
+            public string GetListName(PropertyDescriptor[] accesos) { return ""; }
         }
 
         public DataTable OperacionesDelDiaAlteraCaja(DateTime dia)

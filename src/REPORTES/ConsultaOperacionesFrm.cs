@@ -1,14 +1,16 @@
-// Provisional: a compiling class with the members its callers use; its issue completes it.
-using System;
-using System.Collections.Generic;
 using System.Data;
-using System.Windows.Forms;
-using CLASES;
 
 namespace REPORTES
 {
-    public class ConsultaOperacionesFrm : Form
+    /// <summary>
+    /// A list of operations as the queries give it (Fecha, Caja, Num, Concepto, SubConcepto,
+    /// FormaDePago, Ingreso, Importe, Usuario, Comentario).
+    /// </summary>
+    public class ConsultaOperacionesFrm : ReporteFrm
     {
-        public ConsultaOperacionesFrm(DataTable operaciones, string titulo) { }
+        public ConsultaOperacionesFrm(DataTable operaciones, string titulo)
+            : base(titulo, operaciones)
+        {
+        }
     }
 }
