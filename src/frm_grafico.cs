@@ -1,14 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using System.Windows.Forms.DataVisualization.Charting;
 using CLASES;
+using ZedGraph;
 
 namespace ObnoRen
 {
     /// <summary>
-    /// Draws every series of a cGrafico as columns over its dates (days or months); the same
-    /// window serves every chart of the program.
+    /// Draws every series of a cGrafico as bars over its dates (days or months); the same window
+    /// serves every chart of the program. ZedGraph draws it: the chart control of
+    /// System.Windows.Forms.DataVisualization is not implemented under Mono.
     /// </summary>
     public class frm_grafico : Form
     {
@@ -16,41 +17,43 @@ namespace ObnoRen
         {
             InitializeComponent();
             Text = grafico.Titulo;
-            ch_grafico.Titles.Add(grafico.Titulo);
-            ch_grafico.ChartAreas[0].AxisX.LabelStyle.Format = grafico.PorDias ? "dd/MM/yy" : "MM/yyyy";
+            GraphPane panel = zg_grafico.GraphPane;
+            panel.Title.Text = grafico.Titulo;
+            panel.XAxis.Title.Text = "Fecha";
+            panel.YAxis.Title.IsVisible = false;
+            panel.XAxis.Type = AxisType.Date;
+            panel.XAxis.Scale.Format = grafico.PorDias ? "dd/MM/yy" : "MM/yyyy";
+            ColorSymbolRotator colores = new ColorSymbolRotator();
             foreach (KeyValuePair<string, SortedDictionary<DateTime, decimal>> serie in grafico.Series())
             {
-                Series s = ch_grafico.Series.Add(serie.Key);
-                s.XValueType = ChartValueType.Date;
-                s.ToolTip = "#SERIESNAME #VALX{d}: $ #VALY";
+                PointPairList puntos = new PointPairList();
                 foreach (KeyValuePair<DateTime, decimal> punto in serie.Value)
-                    s.Points.AddXY(punto.Key, punto.Value);
+                    puntos.Add(new XDate(punto.Key), (double)punto.Value);
+                panel.AddBar(serie.Key, puntos, colores.NextColor);
             }
+            zg_grafico.AxisChange();
         }
 
         #region Diseñador
-        private Chart ch_grafico;
+        private ZedGraphControl zg_grafico;
 
         private void InitializeComponent()
         {
-            this.ch_grafico = new System.Windows.Forms.DataVisualization.Charting.Chart();
-            ((System.ComponentModel.ISupportInitialize)(this.ch_grafico)).BeginInit();
+            this.zg_grafico = new ZedGraph.ZedGraphControl();
             this.SuspendLayout();
             // 
-            // ch_grafico
+            // zg_grafico
             // 
-            this.ch_grafico.ChartAreas.Add(new System.Windows.Forms.DataVisualization.Charting.ChartArea("Area"));
-            this.ch_grafico.Legends.Add(new System.Windows.Forms.DataVisualization.Charting.Legend("Series"));
-            this.ch_grafico.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.ch_grafico.Name = "ch_grafico";
+            this.zg_grafico.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.zg_grafico.IsShowPointValues = true;
+            this.zg_grafico.Name = "zg_grafico";
             // 
             // frm_grafico
             // 
             this.ClientSize = new System.Drawing.Size(900, 500);
-            this.Controls.Add(this.ch_grafico);
+            this.Controls.Add(this.zg_grafico);
             this.Name = "frm_grafico";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-            ((System.ComponentModel.ISupportInitialize)(this.ch_grafico)).EndInit();
             this.ResumeLayout(false);
         }
         #endregion

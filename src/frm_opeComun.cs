@@ -28,7 +28,6 @@ namespace ObnoRen
         {
             try
             {
-                Guardar = true;
                 cFormaDePago fp = (cFormaDePago)cb_formasDePago.SelectedItem;
                 cContrato cuenta = null;
                 // The account is read only when the payment method uses accounts; otherwise null
@@ -37,6 +36,7 @@ namespace ObnoRen
                     cuenta = (cContrato)cb_contratos.SelectedItem;
                     // Convert.ToDecimal reads the amount with the current culture.
                     _objNuevo = new cOperacion(cConfiguracion.UsuarioLogueado, (cFormaDePago)cb_formasDePago.SelectedItem, (cSubconcepto)cb_subconceptos.SelectedItem, Convert.ToDecimal(txt_importe.Text), txt_comentario.Text, dtp_dia.Value,rb_ingreso.Checked, false, cuenta, (cCaja)cb_cajas.SelectedItem);
+                Guardar = true;
                 this.Close();
             }
             catch (Exception ex) {

@@ -256,8 +256,8 @@ namespace CONTROLADORA
         /// </summary>
         public IList ComprarDuplicas(cCaja caja)
         {
-            return caja.Operaciones().GroupBy(o => new { o.Fecha.Date, o.Importe, o.Subconcepto, o.FormaPago })
-                .Where(g => g.Count() > 1).SelectMany(g => g).ToList();
+            return new cCaja.Lista(caja.Operaciones().GroupBy(o => new { o.Fecha.Date, o.Importe, o.Subconcepto, o.FormaPago })
+                .Where(g => g.Count() > 1).SelectMany(g => g));
         }
 
         public cOperacion BuscarOperacion(int nro)
