@@ -96,7 +96,7 @@ namespace ObnoRen.Tests
             cCaja caja = ctrlCajas.Traer(id);
             cSubconcepto sub = Subconcepto(nombre);
             cContrato contrato = Contrato(nombre);
-            Operacion(caja, sub, 1, 1000, true, mes.AddDays(4), null, Estadia(40000000 + id));
+            Operacion(caja, sub, 1, 1000, true, mes.AddDays(4), null, Estadia(48000000 + id));
             Operacion(caja, sub, 1, 200, false, mes.AddDays(4));
             Operacion(caja, sub, 2, 700, true, mes.AddDays(5), contrato);
             Operacion(caja, sub, 2, 100, false, mes.AddDays(6), contrato);
