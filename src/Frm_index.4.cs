@@ -22,7 +22,7 @@ namespace ObnoRen
 
             List<cEstadiaCompleja> lista;
             // The unit count is read once and used for every day in the range.
-            int unidades = _ctrlUnidades.DevolverListaHotel().Count;
+            int unidades = _ctrlUnidades.DevolverLista().Count;
 
             // The "Hasta" date is exclusive; picking 1 to 5 charts four days, and a "Hasta" not
             // after "Desde" charts nothing.
@@ -35,7 +35,7 @@ namespace ObnoRen
                     // that day.
                     grafico.AgregarDato(estadia.Reserva().Origen, fecha, 1);
                 }
-                // The free count is the hotel units minus the day's occupancies, e.g. 20 units
+                // The free count is all the units minus the day's occupancies, e.g. 20 units
                 // with 14 occupancies charts 6 as "Desocupado".
                 grafico.AgregarDato("Desocupado", fecha, unidades - lista.Count);
             }
@@ -247,7 +247,7 @@ namespace ObnoRen
                 // The decimal conversion avoids integer division, e.g. 14 / 20 = 0.7, which
                 // becomes 70.00 after the round below. With no hotel units the division throws,
                 // and the catch shows the message.
-                decimal porcentaje = Convert.ToDecimal(ocupaciones.Count) / _ctrlUnidades.DevolverListaHotel().Count;
+                decimal porcentaje = Convert.ToDecimal(ocupaciones.Count) / _ctrlUnidades.DevolverLista().Count;
                 porcentaje = Math.Round(porcentaje * 100, 2);
 
                 string mensaje = "Porcentaje Ocupado: " + porcentaje + "% " +

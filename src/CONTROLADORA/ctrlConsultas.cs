@@ -16,6 +16,11 @@ namespace CONTROLADORA
             "JOIN FormasDePago f ON f.id = o.idFormaDePago JOIN Usuarios u ON u.id = o.idUsuario LEFT JOIN Ocupaciones oc ON oc.id = o.idOcupacion " +
             "WHERE NOT (o.senia AND o.pendiente) AND ";
         private const string _entreFechas = " AND o.fecha >= @p1 AND o.fecha < @p2";
+        // Lo que debe la reserva r (estadías y ventas) y lo que pagó (sin señas pendientes).
+        private const string _importeReserva = "(SELECT IFNULL(SUM(e.importe), 0) FROM Ocupaciones e WHERE e.idReserva = r.id) + " +
+            "(SELECT IFNULL(SUM(v.importe), 0) FROM Ventas v JOIN Ocupaciones e ON e.id = v.idOcupacion WHERE e.idReserva = r.id)";
+        private const string _pagadoReserva = "(SELECT IFNULL(SUM(IF(p.esIngreso, p.importe, -p.importe)), 0) FROM Operaciones p JOIN Ocupaciones e ON e.id = p.idOcupacion " +
+            "WHERE e.idReserva = r.id AND NOT (p.senia AND p.pendiente))";
         #endregion
 
         public ctrlConsultas()
@@ -36,11 +41,7 @@ namespace CONTROLADORA
         public DataTable ReservasDeudas()
         {
             DataTable tabla = Tabla("Reserva", typeof(int), "Cliente", typeof(string), "Desde", typeof(DateTime), "Hasta", typeof(DateTime), "Saldo", typeof(decimal));
-            return Llenar(tabla, "SELECT r.id, cl.nombre, r.desde, r.hasta, " +
-                "(SELECT IFNULL(SUM(e.importe), 0) FROM Ocupaciones e WHERE e.idReserva = r.id) + " +
-                "(SELECT IFNULL(SUM(v.importe), 0) FROM Ventas v JOIN Ocupaciones e ON e.id = v.idOcupacion WHERE e.idReserva = r.id) - " +
-                "(SELECT IFNULL(SUM(IF(p.esIngreso, p.importe, -p.importe)), 0) FROM Operaciones p JOIN Ocupaciones e ON e.id = p.idOcupacion " +
-                "WHERE e.idReserva = r.id AND NOT (p.senia AND p.pendiente)) AS saldo " +
+            return Llenar(tabla, "SELECT r.id, cl.nombre, r.desde, r.hasta, " + _importeReserva + " - " + _pagadoReserva + " AS saldo " +
                 "FROM Reservas r JOIN Clientes cl ON cl.dni = r.dniCliente JOIN Estados es ON es.id = r.idEstado " +
                 "WHERE es.cancelada = 0 HAVING saldo > 0 ORDER BY r.desde, r.id");
         }
@@ -118,6 +119,92 @@ namespace CONTROLADORA
                 "JOIN Estados es ON es.id = r.idEstado WHERE e.idLugar = @p0 AND e.desde <= @p2 AND e.hasta > @p1 AND es.cancelada = 0 ORDER BY e.desde, e.id",
                 unidad.ID(), desde.Date, hasta.Date);
         }
+
+        #region Clientes e inmobiliaria
+        /// <summary>
+        /// Un renglón por cliente con reservas no canceladas que ocupan algún día de [desde, hasta]:
+        /// cuántas, sus noches, lo que deben (estadías y ventas), lo pagado y el saldo.
+        /// </summary>
+        public DataTable Clientes(DateTime desde, DateTime hasta)
+        {
+            DataTable tabla = Tabla("DNI", typeof(int), "Cliente", typeof(string), "Localidad", typeof(string), "Mail", typeof(string), "Telefono", typeof(string),
+                "Reservas", typeof(int), "Noches", typeof(int), "Importe", typeof(decimal), "Pagado", typeof(decimal), "Saldo", typeof(decimal));
+            return Llenar(tabla, "SELECT dni, nombre, localidad, mail, telefono, COUNT(*), SUM(noches), SUM(importe), SUM(pagado), SUM(importe - pagado) " +
+                "FROM (SELECT c.dni, c.nombre, IFNULL(l.nombre, '') AS localidad, IFNULL(c.mail, '') AS mail, IFNULL(c.telefono, '') AS telefono, DATEDIFF(r.hasta, r.desde) AS noches, " +
+                _importeReserva + " AS importe, " + _pagadoReserva + " AS pagado " +
+                "FROM Reservas r JOIN Clientes c ON c.dni = r.dniCliente LEFT JOIN Localidades l ON l.id = c.idLocalidad JOIN Estados es ON es.id = r.idEstado " +
+                "WHERE es.cancelada = 0 AND r.desde < @p1 AND r.hasta > @p0) x GROUP BY dni, nombre, localidad, mail, telefono ORDER BY nombre",
+                desde.Date, hasta.Date.AddDays(1));
+        }
+
+        /// <summary>
+        /// Un renglón por unidad de terceros en [desde, hasta], con las mismas cuentas que la
+        /// consulta de la unidad: Facturado como FacturacionUnidad, Operaciones (ingresos menos
+        /// egresos) como OperacionesUnidad, y las noches ocupadas dentro del rango.
+        /// </summary>
+        public DataTable EstadoInmobiliario(DateTime desde, DateTime hasta)
+        {
+            DataTable tabla = Tabla("Unidad", typeof(string), "Descripcion", typeof(string), "Propietario", typeof(string), "Estadias", typeof(int), "Noches", typeof(int),
+                "Facturado", typeof(decimal), "Operaciones", typeof(decimal), "Total", typeof(decimal));
+            return Llenar(tabla, "SELECT nombre, descripcion, propietario, estadias, noches, facturado, operaciones, facturado + operaciones FROM (" +
+                "SELECT l.nombre, IFNULL(l.descripcion, '') AS descripcion, IFNULL(p.nombre, '') AS propietario, COUNT(e.id) AS estadias, " +
+                "IFNULL(SUM(DATEDIFF(LEAST(e.hasta, @p2), GREATEST(e.desde, @p0))), 0) AS noches, IFNULL(SUM(e.importe), 0) AS facturado, " +
+                "(SELECT IFNULL(SUM(IF(o.esIngreso, o.importe, -o.importe)), 0) FROM Operaciones o JOIN Subconceptos s ON s.id = o.idSubconcepto " +
+                "WHERE s.idUnidadExterna = l.id AND NOT (o.senia AND o.pendiente) AND o.fecha >= @p0 AND o.fecha < @p2) AS operaciones " +
+                "FROM Lugares l JOIN TiposLugares t ON t.id = l.idTipoLugar LEFT JOIN Propietarios p ON p.id = l.idPropietario " +
+                "LEFT JOIN (Ocupaciones e JOIN Reservas r ON r.id = e.idReserva JOIN Estados es ON es.id = r.idEstado AND es.cancelada = 0) " +
+                "ON e.idLugar = l.id AND e.desde <= @p1 AND e.hasta > @p0 WHERE t.unidadExterna GROUP BY l.id ORDER BY l.nombre) x",
+                desde.Date, hasta.Date, hasta.Date.AddDays(1));
+        }
+        #endregion
+
+        #region Estadisticas
+        /// <summary>
+        /// Noches de unidades ocupadas en [desde, hasta): las mismas estadías que
+        /// ctrlReservas.OcupacionesDelDia cuenta día por día.
+        /// </summary>
+        private static int NochesOcupadas(DateTime desde, DateTime hasta)
+        {
+            return Convert.ToInt32(cBaseDatos.Valor("SELECT IFNULL(SUM(DATEDIFF(LEAST(o.hasta, @p1), GREATEST(o.desde, @p0))), 0) FROM Ocupaciones o " +
+                "JOIN Reservas r ON r.id = o.idReserva JOIN Estados e ON e.id = r.idEstado WHERE o.compleja = 1 AND o.desde < @p1 AND o.hasta > @p0 AND e.cancelada = 0", desde, hasta));
+        }
+
+        /// <summary>
+        /// Mes por mes de [desde, hasta], las noches ocupadas y su porcentaje sobre las noches de
+        /// todas las unidades, junto a las del mismo período un año antes.
+        /// </summary>
+        public DataTable ComparacionAnual(DateTime desde, DateTime hasta)
+        {
+            DataTable tabla = Tabla("Mes", typeof(DateTime), "Noches", typeof(int), "Porcentaje", typeof(decimal),
+                "NochesAnterior", typeof(int), "PorcentajeAnterior", typeof(decimal), "Diferencia", typeof(int));
+            int unidades = new ctrlUnidades().DevolverLista().Count;
+            DateTime fin = hasta.Date.AddDays(1);
+            for (DateTime mes = desde.Date; mes < fin; mes = new DateTime(mes.Year, mes.Month, 1).AddMonths(1))
+            {
+                DateTime hastaMes = new DateTime(mes.Year, mes.Month, 1).AddMonths(1);
+                if (hastaMes > fin) hastaMes = fin;
+                int noches = NochesOcupadas(mes, hastaMes), anterior = NochesOcupadas(mes.AddYears(-1), hastaMes.AddYears(-1));
+                tabla.Rows.Add(mes, noches, Porcentaje(noches, unidades, mes, hastaMes), anterior, Porcentaje(anterior, unidades, mes.AddYears(-1), hastaMes.AddYears(-1)), noches - anterior);
+            }
+            return tabla;
+        }
+
+        private static decimal Porcentaje(int noches, int unidades, DateTime desde, DateTime hasta)
+        {
+            return Math.Round(100m * noches / (unidades * (hasta - desde).Days), 2);
+        }
+
+        /// <summary>
+        /// Sólo una sentencia SELECT, escrita por el usuario.
+        /// </summary>
+        public DataTable Consulta(string sql)
+        {
+            sql = sql.Trim().TrimEnd(';');
+            if (!sql.StartsWith("SELECT", StringComparison.OrdinalIgnoreCase) || sql.Contains(";"))
+                throw new Exception("Escriba una sola consulta SELECT.");
+            return cBaseDatos.Consultar(sql);
+        }
+        #endregion
 
         #region Tablas
         /// <summary>

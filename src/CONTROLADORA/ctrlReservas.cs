@@ -241,6 +241,26 @@ namespace CONTROLADORA
         {
             return Convert.ToInt32(cBaseDatos.Valor("SELECT COALESCE(SUM(o.pax), 0) FROM Ocupaciones o JOIN Reservas r ON r.id = o.idReserva JOIN Estados e ON e.id = r.idEstado WHERE o.compleja = 1 AND o.hasta = @p0 AND e.cancelada = 0", dia.Date));
         }
+
+        /// <summary>
+        /// Un renglón por día de [desde, hasta) sobre todas las unidades: ocupadas, libres,
+        /// porcentaje, llegadas, salidas, reservas, pax y ADR, como los cuenta el estado actual.
+        /// </summary>
+        public DataTable OcupacionDiaria(DateTime desde, DateTime hasta)
+        {
+            DataTable tabla = ctrlConsultas.Tabla("Fecha", typeof(DateTime), "Ocupadas", typeof(int), "Libres", typeof(int), "Porcentaje", typeof(decimal), "Llegadas", typeof(int),
+                "Salidas", typeof(int), "Reservas", typeof(int), "Pax", typeof(int), "ADR", typeof(decimal));
+            int unidades = new ctrlUnidades().DevolverLista().Count;
+            List<cEstadiaCompleja> anterior = OcupacionesDelDia(desde.Date.AddDays(-1));
+            for (DateTime dia = desde.Date; dia < hasta.Date; dia = dia.AddDays(1))
+            {
+                List<cEstadiaCompleja> lista = OcupacionesDelDia(dia);
+                tabla.Rows.Add(dia, lista.Count, unidades - lista.Count, Math.Round(100m * lista.Count / unidades, 2), lista.Count(e => e.Desde == dia),
+                    anterior.Count(e => e.Hasta == dia), lista.Select(e => e.Reserva()).Distinct().Count(), lista.Sum(e => e.Pax), CalcularADRDiario(lista));
+                anterior = lista;
+            }
+            return tabla;
+        }
         #endregion
 
         #region Estado y seña

@@ -1,14 +1,16 @@
-// Provisional: a compiling class with the members its callers use; its issue completes it.
 using System;
-using System.Collections.Generic;
-using System.Data;
-using System.Windows.Forms;
-using CLASES;
+using CONTROLADORA;
 
 namespace REPORTES
 {
-    public class ForecastFrm : Form
+    /// <summary>
+    /// Occupancy forecast, one row per day from desde up to the day before hasta.
+    /// </summary>
+    public class ForecastFrm : ReporteFrm
     {
-        public ForecastFrm(DateTime desde, DateTime hasta) { }
+        public ForecastFrm(DateTime desde, DateTime hasta)
+            : base("Forecast del " + desde.ToShortDateString() + " al " + hasta.AddDays(-1).ToShortDateString(), new ctrlReservas().OcupacionDiaria(desde, hasta))
+        {
+        }
     }
 }
