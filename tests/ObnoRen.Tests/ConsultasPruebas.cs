@@ -22,17 +22,17 @@ namespace ObnoRen.Tests
         private static readonly DateTime M = new DateTime(2033, 3, 1);
         private static bool _datos;
         private static int _hab1, _hab2, _depto, _r3, _usuario, _nro;
-        // What the program hands to the chart and to the operations report (another issue's windows).
+        // What the program hands to the chart and to the operations report (windows of another issue).
         private static readonly List<object> _vistos = new List<object>();
 
         public ConsultasPruebas()
         {
             Entorno.Preparar();
             if (_datos) return;
-            _datos = true;
-            HarmonyMethod ver = new HarmonyMethod(typeof(ConsultasPruebas).GetMethod(nameof(Ver), BindingFlags.Static | BindingFlags.NonPublic));
-            new Harmony("ConsultasPruebas").Patch(typeof(frm_grafico).GetConstructors()[0], ver);
-            new Harmony("ConsultasPruebas").Patch(typeof(REPORTES.ConsultaOperacionesFrm).GetConstructors()[0], ver);
+            // Every chart's data as it is built, and the table handed to the operations report.
+            Harmony h = new Harmony("ConsultasPruebas");
+            h.Patch(typeof(cGrafico).GetConstructors()[0], postfix: new HarmonyMethod(typeof(ConsultasPruebas).GetMethod(nameof(VerGrafico), BindingFlags.Static | BindingFlags.NonPublic)));
+            h.Patch(typeof(REPORTES.ConsultaOperacionesFrm).GetConstructors()[0], new HarmonyMethod(typeof(ConsultasPruebas).GetMethod(nameof(VerTabla), BindingFlags.Static | BindingFlags.NonPublic)));
 
             _usuario = Sql("INSERT INTO Usuarios (nombre, dni, clave, idPermiso, idInterfaz) VALUES ('Usuario Consultas', 9, 'x', 1, 1)");
             int dueno = Sql("INSERT INTO Propietarios (dni, nombre) VALUES (9009, 'Dueño Consultas')");
@@ -60,6 +60,7 @@ namespace ObnoRen.Tests
             Operacion(caja1, alquiler, 1, 30, true, 6, null, null);
             Operacion(caja1, 3, 3, 500, true, 3, contrato, Estadia(_r3));
             Operacion(caja1, 3, 1, 400, true, 0, null, Estadia(r1));
+            _datos = true;
         }
 
         [Fact]
@@ -249,13 +250,19 @@ namespace ObnoRen.Tests
             // The window runs its dialog on the statistics thread: it is driven there.
             f.Invoke(new Action(() =>
             {
-                Fechas(f, M, M.AddDays(9));
-                Click(f, "btn_buscar");
-                t = Grilla(f);
-                total = C<Label>(f, "lbl_total").Text;
-                Click(f, "btn_grafico");
-                foreach (Form otra in Application.OpenForms.OfType<frm_grafico>().ToList()) otra.Close();
-                f.Close();
+                try
+                {
+                    Fechas(f, M, M.AddDays(9));
+                    Click(f, "btn_buscar");
+                    t = Grilla(f);
+                    total = C<Label>(f, "lbl_total").Text;
+                    Click(f, "btn_grafico");
+                }
+                finally
+                {
+                    foreach (Form otra in Application.OpenForms.OfType<frm_grafico>().ToList()) otra.Close();
+                    f.Close();
+                }
             }));
             int unidades = Unidades();
             Assert.Equal(new[] { 1, 2, 3, 3, 2, 1, 1, 1, 1, 0 }, Columna(t, "Ocupadas"));
@@ -346,7 +353,8 @@ namespace ObnoRen.Tests
         }
 
         #region Ayudantes
-        private static void Ver(object[] __args) => _vistos.Add(__args[0]);
+        private static void VerGrafico(cGrafico __instance) => _vistos.Add(__instance);
+        private static void VerTabla(object[] __args) => _vistos.Add(__args[0]);
         private static cGrafico Grafico() => _vistos.OfType<cGrafico>().Last();
 
         private static int Sql(string sql, params object[] valores) => Entorno.Insertar(sql, valores);
