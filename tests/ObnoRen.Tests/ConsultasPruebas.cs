@@ -8,7 +8,8 @@ using System.Windows.Forms;
 using CLASES;
 using CONTROLADORA;
 using CONTROLES;
-using HarmonyLib;
+using ZedGraphControl = ZedGraph.ZedGraphControl;
+using XDate = ZedGraph.XDate;
 using Xunit;
 
 namespace ObnoRen.Tests
@@ -22,18 +23,11 @@ namespace ObnoRen.Tests
         private static readonly DateTime M = new DateTime(2033, 3, 1);
         private static bool _datos;
         private static int _hab1, _hab2, _depto, _r3, _usuario, _nro;
-        // What the program hands to the chart and to the operations report (windows of another issue).
-        private static readonly List<object> _vistos = new List<object>();
 
         public ConsultasPruebas()
         {
             Entorno.Preparar();
             if (_datos) return;
-            // Every chart's data as it is built, and the table handed to the operations report.
-            Harmony h = new Harmony("ConsultasPruebas");
-            h.Patch(typeof(cGrafico).GetConstructors()[0], postfix: new HarmonyMethod(typeof(ConsultasPruebas).GetMethod(nameof(VerGrafico), BindingFlags.Static | BindingFlags.NonPublic)));
-            h.Patch(typeof(REPORTES.ConsultaOperacionesFrm).GetConstructors()[0], new HarmonyMethod(typeof(ConsultasPruebas).GetMethod(nameof(VerTabla), BindingFlags.Static | BindingFlags.NonPublic)));
-
             _usuario = Sql("INSERT INTO Usuarios (nombre, dni, clave, idPermiso, idInterfaz) VALUES ('Usuario Consultas', 9, 'x', 1, 1)");
             int dueno = Sql("INSERT INTO Propietarios (dni, nombre) VALUES (9009, 'Dueño Consultas')");
             int cuenta = Sql("INSERT INTO Cuentas (idBanco, numero, sucursal, idPropietario, propia) VALUES (@p0, '99-1', '', @p1, 0)", Sql("INSERT INTO Bancos (nombre) VALUES ('Banco Consultas')"), dueno);
@@ -139,7 +133,7 @@ namespace ObnoRen.Tests
                 DataRow saldo = Fila(reportes.Last(), "Contrato", "Contrato C1");
                 Assert.Equal(new object[] { 500m, 50m, 450m }, new[] { saldo["Ingresos"], saldo["Egresos"], saldo["Saldo"] });
                 Click(f, "btn_imprimirDepositos");
-                Assert.Equal(500m, Assert.Single(_vistos.OfType<DataTable>().Last().Rows.Cast<DataRow>())["Importe"]);
+                Assert.Equal(500m, Assert.Single(reportes.Last().Rows.Cast<DataRow>())["Importe"]);
                 Click(f, "btn_grafico");
                 Assert.Equal(500m, Punto("Pago total", 3));
                 Assert.Equal(50m, Punto("Sub B", 2));
@@ -162,7 +156,7 @@ namespace ObnoRen.Tests
                 Assert.Equal(" Total $ 730,00", C<Label>(f, "lbl_total").Text);
 
                 Click(f, "btn_reporte");
-                DataTable reporte = _vistos.OfType<DataTable>().Last();
+                DataTable reporte = Operaciones();
                 Assert.Equal(3, reporte.Rows.Count);
                 DataRow facturado = Fila(reporte, "Concepto", "Facturacion");
                 Assert.Equal(new object[] { _r3, 800m, M.AddDays(5) }, new[] { facturado["Num"], facturado["Importe"], facturado["Fecha"] });
@@ -247,6 +241,7 @@ namespace ObnoRen.Tests
             }
             DataTable t = null;
             string total = null;
+            Dictionary<string, SortedDictionary<DateTime, decimal>> grafico = null;
             // The window runs its dialog on the statistics thread: it is driven there.
             f.Invoke(new Action(() =>
             {
@@ -257,6 +252,7 @@ namespace ObnoRen.Tests
                     t = Grilla(f);
                     total = C<Label>(f, "lbl_total").Text;
                     Click(f, "btn_grafico");
+                    grafico = Grafico();
                 }
                 finally
                 {
@@ -269,8 +265,8 @@ namespace ObnoRen.Tests
             Assert.Equal(new[] { 0, 0, 0, 0, 1, 1, 0, 0, 0, 1 }, Columna(t, "Salidas"));
             Assert.Equal(new object[] { 3, unidades - 3, Math.Round(300m / unidades, 2), 1, 0, 3, 9, 166.67m }, Fila(t, "Fecha", M.AddDays(2)).ItemArray.Skip(1));
             Assert.Equal("Noches ocupadas: 15   Pax: 45", total);
-            Assert.Equal(1m, Punto("Salidas", 9));
-            Assert.Equal(3m, Punto("Ocupadas", 3));
+            Assert.Equal(1m, grafico["Salidas"][M.AddDays(9)]);
+            Assert.Equal(3m, grafico["Ocupadas"][M.AddDays(3)]);
         }
 
         [Fact]
@@ -280,12 +276,12 @@ namespace ObnoRen.Tests
             typeof(Frm_index).GetField("_estadoGrilla", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(p, new cEstadoGrillaOcupaciones(M));
             using (new Dialogos(Elegir(M, M.AddDays(10))))
                 Menu(p, "tsm_estadisticaOcupacional_Click");
-            Assert.Equal(new[] { 4m, 7m, 4m }, new[] { "Directo", "Teléfono", "Página web" }.Select(o => Grafico().Series()[o].Values.Sum()));
+            Assert.Equal(new[] { 4m, 7m, 4m }, new[] { "Directo", "Teléfono", "Página web" }.Select(o => Grafico()[o].Values.Sum()));
             // Free units count the third-party one as the stays do.
             Assert.Equal(Unidades() - 3, Punto("Desocupado", 2));
             using (new Dialogos(Elegir(M, M.AddDays(10))))
                 Menu(p, "tsm_estadisticaTurisitica_Click");
-            Assert.Equal(45m, Grafico().Series()["PAX"].Values.Sum());
+            Assert.Equal(45m, Grafico()["PAX"].Values.Sum());
             Assert.Equal(9m, Punto("PAX", 2));
             CerrarTodo();
         }
@@ -353,9 +349,16 @@ namespace ObnoRen.Tests
         }
 
         #region Ayudantes
-        private static void VerGrafico(cGrafico __instance) => _vistos.Add(__instance);
-        private static void VerTabla(object[] __args) => _vistos.Add(__args[0]);
-        private static cGrafico Grafico() => _vistos.OfType<cGrafico>().Last();
+        // The series of the last chart window, read back from its curves.
+        private static Dictionary<string, SortedDictionary<DateTime, decimal>> Grafico()
+        {
+            ZedGraphControl grafico = (ZedGraphControl)Application.OpenForms.OfType<frm_grafico>().Last().Controls[0];
+            return grafico.GraphPane.CurveList.ToDictionary(c => c.Label.Text, c => new SortedDictionary<DateTime, decimal>(
+                Enumerable.Range(0, c.Points.Count).ToDictionary(i => XDate.XLDateToDateTime(c.Points[i].X), i => (decimal)c.Points[i].Y)));
+        }
+
+        // The table the last operations report shows.
+        private static DataTable Operaciones() => (DataTable)Entorno.Buscar<DataGridView>(Application.OpenForms.OfType<REPORTES.ConsultaOperacionesFrm>().Last())[0].DataSource;
 
         private static int Sql(string sql, params object[] valores) => Entorno.Insertar(sql, valores);
         private static int Estadia(int reserva) => (int)cBaseDatos.Valor("SELECT MIN(id) FROM Ocupaciones WHERE idReserva = @p0", reserva);
@@ -407,7 +410,7 @@ namespace ObnoRen.Tests
         private static object[] Valores(DataRow r) => new[] { r["Reservas"], r["Noches"], r["Importe"], r["Pagado"], r["Saldo"] };
         private static DataTable Reporte(Form r) => (DataTable)Entorno.Buscar<DataGridView>(r)[0].DataSource;
         private static int Unidades() => Convert.ToInt32(cBaseDatos.Valor("SELECT COUNT(*) FROM Lugares l JOIN TiposLugares t ON t.id = l.idTipoLugar WHERE t.unidad OR t.unidadExterna"));
-        private static decimal Punto(string serie, int dia) => Grafico().Series()[serie][M.AddDays(dia)];
+        private static decimal Punto(string serie, int dia) => Grafico()[serie][M.AddDays(dia)];
         private static IEnumerable<int> Columna(DataTable t, string columna) => t.Rows.Cast<DataRow>().Select(r => (int)r[columna]);
 
         private static void CerrarTodo()
