@@ -447,11 +447,11 @@ namespace ObnoRen.Tests
             {
                 Abrir(frm_abmArticulos.AbrirForm(), f =>
                 {
-                    Agregar(f, "txt_descripcion", "A4 Agua", "nud_precio", 2.5);
-                    Agregar(f, "txt_descripcion", "A4 Soda", "nud_precio", 3);
+                    Agregar(f, "txt_nombre", "A4 Agua", "nud_precio", 2.5);
+                    Agregar(f, "txt_nombre", "A4 Soda", "nud_precio", 3);
                     Modificar<cArticulo>(f, a => a.Descripcion == "A4 Soda", "nud_precio", 3.75);
                     Eliminar<cArticulo>(f, a => a.Descripcion == "A4 Agua");
-                    Agregar(f, "txt_descripcion", "", "nud_precio", 1);
+                    Agregar(f, "txt_nombre", "", "nud_precio", 1);
                 });
                 Aviso(dialogos, "descripción del artículo");
             }
