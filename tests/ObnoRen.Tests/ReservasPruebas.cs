@@ -178,32 +178,45 @@ namespace ObnoRen.Tests
         public void NuevaReservaConDosUnidadesYSeniaQuedaEnLaBaseLaGrillaYSuVentana()
         {
             int a = Lugar("Paso 101"), b = Lugar("Paso 102");
-            using (Dialogos dialogos = new Dialogos())
-                ConTablero(principal =>
-                {
-                    Clic(principal, "btn_nuevaReserva");
-                    frm_paso1reserva paso1 = Abierto<frm_paso1reserva>();
-                    Poner(paso1, "txt_dni", "40100200", "txt_nombre", "Ana Paso", "dtp_hasta", Dia(13), "dtp_desde", Dia(10));
-                    Poner(paso1, "cb_lugares", a, "txt_importe", "300");
-                    Clic(paso1, "btn_agregarUnidad");
-                    Poner(paso1, "cb_lugares", b, "nud_pax", 3, "txt_importe", "450,50");
-                    Clic(paso1, "btn_agregarUnidad");
-                    Clic(paso1, "btn_guardar");
-                    frm_paso3operacion paso3 = Abierto<frm_paso3operacion>();
-                    Eventos();
-                    Poner(paso3, "txt_importe", "200");
-                    Clic(paso3, "btn_guardar");
+            // The first state's legend makes the confirmation mail; removed after the test.
+            int leyenda = Entorno.Insertar("INSERT INTO Leyendas (titulo, descripcion, idEstado, idFormaDePago, predefinido) VALUES ('Confirmación Paso', 'Gracias #DatosReserva', 1, 1, 1)");
+            Correo.Iniciar();
+            int id = 0;
+            try
+            {
+                using (Dialogos dialogos = new Dialogos())
+                    ConTablero(principal =>
+                    {
+                        Clic(principal, "btn_nuevaReserva");
+                        frm_paso1reserva paso1 = Abierto<frm_paso1reserva>();
+                        Poner(paso1, "txt_dni", "40100200", "txt_nombre", "Ana Paso", "txt_mail", "ana.paso@example.com", "dtp_hasta", Dia(13), "dtp_desde", Dia(10));
+                        Poner(paso1, "cb_lugares", a, "txt_importe", "300");
+                        Clic(paso1, "btn_agregarUnidad");
+                        Poner(paso1, "cb_lugares", b, "nud_pax", 3, "txt_importe", "450,50");
+                        Clic(paso1, "btn_agregarUnidad");
+                        Clic(paso1, "btn_guardar");
+                        frm_paso3operacion paso3 = Abierto<frm_paso3operacion>();
+                        Eventos();
+                        Poner(paso3, "txt_importe", "200");
+                        Clic(paso3, "btn_guardar");
 
-                    Assert.Empty(dialogos.Vistos.Where(d => !d.StartsWith("Periodo")));
-                    int id = Convert.ToInt32(Valor("SELECT id FROM Reservas WHERE dniCliente = 40100200"));
-                    Assert.Equal("Ana Paso", Valor("SELECT nombre FROM Clientes WHERE dni = 40100200"));
-                    Assert.Equal(750.5m, Valor("SELECT SUM(importe) FROM Ocupaciones WHERE idReserva = @p0 AND desde = @p1 AND hasta = @p2", id, Dia(10), Dia(13)));
-                    Assert.Equal(200m, Valor("SELECT o.importe FROM Operaciones o JOIN Ocupaciones c ON c.id = o.idOcupacion WHERE c.idReserva = @p0 AND o.senia AND o.pendiente", id));
-                    cReserva reserva = new ctrlReservas().DevolverReservaPorID(id);
-                    Assert.Equal(new[] { a, b }, reserva.Estadias().Select(e => Barra(principal, e).Ocupacion.Lugar.ID()).OrderBy(x => x));
-                    frm_reserva ventana = Ventana(reserva);
-                    Assert.Equal(new[] { "750,50", "0", "0", "0", "750,50" }, Totales(ventana));
-                });
+                        Assert.Empty(dialogos.Vistos.Where(d => !d.StartsWith("Periodo")));
+                        id = Convert.ToInt32(Valor("SELECT id FROM Reservas WHERE dniCliente = 40100200"));
+                        Assert.Equal("Ana Paso", Valor("SELECT nombre FROM Clientes WHERE dni = 40100200"));
+                        Assert.Equal(750.5m, Valor("SELECT SUM(importe) FROM Ocupaciones WHERE idReserva = @p0 AND desde = @p1 AND hasta = @p2", id, Dia(10), Dia(13)));
+                        Assert.Equal(200m, Valor("SELECT o.importe FROM Operaciones o JOIN Ocupaciones c ON c.id = o.idOcupacion WHERE c.idReserva = @p0 AND o.senia AND o.pendiente", id));
+                        cReserva reserva = new ctrlReservas().DevolverReservaPorID(id);
+                        Assert.Equal(new[] { a, b }, reserva.Estadias().Select(e => Barra(principal, e).Ocupacion.Lugar.ID()).OrderBy(x => x));
+                        frm_reserva ventana = Ventana(reserva);
+                        Assert.Equal(new[] { "750,50", "0", "0", "0", "750,50" }, Totales(ventana));
+                    });
+            }
+            finally
+            {
+                cBaseDatos.Ejecutar("DELETE FROM Leyendas WHERE id = @p0", leyenda);
+            }
+            // From the logged user's account, with the reservation's data.
+            Assert.Contains("Ana Paso", Assert.Single(Correo.Cuerpos("Confirmación Paso - Reserva " + id)));
         }
 
         [Fact]
