@@ -43,8 +43,8 @@ namespace ObnoRen
         #region Privados
         private void ActualizarGrilla()
         {
-            bs_objetos.DataSource = _ctrl.DevolverLista(_reserva, _estadia);
-            dgrid_objetos.DataSource = bs_objetos;
+            // Not through bs_objetos: under Mono a reused source keeps a stale position.
+            dgrid_objetos.DataSource = _ctrl.DevolverLista(_reserva, _estadia);
         }
 
         public override void Ver(object o)

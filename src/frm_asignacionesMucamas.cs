@@ -24,8 +24,8 @@ namespace ObnoRen
 
         private void ActualizarGrilla()
         {
-            bs_objetos.DataSource = _ctrl.DevolverLista().Where(m => m.Nombre.IndexOf(txt_buscar.Text, StringComparison.CurrentCultureIgnoreCase) >= 0).ToList();
-            dgrid_objetos.DataSource = bs_objetos;
+            // Not through bs_objetos: under Mono a reused source keeps a stale position.
+            dgrid_objetos.DataSource = _ctrl.DevolverLista().Where(m => m.Nombre.IndexOf(txt_buscar.Text, StringComparison.CurrentCultureIgnoreCase) >= 0).ToList();
         }
 
         public override void Ver(object o)

@@ -191,14 +191,13 @@ namespace ObnoRen
                     bool mesear = true;
 
 
-                    // A range of 60 days or less charts by day; a longer range passes true to
-                    // cGrafico.
+                    // A range of 60 days or less charts by day; a longer range charts by month.
                     if ((dtp_hasta.Value - dtp_desde.Value).Days <= 60)
                         mesear = false;
 
 
                     string titulo = "Descripción de la unidad " + ((cUnidadExterna)cb_unidades.SelectedItem).Descripcion;
-                    cGrafico grafico = new cGrafico(titulo, mesear);
+                    cGrafico grafico = new cGrafico(titulo, !mesear);
 
                     foreach (DataGridViewRow row in dgrid_objetos.Rows)
                     {

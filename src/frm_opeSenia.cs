@@ -45,7 +45,6 @@ namespace ObnoRen
         {
             try
             {
-                Guardar = true;
                 cFormaDePago fp = (cFormaDePago)cb_formasDePago.SelectedItem;
                 cContrato cuenta = null;
                 
@@ -56,6 +55,7 @@ namespace ObnoRen
                 // Each save builds a new cSenia; callers read it through Senia after the form
                 // closes.
                 _oSenia = new cSenia(cConfiguracion.UsuarioLogueado, (cFormaDePago)cb_formasDePago.SelectedItem, (cSubconcepto)cb_subconceptos.SelectedItem, Convert.ToDecimal(txt_importe.Text), txt_comentario.Text, dtp_dia.Value, true, false,cuenta, true,dtp_vencimiento.Value, (cCaja)cb_cajas.SelectedItem);
+                Guardar = true;
 
                 this.Close();
             }

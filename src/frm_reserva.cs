@@ -151,14 +151,16 @@ namespace ObnoRen
         #region ActualizarGrilla
         private void ActualizarGrilla(List<cEstadiaCompleja> lista)
         {
-            // Bindings are reset before the list is swapped so the grid drops the rows of the
-            // previous list.
+            // Bindings are reset, and the grid unbound, before the list is swapped so the grid
+            // drops the rows of the previous list (under Mono a bound grid keeps a stale position).
+            this.dgrid_estadias.DataSource = null;
             this.bs_estadiasComplejas.ResetBindings(true);
             this.bs_estadiasComplejas.DataSource = lista;
             this.dgrid_estadias.DataSource = this.bs_estadiasComplejas;
         }
         private void ActualizarGrilla(List<cEstadia> lista)
         {
+            this.dgrid_adicionales.DataSource = null;
             this.bs_adicionales.ResetBindings(true);
             this.bs_adicionales.DataSource = lista;
             this.dgrid_adicionales.DataSource = this.bs_adicionales;
@@ -183,6 +185,7 @@ namespace ObnoRen
 
         private void ActualizarGrilla(List<cPago> lista)
         {
+            this.dgrid_pagos.DataSource = null;
             this.bs_pagos.ResetBindings(true);
             this.bs_pagos.DataSource = lista;            
             this.dgrid_pagos.DataSource = this.bs_pagos;
@@ -504,6 +507,7 @@ namespace ObnoRen
                     ctrlPanelContenedorOcupaciones ctrlPanel = ctrlPanelContenedorOcupaciones.Activa();
                     ctrlPanel.CambiarOcupaciones();
                     this.ActualizarGrilla(this.Reserva.EstadiasComplejas());
+                    this.MostrarResultados();
                 }
             }
             catch (Exception ex)
@@ -544,6 +548,7 @@ namespace ObnoRen
             frm_abmVentas frm = new frm_abmVentas(this.Reserva);
             frm.ShowDialog();
             this.ConfiguracionDeEstado();
+            this.MostrarResultados();
         }
 
         private void cms_pagos_Opening(object sender, CancelEventArgs e)
@@ -621,6 +626,7 @@ namespace ObnoRen
                     MetodoDeActualizacion.Actualizar(null);
                     MetodoDeActualizacion.Actualizar(ctrlCaja.GuardarOperacion((cOperacion)pago, (cOperacion)senia));
                     this.ActualizarGrilla(this._obj.Pagos());
+                    this.MostrarResultados();
                 }
             }
             catch (Exception ex)
@@ -677,6 +683,7 @@ namespace ObnoRen
                     MetodoDeActualizacion.Actualizar(null);
                     MetodoDeActualizacion.Actualizar(ctrlCaja.GuardarOperacion(null, frm.OperacionNueva));
                     this.ActualizarGrilla(this._obj.Pagos());
+                    this.MostrarResultados();
                     // A receipt is shown for every new payment right after saving.
                     REPORTES.PagoFrm pFrm = new REPORTES.PagoFrm((cPago)frm.OperacionNueva, this.Reserva);
                     pFrm.Show();
@@ -795,6 +802,7 @@ namespace ObnoRen
                     this._actualizarFecha = true;
                     this.ActualizarGrilla(this.Reserva.EstadiasComplejas());
                     this.ActualizarGrilla(this.Reserva.Adicionales());
+                    this.MostrarResultados();
                     ctrlPanelContenedorOcupaciones ctrlPanel = ctrlPanelContenedorOcupaciones.Activa();
                     ctrlPanel.CambiarOcupaciones();
                     if (error != "")
@@ -1010,6 +1018,7 @@ namespace ObnoRen
                 {
                     MetodoDeActualizacion.Actualizar(ctrlCaja.EliminarOperacion(senia));
                     this.ActualizarGrilla(this._obj.Pagos());
+                    this.MostrarResultados();
                 }
             }
             catch (Exception ex)

@@ -26,8 +26,8 @@ namespace CONTROLES
             _lbl.TextAlign = ContentAlignment.MiddleCenter;
             _lbl.AutoEllipsis = true;
             _lbl.Font = fuente;
-            _lbl.Text = lugar.Nombre;
-            _lbl.ContextMenuStrip = menuUnidad;
+            // Only units carry the unit menu (condition and setup changes).
+            _lbl.ContextMenuStrip = lugar is cUnidad ? menuUnidad : null;
             _lbl.Click += click;
             Controls.Add(_lbl);
             ActualizarCondicion(tooltip);
@@ -36,10 +36,11 @@ namespace CONTROLES
         public cLugar oLugar { get; private set; }
 
         /// <summary>
-        /// Color de la condición de la unidad; el mensaje dice condición y armado.
+        /// Nombre del lugar y color de la condición de la unidad; el mensaje dice condición y armado.
         /// </summary>
         public void ActualizarCondicion(ToolTip tooltip)
         {
+            _lbl.Text = oLugar.Nombre;
             cUnidad unidad = oLugar as cUnidad;
             if (unidad != null && unidad.Condicion != null)
             {

@@ -121,7 +121,8 @@ namespace CONTROLES
         }
 
         /// <summary>
-        /// La fila del lugar; se crea oculta la primera vez.
+        /// La fila del lugar; se crea oculta la primera vez y, después, toma el nombre y la condición
+        /// que el lugar tenga ahora.
         /// </summary>
         private PanelLugar Fila(cLugar lugar)
         {
@@ -134,6 +135,8 @@ namespace CONTROLES
                 _filas.Add(lugar.ID(), fila);
                 _contenedor.Controls.Add(fila);
             }
+            else
+                fila.ActualizarCondicion(_tooltip);
             return fila;
         }
         #endregion

@@ -218,7 +218,8 @@ namespace ObnoRen.Tests
             Abm(f, "U-201", "U-202", "SELECT nombre FROM Lugares WHERE idTipoLugar = @p0", 1, elegir);
             cUnidad unidad = new ctrlUnidades().DevolverLista(habitaciones).Single(u => u.Nombre == "U-201 bis");
             Assert.Equal("Sucia / Triple", unidad.Condicion.ToString());
-            Assert.Contains(Entorno.Buscar<PanelLugar>(contenedor), p => p.oLugar == unidad && p.Visible);
+            // The row made for U-201 takes the new name.
+            Assert.Contains(Entorno.Buscar<PanelLugar>(contenedor), p => p.oLugar == unidad && p.Visible && p.Controls[0].Text == "U-201 bis");
             Assert.DoesNotContain(Entorno.Buscar<PanelLugar>(contenedor), p => p.oLugar.Nombre == "U-202" && p.Visible);
             // The record the other workstations read to add the row.
             Assert.Equal(1L, cBaseDatos.Valor("SELECT COUNT(*) FROM Registros WHERE lugar = @p0 AND agregar AND NOT modificar AND ocupacion = 0 AND reserva = 0", unidad.ID()));

@@ -230,7 +230,7 @@ namespace ObnoRen.Tests
         [Fact]
         public void MucamasGuardanSusUnidadesQuePasanDeUnaAOtra()
         {
-            List<string> vistos = null;
+            List<string> vistos = null, buscadas = null;
             frm_asignacionesMucamas frm = new frm_asignacionesMucamas();
             Action<string, string[]> guardar = (nombre, unidades) =>
             {
@@ -249,12 +249,19 @@ namespace ObnoRen.Tests
                     guardar("Marta Planillas", new[] { "Q10 M1", "Q10 M2" });
                     guardar("Nora Planillas", new[] { "Q10 M2" });
                     guardar("  ", new[] { "Q10 M1" });
+                    // The last row selected, the search shrinks the list: the panel shows the maid left.
+                    DataGridView grilla = Entorno.Buscar<DataGridView>(frm)[0];
+                    grilla.CurrentCell = grilla.Rows[grilla.Rows.Count - 1].Cells[0];
+                    Entorno.Buscar<TextBox>(frm).Single(t => t.Name == "txt_buscar").Text = "Marta";
+                    buscadas = grilla.Rows.Cast<DataGridViewRow>().Select(r => ((cMucama)r.DataBoundItem).Nombre).ToList();
+                    buscadas.Add(Entorno.Buscar<TextBox>(frm).Single(t => t.Name == "txt_nombre").Text);
                     frm.Close();
                 };
                 Application.Run(frm);
                 vistos = dialogos.Vistos;
             }
             Assert.Contains(vistos, v => v.Contains("Ingrese el nombre de la mucama."));
+            Assert.Equal(new[] { "Marta Planillas", "Marta Planillas" }, buscadas);
             Func<string, object> mucamaDe = u => cBaseDatos.Valor("SELECT m.nombre FROM AsignacionesMucamas a JOIN Mucamas m ON m.id = a.idMucama JOIN Lugares l ON l.id = a.idLugar WHERE l.nombre = @p0", u);
             Assert.Equal("Marta Planillas", mucamaDe("Q10 M1"));
             Assert.Equal("Nora Planillas", mucamaDe("Q10 M2"));

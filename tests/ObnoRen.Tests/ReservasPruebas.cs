@@ -275,6 +275,7 @@ namespace ObnoRen.Tests
                     Item(ventana, "cmsUnidad");
                     cEstadiaCompleja nueva = reserva.EstadiasComplejas().Single(e => e.Lugar.ID() == b);
                     Assert.Equal(2, estadias.Rows.Count);
+                    Assert.Equal("900", Totales(ventana)[0]);
                     Assert.Equal("Cliente 40200300", Barra(principal, nueva).Controls[0].Text);
 
                     Fila(estadias, o => o == nueva);
@@ -289,10 +290,13 @@ namespace ObnoRen.Tests
                     responder = f => f.Text == "Eliminar estadia" && Si(f);
                     Menu(ventana, "cms_opciones", adicionales, "cmsEliminar");
                     Assert.Equal(new[] { "800", "0", "0", "0", "800" }, Totales(ventana));
+                    Assert.Equal(4, Valor("SELECT pax FROM Ocupaciones WHERE id = @p0", nueva.ID()));
 
-                    cReserva fresca = Recargar(reserva);
-                    Assert.Equal(new[] { a, b }, fresca.Estadias().Select(e => e.Lugar.ID()).OrderBy(x => x));
-                    Assert.Equal(4, fresca.EstadiasComplejas().Single(e => e.Lugar.ID() == b).Pax);
+                    // The last row of the stays goes and the window goes on.
+                    Fila(estadias, o => o == nueva);
+                    Menu(ventana, "cms_opciones", estadias, "cmsEliminar");
+                    Assert.Equal(new[] { "300", "0", "0", "0", "300" }, Totales(ventana));
+                    Assert.Equal(new[] { a }, Recargar(reserva).Estadias().Select(e => e.Lugar.ID()));
                 });
         }
 
@@ -311,6 +315,7 @@ namespace ObnoRen.Tests
                     Assert.Equal(new object[] { 600m, Dia(9) }, new object[] { estadia.Importe, estadia.Hasta });
                     Assert.InRange(Barra(principal, estadia).Width, 2 * ancho - 2, 2 * ancho + 2);
                     Assert.Equal(600m, C<DataGridView>(ventana, "dgrid_estadias").Rows[0].Cells["Importe"].Value);
+                    Assert.Equal("600", Totales(ventana)[0]);
 
                     Poner(ventana, "dtp_hasta", Dia(3));
                     Clic(ventana, "btn_guardarFechas");
@@ -341,6 +346,7 @@ namespace ObnoRen.Tests
                     Item(ventana, "tsm_nuevoPago");
                     REPORTES.PagoFrm recibo = Abierto<REPORTES.PagoFrm>();
                     Assert.Equal(new[] { "400,00", "600,00" }, new[] { Dato(recibo, "Importe"), Dato(recibo, "Saldo") });
+                    Assert.Equal("600", Totales(ventana)[4]);
                     cPago pago = Assert.IsType<cPago>(Assert.Single(reserva.Pagos()));
                     Fila(pagos, o => o == pago);
                     responder = f => f is frm_confirmacion && Si(f);
@@ -349,6 +355,10 @@ namespace ObnoRen.Tests
                     Item(ventana, "tsm_comprobantePago");
                     Assert.Equal(2, Application.OpenForms.OfType<REPORTES.PagoFrm>().Count());
 
+                    // A deposit dialog that saved nothing: nothing follows it.
+                    responder = f => f is frm_opeSenia ? Operacion(f, "") : ninguno(f);
+                    Item(ventana, "tsm_nuevaSenia");
+                    Assert.DoesNotContain(dialogos.Vistos, v => v.StartsWith("Selección"));
                     responder = f => f is frm_opeSenia ? Operacion(f, "150") : ninguno(f);
                     Item(ventana, "tsm_nuevaSenia");
                     cSenia senia = reserva.Pagos().OfType<cSenia>().Single();
@@ -368,6 +378,8 @@ namespace ObnoRen.Tests
                     responder = f => f is frm_confirmacion && Si(f);
                     Item(ventana, "tsm_eliminarSenia");
                     Assert.Equal(0L, Valor("SELECT COUNT(*) FROM Operaciones WHERE id = @p0", otra.ID()));
+                    // It was the last row: no error follows.
+                    Assert.DoesNotContain(dialogos.Vistos, v => v.StartsWith("Mensaje:"));
                     Assert.Equal(550m, Recargar(reserva).TotalPagos());
                 });
         }
@@ -467,6 +479,13 @@ namespace ObnoRen.Tests
                     Clic(venta, "btn_agregar");
                     Poner(venta, "cb_articulos", ctrlArticulos.Traer(cafe), "nud_cantidad", 3);
                     Clic(venta, "btn_guardar");
+                    // A second sale, the last row, is deleted.
+                    Clic(venta, "btn_agregar");
+                    Clic(venta, "btn_guardar");
+                    DataGridView ventas = Entorno.Buscar<DataGridView>(venta)[0];
+                    ventas.CurrentCell = ventas.Rows[1].Cells[0];
+                    Clic(venta, "btn_eliminar");
+                    Assert.Equal(90m, ((cVenta)Assert.Single(ventas.Rows.Cast<DataGridViewRow>()).DataBoundItem).Importe);
                     Menu(principal, "cms_opcionesOcupacion", barra, "cmsNuevaVenta");
                     Assert.Same(venta, Assert.Single(Application.OpenForms.OfType<frm_venta>()));
                     Assert.Equal(90m, Valor("SELECT importe FROM Ventas WHERE idOcupacion = @p0", reserva.Estadias()[0].ID()));

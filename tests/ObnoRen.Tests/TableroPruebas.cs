@@ -179,6 +179,8 @@ namespace ObnoRen.Tests
                 Assert.Equal(new ctrlUnidades().DevolverLista().Count, Filas(f).Count);
                 Elegir(mostrar, "Cocheras");
                 Assert.All(Filas(f), p => Assert.Equal("Cocheras", p.oLugar.oTipoLugar().Descripcion));
+                // Extras rows carry no unit menu.
+                Assert.All(Filas(f), p => Assert.Null(p.Controls[0].ContextMenuStrip));
                 Assert.Contains(Filas(f), p => p.oLugar.Nombre == "Vista cochera");
                 Elegir(mostrar, "Disponibles");
                 Assert.Contains(Filas(f), p => p.oLugar.ID() == matrimonial);
