@@ -1,4 +1,4 @@
--- Tablas de la base de datos HOTEL (MariaDB).
+-- Tables of the HOTEL database (MariaDB).
 
 CREATE TABLE Permisos (
   id INT AUTO_INCREMENT PRIMARY KEY,
@@ -77,7 +77,7 @@ CREATE TABLE Contratos (
   cerrado BOOL NOT NULL
 );
 
--- Hotel: id 1 el establecimiento, id 2 la inmobiliaria.
+-- Hotel: id 1 is the establishment, id 2 the real-estate agency.
 CREATE TABLE Hotel (
   id INT PRIMARY KEY,
   nombre VARCHAR(100) NOT NULL, direccion VARCHAR(100) NOT NULL,
@@ -102,8 +102,8 @@ CREATE TABLE TiposReservas (
   nombre VARCHAR(50) NOT NULL
 );
 
--- Lugares: unidades (con condición y armado), unidades de terceros (descripción y propietario)
--- e items adicionales, según su tipo de lugar.
+-- Lugares: units (with condition and setup), third-party units (description and owner)
+-- and extra items, according to their place type.
 CREATE TABLE Lugares (
   id INT AUTO_INCREMENT PRIMARY KEY,
   nombre VARCHAR(50) NOT NULL,
@@ -132,7 +132,7 @@ CREATE TABLE Origenes (
   descripcion VARCHAR(60) NOT NULL
 );
 
--- Catálogos que sólo tienen nombre.
+-- Catalogues that only have a name.
 CREATE TABLE Servicios (
   id INT AUTO_INCREMENT PRIMARY KEY,
   nombre VARCHAR(50) NOT NULL
@@ -204,8 +204,8 @@ CREATE TABLE Acompaniantes (
   nombre VARCHAR(100) NOT NULL
 );
 
--- Ocupaciones: estadías de una reserva (idReserva; compleja = de una unidad, con pax y cuna)
--- y causas (sin reserva, con descripción).
+-- Ocupaciones: stays of a reservation (idReserva; compleja = of a unit, with pax and cot)
+-- and causas that block the place (no reservation, with a description).
 CREATE TABLE Ocupaciones (
   id INT AUTO_INCREMENT PRIMARY KEY,
   idLugar INT NOT NULL REFERENCES Lugares(id),
@@ -231,7 +231,7 @@ CREATE TABLE SaldosIniciales (
   PRIMARY KEY (idCaja, idFormaDePago)
 );
 
--- Operaciones de caja; con idOcupacion es un pago de esa estadía, y con senia una seña.
+-- Cash register operations; with idOcupacion it is a payment of that stay, with senia a deposit.
 CREATE TABLE Operaciones (
   id INT AUTO_INCREMENT PRIMARY KEY,
   idCaja INT NOT NULL REFERENCES Cajas(id),
@@ -265,7 +265,7 @@ CREATE TABLE Ventas (
   fecha DATETIME NOT NULL
 );
 
--- Leyendas: particulares (sin estado) o de un estado y forma de pago.
+-- Leyendas (mail templates): free ones (no state) or ones for a state and payment method.
 CREATE TABLE Leyendas (
   id INT AUTO_INCREMENT PRIMARY KEY,
   titulo VARCHAR(100) NOT NULL,
@@ -287,7 +287,7 @@ CREATE TABLE Notas (
   leida BOOL NOT NULL
 );
 
--- Registros de cambios que leen los otros puestos (equipo = puesto que lo guardó).
+-- Change records that the other workstations read (equipo = workstation that saved it).
 CREATE TABLE Registros (
   id INT AUTO_INCREMENT PRIMARY KEY,
   ocupacion INT NOT NULL, reserva INT NOT NULL, operacion INT NOT NULL, venta INT NOT NULL, lugar INT NOT NULL,
@@ -296,14 +296,14 @@ CREATE TABLE Registros (
   equipo VARCHAR(40) NOT NULL
 );
 
--- Tipos de cambio de limpieza; frecuencia = cada cuántos días de estadía toca.
+-- Cleaning change types; frecuencia = every how many days of the stay the change is due.
 CREATE TABLE TiposCambios (
   id INT AUTO_INCREMENT PRIMARY KEY,
   descripcion VARCHAR(60) NOT NULL,
   frecuencia INT NOT NULL
 );
 
--- Mucamas y las unidades que limpia cada una (una mucama por unidad).
+-- Maids and the units each one cleans (one maid per unit).
 CREATE TABLE Mucamas (
   id INT AUTO_INCREMENT PRIMARY KEY,
   nombre VARCHAR(60) NOT NULL

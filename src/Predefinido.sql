@@ -1,5 +1,5 @@
--- Datos predefinidos que el sistema necesita para funcionar. Sin usuarios: el primer ingreso
--- corre el asistente inicial.
+-- Predefined data the system needs in order to work. No users: the first login runs the
+-- setup wizard.
 
 INSERT INTO Permisos (nombre, reservas, unidades, usuarios, ocupaciones, cuentas, cajas, operaciones, configuracion, bar, ventas, verificador, estadisticas)
 VALUES ('Administrador', 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1);

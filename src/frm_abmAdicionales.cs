@@ -5,7 +5,7 @@ using CONTROLADORA;
 namespace ObnoRen
 {
     /// <summary>
-    /// Items adicionales (lugares) de un tipo que no es de unidades.
+    /// Extra items (places) of a type that is not a unit type.
     /// </summary>
     public class frm_abmAdicionales : frm_abmCatalogo
     {

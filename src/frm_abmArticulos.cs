@@ -6,7 +6,7 @@ using CONTROLADORA;
 namespace ObnoRen
 {
     /// <summary>
-    /// Artículos del bar, con su precio.
+    /// Bar articles, with their price.
     /// </summary>
     public class frm_abmArticulos : frm_abmCatalogo
     {

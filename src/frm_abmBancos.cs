@@ -5,7 +5,7 @@ using CONTROLADORA;
 namespace ObnoRen
 {
     /// <summary>
-    /// Bancos de las cuentas.
+    /// Banks of the accounts.
     /// </summary>
     public class frm_abmBancos : frm_abmCatalogo
     {

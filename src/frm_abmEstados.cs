@@ -8,8 +8,8 @@ using CONTROLADORA;
 namespace ObnoRen
 {
     /// <summary>
-    /// Estados de las reservas: color, si significa cancelada y a qué estados puede pasar (lo que
-    /// ofrece "Cambiar estado").
+    /// Reservation states: colour, whether it means cancelled and which states it can move to (what
+    /// "Cambiar estado" offers).
     /// </summary>
     public class frm_abmEstados : frm_abmCatalogo
     {

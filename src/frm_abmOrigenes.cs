@@ -5,7 +5,7 @@ using CONTROLADORA;
 namespace ObnoRen
 {
     /// <summary>
-    /// Orígenes (canales) de las reservas.
+    /// Origins (channels) of the reservations.
     /// </summary>
     public class frm_abmOrigenes : frm_abmCatalogo
     {

@@ -5,7 +5,7 @@ using CONTROLADORA;
 namespace ObnoRen
 {
     /// <summary>
-    /// Paquetes de estadía que ofrece el establecimiento.
+    /// Stay packages the establishment offers.
     /// </summary>
     public class frm_abmPaquetes : frm_abmCatalogo
     {

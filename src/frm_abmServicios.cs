@@ -5,7 +5,7 @@ using CONTROLADORA;
 namespace ObnoRen
 {
     /// <summary>
-    /// Servicios que ofrece el establecimiento.
+    /// Services the establishment offers.
     /// </summary>
     public class frm_abmServicios : frm_abmCatalogo
     {

@@ -6,8 +6,8 @@ using CONTROLADORA;
 namespace ObnoRen
 {
     /// <summary>
-    /// Tipos de condición de las unidades con su color; el menú "Cambiar condición" de la grilla
-    /// los lista.
+    /// Condition types of the units with their colour; the grid's "Cambiar condición" menu
+    /// lists them.
     /// </summary>
     public class frm_abmTiposCondiciones : frm_abmCatalogo
     {

@@ -5,7 +5,7 @@ using CONTROLADORA;
 namespace ObnoRen
 {
     /// <summary>
-    /// Tipos de reparación de las unidades.
+    /// Repair types of the units.
     /// </summary>
     public class frm_abmTiposReparaciones : frm_abmCatalogo
     {

@@ -5,7 +5,7 @@ using CONTROLADORA;
 namespace ObnoRen
 {
     /// <summary>
-    /// Armados de las unidades; el menú "Cambiar armado" de la grilla los lista.
+    /// Setups of the units; the grid's "Cambiar armado" menu lists them.
     /// </summary>
     public class frm_abmTiposReservas : frm_abmCatalogo
     {

@@ -6,7 +6,7 @@ using CONTROLADORA;
 namespace ObnoRen
 {
     /// <summary>
-    /// Unidades de un tipo de lugar, con su condición y armado; base de frm_abmUnidadesExternas.
+    /// Units of a place type, with their condition and setup; base of frm_abmUnidadesExternas.
     /// </summary>
     public class frm_abmUnidades : frm_abmCatalogo
     {

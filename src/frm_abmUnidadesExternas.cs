@@ -7,8 +7,8 @@ using CONTROLADORA;
 namespace ObnoRen
 {
     /// <summary>
-    /// Unidades de terceros de un tipo de lugar: además de condición y armado, descripción y
-    /// propietario.
+    /// Third-party units of a place type: besides condition and setup, a description and an
+    /// owner.
     /// </summary>
     public class frm_abmUnidadesExternas : frm_abmUnidades
     {

@@ -9,8 +9,8 @@ using CONTROLES;
 namespace ObnoRen
 {
     /// <summary>
-    /// Causa: bloquea un lugar entre dos fechas (reparación…). Sin causa crea una nueva; con una,
-    /// la muestra y guarda sus cambios.
+    /// Causa: blocks a place between two dates (repair…). Without a causa it creates a new one;
+    /// with one, it shows it and saves its changes.
     /// </summary>
     public class frm_causa : frm_abmBaseChico
     {

@@ -6,7 +6,7 @@ using CLASES;
 namespace ObnoRen
 {
     /// <summary>
-    /// Horas de ingreso (check in) y de egreso (check out) del establecimiento.
+    /// Check-in and check-out times of the establishment.
     /// </summary>
     public class frm_configCheckInOut : frm_abmBaseChico
     {

@@ -6,7 +6,7 @@ using CLASES;
 namespace ObnoRen
 {
     /// <summary>
-    /// Datos del establecimiento con los que firman los correos y las planillas.
+    /// Data of the establishment that signs the mails and the printed sheets.
     /// </summary>
     public class frm_configHotel : frm_abmBaseChico
     {
@@ -20,7 +20,7 @@ namespace ObnoRen
         }
 
         /// <summary>
-        /// inmobiliaria: edita los datos de la inmobiliaria (frm_configInmobiliaria).
+        /// inmobiliaria: edits the real-estate agency's data (frm_configInmobiliaria).
         /// </summary>
         protected frm_configHotel(bool inmobiliaria)
         {
@@ -35,7 +35,7 @@ namespace ObnoRen
         }
 
         /// <summary>
-        /// Asistente inicial: no se puede cancelar (el asistente insiste hasta tener nombre y dirección).
+        /// Setup wizard: it cannot be cancelled (the wizard insists until it has a name and address).
         /// </summary>
         public bool PrimeraVez
         {

@@ -1,7 +1,7 @@
 namespace ObnoRen
 {
     /// <summary>
-    /// Los mismos datos que frm_configHotel, de la inmobiliaria.
+    /// The same data as frm_configHotel, for the real-estate agency.
     /// </summary>
     public class frm_configInmobiliaria : frm_configHotel
     {

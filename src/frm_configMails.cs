@@ -6,7 +6,7 @@ using CLASES;
 namespace ObnoRen
 {
     /// <summary>
-    /// Servidor SMTP con el que cMail envía los correos.
+    /// SMTP server through which cMail sends the mails.
     /// </summary>
     public class frm_configMails : frm_abmBaseChico
     {

@@ -8,7 +8,7 @@ using CONTROLADORA;
 namespace ObnoRen
 {
     /// <summary>
-    /// Valores de cConfiguracion que no tienen otro editor. La seña y el contra asiento admiten "Ninguno".
+    /// cConfiguracion values with no other editor. The deposit and the contra entry accept "Ninguno".
     /// </summary>
     public class frm_configSistem : frm_abmBaseChico
     {

@@ -6,8 +6,8 @@ using CLASES;
 namespace ObnoRen
 {
     /// <summary>
-    /// Notas recibidas por el usuario logueado (novedades) o sus notas de mantenimiento. Las nuevas
-    /// se escriben con Nueva y se modifican con doble clic, en frm_abmNotas.
+    /// Notes received by the logged-in user (news) or their maintenance notes. New ones are
+    /// written with Nueva and modified with a double-click, in frm_abmNotas.
     /// </summary>
     public class frm_notas : frm_abmBaseChico
     {
@@ -26,7 +26,7 @@ namespace ObnoRen
         }
 
         /// <summary>
-        /// Vuelve a leer las notas del usuario logueado.
+        /// Reads the logged-in user's notes again.
         /// </summary>
         public void Actualizar()
         {

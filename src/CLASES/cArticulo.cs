@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Artículo del bar.
+    /// Bar item.
     /// </summary>
     public class cArticulo
     {

@@ -8,7 +8,7 @@ using System.Linq;
 namespace CLASES
 {
     /// <summary>
-    /// Caja de un período (mes) con sus operaciones y los saldos con que abrió.
+    /// Cash register of a period (month) with its operations and the balances it opened with.
     /// </summary>
     public class cCaja
     {
@@ -28,7 +28,7 @@ namespace CLASES
         public bool Cerrada { get; internal set; }
 
         /// <summary>
-        /// Efectivo en caja: los subtotales de las formas de pago que mueven la caja.
+        /// Cash in the register: the subtotals of the payment methods that move the register.
         /// </summary>
         public decimal TotalenCaja
         {
@@ -39,7 +39,7 @@ namespace CLASES
         public List<cOperacion> Operaciones() { return _operaciones; }
 
         /// <summary>
-        /// Operaciones realizadas, por fecha como al cargarlas; las señas pendientes sólo con incluirPendientes.
+        /// Operations carried out, by date as when loading them; pending deposits only with incluirPendientes.
         /// </summary>
         public List<cOperacion> OperacionesConcretadas(bool incluirPendientes)
         {
@@ -81,7 +81,7 @@ namespace CLASES
         public IEnumerable<cSubtotal> SaldosIniciales() { return _saldosIniciales; }
 
         /// <summary>
-        /// Lo movido en esta caja por forma de pago, contado desde cero.
+        /// What moved in this register per payment method, counted from zero.
         /// </summary>
         public IEnumerable<cSubtotal> ConteoDeSero()
         {
@@ -90,7 +90,7 @@ namespace CLASES
         }
 
         /// <summary>
-        /// Saldo inicial más lo movido, por forma de pago.
+        /// Opening balance plus what moved, per payment method.
         /// </summary>
         public IList Subtotales()
         {
@@ -99,7 +99,7 @@ namespace CLASES
         }
 
         /// <summary>
-        /// Lo movido en cada cuenta propia.
+        /// What moved in each own account.
         /// </summary>
         public IList SaldosCuentas()
         {

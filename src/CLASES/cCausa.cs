@@ -3,7 +3,7 @@ using System;
 namespace CLASES
 {
     /// <summary>
-    /// Ocupación que no es una estadía: el lugar queda bloqueado (reparación…).
+    /// Occupation that is not a stay: the place stays blocked (repair…).
     /// </summary>
     public class cCausa : cOcupacion
     {

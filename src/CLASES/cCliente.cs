@@ -3,7 +3,7 @@ using System;
 namespace CLASES
 {
     /// <summary>
-    /// Cliente o huésped; el DNI es su clave.
+    /// Client or guest; the DNI is its key.
     /// </summary>
     public class cCliente
     {

@@ -3,7 +3,7 @@ using System.Drawing;
 namespace CLASES
 {
     /// <summary>
-    /// Color de un estado, condición, interfaz o establecimiento.
+    /// Colour of a state, condition, interface or establishment.
     /// </summary>
     public class cColor
     {

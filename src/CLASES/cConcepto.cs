@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace CLASES
 {
     /// <summary>
-    /// Concepto contable, padre de sus subconceptos.
+    /// Accounting concept, parent of its subconcepts.
     /// </summary>
     public class cConcepto
     {

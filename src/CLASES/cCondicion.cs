@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Condición (limpia, sucia…) y armado actuales de una unidad.
+    /// Current condition (clean, dirty…) and setup of a unit.
     /// </summary>
     public class cCondicion
     {
@@ -15,7 +15,7 @@ namespace CLASES
         public cTipoReserva TipoReserva { get; private set; }
 
         /// <summary>
-        /// Texto de la columna Condicion en la grilla de unidades.
+        /// Text of the Condicion column in the units grid.
         /// </summary>
         public override string ToString() { return TipoCondicion + " / " + TipoReserva; }
     }

@@ -1,17 +1,17 @@
 namespace CLASES
 {
     /// <summary>
-    /// Modo de conección guardado como JSON en el fichero de conección.
+    /// Connection mode stored as JSON in the connection file.
     /// </summary>
     public class cConeccionBD
     {
         public string Modo { get; set; }
         /// <summary>
-        /// Servidor de la base de datos.
+        /// Database server.
         /// </summary>
         public string Descripcion { get; set; }
         /// <summary>
-        /// Usuario de la base de datos.
+        /// Database user.
         /// </summary>
         public string Usuario { get; set; }
         public string BaseDeDatos { get; set; }

@@ -3,17 +3,17 @@ using System;
 namespace CLASES
 {
     /// <summary>
-    /// Configuración global del sistema y usuario de la sesión. La carga ctrlConfiguracion.
+    /// Global system settings and the session user. Loaded by ctrlConfiguracion.
     /// </summary>
     public static class cConfiguracion
     {
         #region Sesion
         /// <summary>
-        /// Usuario logueado; null cuando no hay sesión.
+        /// Logged-in user; null when there is no session.
         /// </summary>
         public static cUsuario UsuarioLogueado { get; set; }
         /// <summary>
-        /// Momento de la última sincronización con los registros de otros puestos.
+        /// Time this workstation finished loading; older records of other workstations are ignored.
         /// </summary>
         public static DateTime UltimoRegistro { get; set; }
         #endregion
@@ -22,7 +22,7 @@ namespace CLASES
         public static cHotel Hotel { get; internal set; }
         public static cHotel Inmobiliaria { get; internal set; }
         /// <summary>
-        /// Lo reemplaza el fichero de conección cuando trae datos del establecimiento.
+        /// Replaced by the connection file when it carries establishment data.
         /// </summary>
         public static cEstablecimiento Establecimiento { get; set; } = new cEstablecimiento() { Hotel = true };
         #endregion
@@ -31,14 +31,14 @@ namespace CLASES
         public static int AlturaFilas { get; internal set; }
         public static string Version { get; internal set; }
         /// <summary>
-        /// Ofrecer el correo de la leyenda después de un cambio de estado.
+        /// Offer the legend's mail after a state change.
         /// </summary>
         public static bool EnviarEmail { get; internal set; }
         public static cEstado EstadoVencido { get; internal set; }
         public static cSubconcepto SubconceptoACuenta { get; internal set; }
         public static cSubconcepto SubconpetoSenia { get; internal set; }
         /// <summary>
-        /// Forma de pago de los contra asientos; null = ninguna.
+        /// Payment method of the counter entries; null = none.
         /// </summary>
         public static cFormaDePago ContraAsiento { get; internal set; }
         public static TimeSpan HoraCheckIn { get; internal set; }

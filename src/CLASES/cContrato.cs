@@ -3,7 +3,7 @@ using System;
 namespace CLASES
 {
     /// <summary>
-    /// Contrato sobre una cuenta: plazo, límites y estado abierto o cerrado.
+    /// Contract on an account: term, limits and open or closed state.
     /// </summary>
     public class cContrato
     {

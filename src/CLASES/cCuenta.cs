@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Cuenta bancaria, propia del establecimiento o de un tercero.
+    /// Bank account, the establishment's own or a third party's.
     /// </summary>
     public class cCuenta
     {

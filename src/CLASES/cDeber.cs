@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Cambio de limpieza que le toca a una unidad de un tercero por una estadía.
+    /// Cleaning change due to a third-party unit for a stay.
     /// </summary>
     public class cDeber
     {

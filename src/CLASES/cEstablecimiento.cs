@@ -1,16 +1,16 @@
 namespace CLASES
 {
     /// <summary>
-    /// Datos del establecimiento leídos del fichero de conección (JSON), no de la base de datos.
+    /// Establishment data read from the connection file (JSON), not from the database.
     /// </summary>
     public class cEstablecimiento
     {
         /// <summary>
-        /// true = hotel, false = balneario.
+        /// true = hotel, false = beach club.
         /// </summary>
         public bool Hotel { get; set; }
         /// <summary>
-        /// Color de fondo de la grilla del balneario.
+        /// Background colour of the beach club grid.
         /// </summary>
         public cColor Color { get; set; }
     }

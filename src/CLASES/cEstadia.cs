@@ -3,7 +3,7 @@ using System;
 namespace CLASES
 {
     /// <summary>
-    /// Estadía de una reserva en un lugar: una unidad (cEstadiaCompleja) o un item adicional.
+    /// Stay of a reservation in a place: a unit (cEstadiaCompleja) or an additional item.
     /// </summary>
     public class cEstadia : cOcupacion
     {

@@ -3,7 +3,7 @@ using System;
 namespace CLASES
 {
     /// <summary>
-    /// Estadía en una unidad, con sus pasajeros y cuna.
+    /// Stay in a unit, with its guests and cot.
     /// </summary>
     public class cEstadiaCompleja : cEstadia
     {

@@ -4,7 +4,7 @@ using System.Drawing;
 namespace CLASES
 {
     /// <summary>
-    /// Estado de una reserva, con los estados a los que puede pasar.
+    /// State of a reservation, with the states it can move to.
     /// </summary>
     public class cEstado
     {

@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Forma de pago (efectivo, transferencia, tarjeta…). El nombre es único.
+    /// Payment method (cash, transfer, card…). The name is unique.
     /// </summary>
     public class cFormaDePago
     {
@@ -23,15 +23,15 @@ namespace CLASES
         public int ID() { return _id; }
         public string Nombre { get; private set; }
         /// <summary>
-        /// Mueve el efectivo de la caja.
+        /// Moves the cash in the register.
         /// </summary>
         public bool AlteraCaja { get; private set; }
         /// <summary>
-        /// Necesita una cuenta (contrato).
+        /// Needs an account (contract).
         /// </summary>
         public bool VerCuentas { get; private set; }
         /// <summary>
-        /// Se envían al cliente los datos de la cuenta; si no, se imprime un comprobante.
+        /// The account details are sent to the client; if not, a receipt is printed.
         /// </summary>
         public bool EnviarDatos { get; private set; }
         public bool Senia { get; private set; }

@@ -4,13 +4,13 @@ using System.Collections.Generic;
 namespace CLASES
 {
     /// <summary>
-    /// Datos de un gráfico: por serie, un valor acumulado por fecha (día o mes).
+    /// Chart data: per series, a value accumulated per date (day or month).
     /// </summary>
     public class cGrafico
     {
         private Dictionary<string, SortedDictionary<DateTime, decimal>> _series = new Dictionary<string, SortedDictionary<DateTime, decimal>>();
 
-        /// <param name="porDias">true agrupa por día; false, por mes.</param>
+        /// <param name="porDias">true groups by day; false, by month.</param>
         public cGrafico(string titulo, bool porDias)
         {
             Titulo = titulo;
@@ -23,7 +23,7 @@ namespace CLASES
         public Dictionary<string, SortedDictionary<DateTime, decimal>> Series() { return _series; }
 
         /// <summary>
-        /// Suma el valor al que ya tiene la serie en esa fecha.
+        /// Adds the value to the one the series already has on that date.
         /// </summary>
         public void AgregarDato(object serie, DateTime fecha, decimal valor)
         {

@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Datos del establecimiento con los que firman los correos y los reportes.
+    /// Establishment details the mails and the reports are signed with.
     /// </summary>
     public class cHotel
     {

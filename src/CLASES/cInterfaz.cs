@@ -3,7 +3,7 @@ using System.Drawing;
 namespace CLASES
 {
     /// <summary>
-    /// Tema de colores de un usuario.
+    /// Colour theme of a user.
     /// </summary>
     public class cInterfaz
     {

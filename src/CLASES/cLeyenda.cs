@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Plantilla de correo. El texto lleva marcas # que se completan con la reserva.
+    /// Mail template. The text carries # marks that are filled in from the reservation.
     /// </summary>
     public class cLeyenda
     {

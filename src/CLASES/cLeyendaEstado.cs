@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Leyenda de un estado para una forma de pago; la predefinida vale para las demás formas.
+    /// Legend of a state for a payment method; the predefined one applies to the other methods.
     /// </summary>
     public class cLeyendaEstado : cLeyenda
     {

@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Lugar que se puede ocupar; es una fila de la grilla.
+    /// Place that can be occupied; it is a row of the grid.
     /// </summary>
     public class cLugar
     {

@@ -6,13 +6,13 @@ using System.Text;
 namespace CLASES
 {
     /// <summary>
-    /// Arma y envía correos por SMTP con el servidor de cConfiguracion.
+    /// Builds and sends mails over SMTP with the server in cConfiguracion.
     /// </summary>
     public class cMail
     {
         #region Envio
         /// <summary>
-        /// Devuelve false si no se pudo enviar; nunca lanza.
+        /// Returns false if it could not send; never throws.
         /// </summary>
         public bool EnviarMail(string cuentaOrigen, string clave, string destino, string asunto, string cuerpoHtml, cUsuario usuario)
         {
@@ -42,7 +42,7 @@ namespace CLASES
         }
 
         /// <summary>
-        /// Completa la leyenda con la reserva y la envía al cliente desde la cuenta del usuario.
+        /// Fills in the legend from the reservation and sends it to the client from the user's mail.
         /// </summary>
         public bool FormularMailyEnviar(cReserva reserva, cLeyenda leyenda, cUsuario usuario, bool firmar)
         {
@@ -63,7 +63,7 @@ namespace CLASES
         }
 
         /// <summary>
-        /// Informe de errores a soporte; nunca lanza.
+        /// Error report to support; never throws.
         /// </summary>
         public void EnviarMailDeErrores(string destino, string asunto, string cuerpo, string clave, cUsuario usuario)
         {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace CLASES
 {
     /// <summary>
-    /// Mucama y las unidades que limpia.
+    /// Maid and the units she cleans.
     /// </summary>
     public class cMucama
     {

@@ -3,7 +3,7 @@ using System;
 namespace CLASES
 {
     /// <summary>
-    /// Nota de un usuario a otro, o de mantenimiento (a sí mismo).
+    /// Note from one user to another, or a maintenance note (to oneself).
     /// </summary>
     public class cNota
     {
@@ -40,7 +40,7 @@ namespace CLASES
         public cUsuario Receptor() { return _receptor; }
         public DateTime Escrito() { return _escrito; }
         /// <summary>
-        /// Última modificación.
+        /// Last modification.
         /// </summary>
         public DateTime Fecha() { return _fecha; }
         public string Respuesta() { return _respuesta; }

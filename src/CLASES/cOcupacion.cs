@@ -3,7 +3,7 @@ using System;
 namespace CLASES
 {
     /// <summary>
-    /// Todo lo que ocupa un lugar entre dos fechas (Hasta es el día de salida).
+    /// Anything that occupies a place between two dates (Hasta is the departure day).
     /// </summary>
     public class cOcupacion
     {

@@ -3,8 +3,8 @@ using System;
 namespace CLASES
 {
     /// <summary>
-    /// Operación de caja. El importe es siempre positivo; EsIngreso da el signo. El orden de las
-    /// propiedades es el de las columnas de la grilla de la caja.
+    /// Cash register operation. The amount is always positive; EsIngreso gives the sign. The
+    /// order of the properties is that of the columns of the register grid.
     /// </summary>
     public class cOperacion
     {
@@ -31,7 +31,7 @@ namespace CLASES
 
         #region Columnas
         /// <summary>
-        /// Número que ve el usuario.
+        /// Number the user sees.
         /// </summary>
         public int Nro { get { return _id; } }
         public DateTime Fecha { get; private set; }
@@ -43,7 +43,7 @@ namespace CLASES
         public cUsuario Usuario { get; private set; }
         public cContrato Contrato { get { return _contrato; } }
         /// <summary>
-        /// Verificada.
+        /// Verified.
         /// </summary>
         public bool Vista { get; internal set; }
         #endregion

@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Origen o canal de una reserva.
+    /// Origin or channel of a reservation.
     /// </summary>
     public class cOrigen
     {

@@ -3,13 +3,13 @@ using System;
 namespace CLASES
 {
     /// <summary>
-    /// Pago de una estadía (ocupación) de una reserva.
+    /// Payment of a stay (occupation) of a reservation.
     /// </summary>
     public class cPago : cOperacion
     {
         private int _nroOcupacion;
         /// <summary>
-        /// Reserva de la ocupación, la completa quien carga el pago.
+        /// Reservation of the occupation, filled in by whoever loads the payment.
         /// </summary>
         internal int _nroReserva;
 
@@ -20,7 +20,7 @@ namespace CLASES
         }
 
         /// <summary>
-        /// Lo que restaba pagar de la reserva después de este pago.
+        /// What was left to pay on the reservation after this payment.
         /// </summary>
         public decimal Saldo { get; internal set; }
 

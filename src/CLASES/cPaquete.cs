@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Paquete de estadía que ofrece el establecimiento.
+    /// Stay package the establishment offers.
     /// </summary>
     public class cPaquete
     {

@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Perfil de permisos que comparten los usuarios.
+    /// Permission profile shared by the users.
     /// </summary>
     public class cPermiso
     {

@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Propietario de cuentas bancarias.
+    /// Owner of bank accounts and of third-party units.
     /// </summary>
     public class cPropietario
     {

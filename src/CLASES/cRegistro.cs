@@ -1,8 +1,8 @@
 namespace CLASES
 {
     /// <summary>
-    /// Registro de un cambio que guardó un puesto, para que los demás lo apliquen. Los ids en 0
-    /// son "ninguno"; la combinación de ids y banderas dice qué cambió (MetodoDeActualizacion).
+    /// Record of a change a workstation saved, for the others to apply. Ids at 0
+    /// mean "none"; the combination of ids and flags tells what changed (MetodoDeActualizacion).
     /// </summary>
     public class cRegistro
     {

@@ -5,7 +5,7 @@ using System.Linq;
 namespace CLASES
 {
     /// <summary>
-    /// Reserva de un cliente: sus estadías, pagos y ventas.
+    /// Reservation of a client: its stays, payments and sales.
     /// </summary>
     public class cReserva
     {
@@ -42,7 +42,7 @@ namespace CLASES
         public string Comentarios { get; internal set; }
         public string Observaciones { get; internal set; }
         /// <summary>
-        /// Último usuario que la modificó.
+        /// Last user who modified it.
         /// </summary>
         public cUsuario Usuario { get; internal set; }
         public DateTime Creada { get; internal set; }
@@ -56,7 +56,7 @@ namespace CLASES
         public List<cEstadia> Estadias() { return _estadias; }
         public List<cEstadiaCompleja> EstadiasComplejas() { return _estadias.OfType<cEstadiaCompleja>().ToList(); }
         /// <summary>
-        /// Items adicionales: las estadías que no son de una unidad.
+        /// Additional items: the stays that are not in a unit.
         /// </summary>
         public List<cEstadia> Adicionales() { return _estadias.Where(e => !(e is cEstadiaCompleja)).ToList(); }
         public List<cPago> Pagos() { return _pagos; }
@@ -68,7 +68,7 @@ namespace CLASES
         public decimal TotalEstadia() { return _estadias.Sum(e => e.Importe); }
         public decimal TotalVentas() { return _ventas.Sum(v => v.Importe); }
         /// <summary>
-        /// Lo pagado: ingresos menos devoluciones; una seña pendiente todavía no cuenta.
+        /// What is paid: income minus refunds; a pending deposit does not count yet.
         /// </summary>
         public decimal TotalPagos()
         {

@@ -3,7 +3,7 @@ using System.Data;
 namespace CLASES
 {
     /// <summary>
-    /// Resumen de los pagos a cuenta: una fila por pago con su reserva.
+    /// Summary of the payments on account: one row per payment with its reservation.
     /// </summary>
     public class cResumen
     {

@@ -3,7 +3,7 @@ using System;
 namespace CLASES
 {
     /// <summary>
-    /// Seña de una reserva: pendiente hasta que se confirma que llegó el dinero.
+    /// Deposit of a reservation: pending until it is confirmed that the money arrived.
     /// </summary>
     public class cSenia : cPago
     {

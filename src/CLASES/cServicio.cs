@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Servicio que ofrece el establecimiento.
+    /// Service the establishment offers.
     /// </summary>
     public class cServicio
     {

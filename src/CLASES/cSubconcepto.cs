@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Subconcepto contable de un concepto.
+    /// Accounting subconcept of a concept.
     /// </summary>
     public class cSubconcepto
     {
@@ -19,11 +19,11 @@ namespace CLASES
         public int ID() { return _id; }
         public string Descripcion { get; private set; }
         /// <summary>
-        /// Necesita un contra asiento.
+        /// Needs a counter entry.
         /// </summary>
         public bool CA { get; private set; }
         /// <summary>
-        /// Unidad de un tercero a la que se imputa; null = ninguna.
+        /// Third-party unit it is charged to; null = none.
         /// </summary>
         public cUnidadExterna DerivacionAUnidad { get; private set; }
 

@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Importe acumulado de una forma de pago.
+    /// Accumulated amount of a payment method.
     /// </summary>
     public class cSubtotal
     {

@@ -1,13 +1,13 @@
 namespace CLASES
 {
     /// <summary>
-    /// Tipo de cambio de limpieza (blancos, toallas…).
+    /// Type of cleaning change (linen, towels…).
     /// </summary>
     public class cTipoCambio
     {
         internal int _id;
         /// <summary>
-        /// Cada cuántos días de estadía toca el cambio.
+        /// Number of days of stay between changes.
         /// </summary>
         internal int _frecuencia;
 

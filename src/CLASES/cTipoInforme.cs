@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Tipo de planilla de los items de Impresiones (Tag del menú).
+    /// Kind of sheet of the Impresiones items (menu Tag).
     /// </summary>
     public enum cTipoInforme
     {

@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Tipo de lugar: de unidades (propias o de terceros) o de items adicionales.
+    /// Place type: for units (own or third-party) or for additional items.
     /// </summary>
     public class cTipoLugar
     {
@@ -17,11 +17,11 @@ namespace CLASES
         public int ID() { return _id; }
         public string Descripcion { get; private set; }
         /// <summary>
-        /// Tipo de unidad que se alquila; false = adicional.
+        /// Type of unit that is rented out; false = additional.
         /// </summary>
         public bool Unidad { get; private set; }
         /// <summary>
-        /// Unidades de terceros.
+        /// Third-party units.
         /// </summary>
         public bool UnidadExterna { get; private set; }
 

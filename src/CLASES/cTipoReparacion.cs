@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Tipo de reparación de las unidades.
+    /// Type of repair of the units.
     /// </summary>
     public class cTipoReparacion
     {

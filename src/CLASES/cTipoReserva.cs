@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Armado de una unidad (matrimonial, twin…).
+    /// Setup of a unit (double, twin…).
     /// </summary>
     public class cTipoReserva
     {

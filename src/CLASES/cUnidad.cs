@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Unidad del hotel, con su condición y armado actuales.
+    /// Hotel unit, with its current condition and setup.
     /// </summary>
     public class cUnidad : cLugar
     {

@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Unidad de un tercero que el establecimiento alquila y factura a su propietario.
+    /// Third-party unit that the establishment rents out and bills for its owner.
     /// </summary>
     public class cUnidadExterna : cUnidad
     {

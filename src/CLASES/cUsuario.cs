@@ -1,7 +1,7 @@
 namespace CLASES
 {
     /// <summary>
-    /// Usuario del sistema. Su mail es la cuenta desde la que envía correos.
+    /// System user. Its mail is the account it sends mails from.
     /// </summary>
     public class cUsuario
     {

@@ -3,7 +3,7 @@ using System;
 namespace CLASES
 {
     /// <summary>
-    /// Venta de un artículo a una estadía; cuenta en el total de ventas de la reserva.
+    /// Sale of an item to a stay; it counts in the reservation's sales total.
     /// </summary>
     public class cVenta
     {

@@ -3,7 +3,7 @@ using System.ComponentModel;
 namespace CLASES
 {
     /// <summary>
-    /// Régimen de comidas de una reserva; los valores son consecutivos.
+    /// Meal plan of a reservation; the values are consecutive.
     /// </summary>
     public enum eComida
     {

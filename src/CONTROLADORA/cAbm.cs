@@ -5,13 +5,13 @@ using System.Linq;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Alta, modificación y control de uso de una fila por id, para los catálogos. Tabla y
-    /// columnas son constantes de cada controladora; los valores van como parámetros.
+    /// Adds, updates and checks use of a row by id, for the catalogs. Table and columns are
+    /// constants of each controller; the values go as parameters.
     /// </summary>
     internal static class cAbm
     {
         /// <summary>
-        /// Inserta (id 0) o modifica la fila con esos valores en esas columnas; devuelve su id.
+        /// Inserts (id 0) or updates the row with those values in those columns; returns its id.
         /// </summary>
         internal static int Guardar(string tabla, int id, string columnas, params object[] valores)
         {
@@ -24,7 +24,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Rechaza con el mensaje si la consulta (el id es @p0) cuenta alguna fila que lo usa.
+        /// Rejects with the message if the query (the id is @p0) counts any row that uses it.
         /// </summary>
         internal static void EnUso(string consulta, int id, string mensaje)
         {
@@ -32,7 +32,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Alta: la nueva entra al mapa; modificación: se copia en la vieja, que comparten las pantallas.
+        /// Add: the new one goes into the map; update: it is copied into the old one the screens share.
         /// </summary>
         internal static void EnMemoria<T>(Dictionary<int, T> mapa, int id, T viejo, T nuevo) where T : class
         {

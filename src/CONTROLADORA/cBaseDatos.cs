@@ -7,8 +7,8 @@ using MySqlConnector;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Acceso a la base de datos HOTEL. ctrlConfiguracion fija la cadena de conección que usan
-    /// después todas las controladoras. Los valores van como parámetros @p0, @p1… en orden.
+    /// Access to the HOTEL database. ctrlConfiguracion sets the connection string that all
+    /// controllers use afterwards. Values go as parameters @p0, @p1… in order.
     /// </summary>
     internal static class cBaseDatos
     {
@@ -44,7 +44,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Inserta y devuelve el id autonumérico nuevo.
+        /// Inserts and returns the new auto-increment id.
         /// </summary>
         internal static int Insertar(string sql, params object[] valores)
         {
@@ -67,8 +67,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Una sola instancia por id: si el mapa ya tiene una, le copia los datos de la nueva y
-        /// devuelve la que ya estaba.
+        /// One instance per id: if the map already has one of the same type, copies the new one's
+        /// data into it and returns the one that was there.
         /// </summary>
         internal static T Unico<T>(Dictionary<int, T> mapa, int id, T nuevo) where T : class
         {
@@ -83,8 +83,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Copia todos los campos de origen en destino (del mismo tipo), para modificar en el lugar
-        /// la instancia que comparten los formularios.
+        /// Copies every field of origen into destino (same type), to update in place the instance
+        /// shared by the forms.
         /// </summary>
         internal static void Copiar(object origen, object destino)
         {

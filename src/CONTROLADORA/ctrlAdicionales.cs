@@ -5,7 +5,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Catálogo de items adicionales: los lugares cuyo tipo no es de unidades.
+    /// Catalog of additional items: the places whose type is not a unit type.
     /// </summary>
     public class ctrlAdicionales
     {
@@ -14,7 +14,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Lista de cLugar.
+        /// List of cLugar.
         /// </summary>
         public IList DevolverLista()
         {
@@ -22,7 +22,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Los items de un tipo de adicional.
+        /// The items of one additional type.
         /// </summary>
         public List<cLugar> DevolverLista(cTipoLugar tipo)
         {

@@ -6,7 +6,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Artículos del bar y sus consumos (ventas a una estadía).
+    /// Bar articles and their consumption (sales to a stay).
     /// </summary>
     public class ctrlArticulos
     {
@@ -62,8 +62,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// viejo null agrega el consumo nuevo; si no, lo guarda en lugar de viejo. Devuelve el
-        /// registro de venta para los otros puestos.
+        /// viejo null adds the new consumption; otherwise saves it in place of viejo. Returns the
+        /// sale record for the other workstations.
         /// </summary>
         public cRegistro GuardarConsumo(cVenta viejo, cVenta nuevo)
         {

@@ -8,9 +8,9 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Cajas (una por mes, Fecha = su primer día) con sus saldos iniciales y sus operaciones. Las
-    /// cajas abiertas tienen siempre sus operaciones cargadas; las cerradas, sólo después de
-    /// CargarOperaciones (ctrlConsultas.CargarCajaCerrada) o de Traer.
+    /// Cash registers (one per month, Fecha = its first day) with opening balances and operations.
+    /// Open registers always have their operations loaded; closed ones, only after
+    /// CargarOperaciones (ctrlConsultas.CargarCajaCerrada) or Traer.
     /// </summary>
     public class ctrlCajas
     {
@@ -18,7 +18,7 @@ namespace CONTROLADORA
         private static readonly Dictionary<int, cCaja> _cajas = new Dictionary<int, cCaja>();
         private static readonly Dictionary<int, cOperacion> _operaciones = new Dictionary<int, cOperacion>();
         /// <summary>
-        /// Cajas cuyas operaciones y saldos iniciales ya están en memoria.
+        /// Registers whose operations and opening balances are already in memory.
         /// </summary>
         private static readonly HashSet<int> _cargadas = new HashSet<int>();
         private static bool _iniciado;
@@ -27,7 +27,7 @@ namespace CONTROLADORA
         #endregion
 
         /// <summary>
-        /// La primera vez carga las cajas abiertas con sus operaciones; después reutiliza las mismas.
+        /// The first time, loads the open registers with their operations; then reuses the same ones.
         /// </summary>
         public ctrlCajas()
         {
@@ -38,7 +38,7 @@ namespace CONTROLADORA
 
         #region Cajas
         /// <summary>
-        /// La caja abierta más reciente; null si no hay ninguna abierta.
+        /// The most recent open register; null if none is open.
         /// </summary>
         public cCaja TraerCajaActual()
         {
@@ -62,7 +62,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Si no hay ninguna caja abierta, abre la del mes actual con los saldos de la última cerrada.
+        /// If no register is open, opens the current month's with the balances of the last closed one.
         /// </summary>
         public void RutinaDeControl()
         {
@@ -73,7 +73,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Abierta, con un usuario con permiso de cajas y con su período ya empezado.
+        /// Open, with a user having cash register permission and its period already started.
         /// </summary>
         public bool PermitirCerrar(cCaja caja)
         {
@@ -81,7 +81,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Cierra la caja; si era la actual abre la siguiente con sus subtotales como saldos iniciales.
+        /// Closes the register; if current, opens the next one with its subtotals as opening balances.
         /// </summary>
         public cRegistro Cerrar(cCaja caja)
         {
@@ -131,7 +131,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// La instancia única de la caja, con Cerrada al día; una caja abierta se carga entera.
+        /// The register's single instance, with Cerrada up to date; an open register is loaded whole.
         /// </summary>
         private static cCaja Crear(DataRow fila)
         {
@@ -149,7 +149,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Carga en la misma caja sus saldos iniciales y sus operaciones.
+        /// Loads into the same register its opening balances and its operations.
         /// </summary>
         internal static void CargarOperaciones(cCaja caja)
         {
@@ -171,8 +171,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// vieja null: agrega nueva a su caja. Si no, guarda los datos de nueva en la fila de vieja y
-        /// los copia en vieja, que conserva su id (es la instancia que muestran las ventanas).
+        /// vieja null: adds nueva to its register. Otherwise saves nueva's data in vieja's row and
+        /// copies it into vieja, which keeps its id (it is the instance the windows show).
         /// </summary>
         public cRegistro GuardarOperacion(cOperacion vieja, cOperacion nueva)
         {
@@ -206,7 +206,7 @@ namespace CONTROLADORA
                 cBaseDatos.Ejecutar("UPDATE Operaciones SET idOcupacion = @p0, senia = @p1, pendiente = @p2, vencimiento = @p3 WHERE id = @p4",
                     ocupacion, senia != null, senia != null && senia.Pendiente, senia == null ? null : (object)senia.Vencimiento.Date, vieja.ID());
 
-            // nueva toma lo que sólo sabe vieja antes de copiarse en ella.
+            // nueva takes what only vieja knows before being copied into it.
             cCaja cajaAnterior = vieja.Caja();
             nueva._id = vieja._id;
             if (pago != null && vieja is cPago)
@@ -225,7 +225,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Borra la operación (una seña) y la saca de su caja y de los pagos de su reserva.
+        /// Deletes the operation (a deposit) and takes it out of its register and reservation payments.
         /// </summary>
         public cRegistro EliminarOperacion(cOperacion operacion)
         {
@@ -252,7 +252,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Las operaciones de la caja que comparten día, importe, subconcepto y forma de pago.
+        /// The register's operations that share day, amount, subconcept and payment method.
         /// </summary>
         public IList ComprarDuplicas(cCaja caja)
         {
@@ -268,7 +268,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// La operación de ese id (con su caja cargada), o null si no existe.
+        /// The operation with that id (with its register loaded), or null if it does not exist.
         /// </summary>
         internal static cOperacion TraerOperacion(int id)
         {
@@ -278,15 +278,15 @@ namespace CONTROLADORA
             if (tabla.Rows.Count == 0) return null;
             cCaja caja = Traer((int)tabla.Rows[0]["idCaja"]);
             if (_operaciones.TryGetValue(id, out operacion)) return operacion;
-            // Agregada por otro puesto a una caja que ya estaba en memoria.
+            // Added by another workstation to a register that was already in memory.
             operacion = CrearOperacion(tabla.Rows[0], caja);
             caja._operaciones.Add(operacion);
             return operacion;
         }
 
         /// <summary>
-        /// Vuelve a leer de la base la operación que cambió otro puesto, en la misma instancia y en
-        /// la caja que tenga ahora; si no estaba cargada, la carga. null si ya no existe.
+        /// Rereads from the database the operation another workstation changed, in the same instance
+        /// and the register it now has; if it was not loaded, loads it. null if it no longer exists.
         /// </summary>
         internal static cOperacion Recargar(int id)
         {
@@ -311,7 +311,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// cSenia si es seña, cPago si paga una ocupación, si no cOperacion; una instancia por id.
+        /// cSenia if a deposit, cPago if it pays an occupation, else cOperacion; one instance per id.
         /// </summary>
         private static cOperacion CrearOperacion(DataRow fila, cCaja caja)
         {
@@ -349,7 +349,7 @@ namespace CONTROLADORA
 
         #region Consultas
         /// <summary>
-        /// Un renglón por pago del subconcepto "a cuenta" (las devoluciones restan).
+        /// One line per payment of the "a cuenta" subconcept (refunds subtract).
         /// </summary>
         public cResumen ResumenDePagosACuenta()
         {
@@ -362,7 +362,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Lo cobrado en pagos de reservas por caja cerrada entre desde y hasta.
+        /// What was collected in reservation payments per closed register between desde and hasta.
         /// </summary>
         public DataTable Facturaciones(cCaja desde, cCaja hasta, bool detallado)
         {
@@ -370,7 +370,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Ingresos menos egresos por caja cerrada entre desde y hasta.
+        /// Income minus expenses per closed register between desde and hasta.
         /// </summary>
         public DataTable Resultados(cCaja desde, cCaja hasta, bool detallado)
         {
@@ -378,7 +378,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Columnas: fecha de la caja, serie (concepto, o concepto / subconcepto si detallado), importe.
+        /// Columns: register date, series (concept, or concept / subconcept if detallado), amount.
         /// </summary>
         private static DataTable PorCaja(cCaja desde, cCaja hasta, bool detallado, string suma, string condicion)
         {
@@ -393,8 +393,8 @@ namespace CONTROLADORA
 
         #region Mantenimiento
         /// <summary>
-        /// Deja un subconcepto por unidad de terceros, con su nombre, bajo el concepto "Unidades de
-        /// terceros". Los que sobran se borran si no tienen operaciones; si tienen, se desligan.
+        /// Keeps one subconcept per third-party unit, with its name, under the concept "Unidades de
+        /// terceros". Extra ones are deleted if they have no operations; otherwise they are unlinked.
         /// </summary>
         public void ReodenarSubconceptosConUnidades()
         {
@@ -411,14 +411,14 @@ namespace CONTROLADORA
                     continue;
                 }
                 cBaseDatos.Ejecutar("UPDATE Subconceptos SET idConcepto = @p0, descripcion = @p1 WHERE id = @p2", idConcepto, unidad["nombre"], sub);
-                // Los repetidos se borran, o se desligan de la unidad si ya tienen operaciones.
+                // Duplicates are deleted, or unlinked from the unit if they already have operations.
                 cBaseDatos.Ejecutar("DELETE FROM Subconceptos WHERE idUnidadExterna = @p0 AND id <> @p1" + sinUso, unidad["id"], sub);
                 cBaseDatos.Ejecutar("UPDATE Subconceptos SET idUnidadExterna = NULL WHERE idUnidadExterna = @p0 AND id <> @p1", unidad["id"], sub);
             }
-            // Los de lugares que ya no son unidades de terceros: igual que los repetidos.
+            // Those of places that are no longer third-party units: same as the duplicates.
             cBaseDatos.Ejecutar("DELETE FROM Subconceptos WHERE idUnidadExterna NOT IN (" + externas + ")" + sinUso);
             cBaseDatos.Ejecutar("UPDATE Subconceptos SET idUnidadExterna = NULL WHERE idUnidadExterna NOT IN (" + externas + ")");
-            // Refresca los conceptos y subconceptos que ya estaban en memoria.
+            // Refreshes the concepts and subconcepts that were already in memory.
             new ctrlConceptos().DevolverLista();
         }
         #endregion

@@ -5,7 +5,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Causas: ocupaciones que bloquean un lugar sin reserva.
+    /// Causes: occupations that block a place without a reservation.
     /// </summary>
     public class ctrlCausas
     {
@@ -14,7 +14,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Guarda la causa nueva (le da su id) y la deja en memoria para la grilla.
+        /// Saves the new cause (giving it its id) and keeps it in memory for the grid.
         /// </summary>
         public cRegistro Agregar(cCausa causa)
         {
@@ -26,7 +26,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Guarda los datos de nueva en vieja, la instancia que dibuja la grilla.
+        /// Saves nueva's data into vieja, the instance the grid draws.
         /// </summary>
         public cRegistro Guardar(cCausa vieja, cCausa nueva)
         {

@@ -6,7 +6,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Clientes, identificados por su DNI.
+    /// Clients, identified by their DNI.
     /// </summary>
     public class ctrlClientes
     {
@@ -40,7 +40,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Clientes cuyo nombre, DNI o mail contienen el texto.
+        /// Clients whose name, DNI or mail contains the text.
         /// </summary>
         public List<cCliente> DevolverLista(string texto)
         {
@@ -48,7 +48,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// El cliente guardado con ese DNI, o null si no hay ninguno.
+        /// The client saved with that DNI, or null if there is none.
         /// </summary>
         public cCliente Buscar(int dni)
         {
@@ -77,8 +77,8 @@ namespace CONTROLADORA
 
         #region ABM
         /// <summary>
-        /// viejo null agrega el cliente nuevo; si no, guarda nuevo en lugar de viejo y copia sus
-        /// datos en viejo, la instancia que comparten las ventanas.
+        /// viejo null adds the new client; otherwise saves nuevo in place of viejo and copies its
+        /// data into viejo, the instance the windows share.
         /// </summary>
         public void Guardar(cCliente viejo, cCliente nuevo)
         {

@@ -6,7 +6,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Conceptos contables con sus subconceptos.
+    /// Accounting concepts with their subconcepts.
     /// </summary>
     public class ctrlConceptos
     {
@@ -36,7 +36,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// El concepto queda en el mapa antes de cargar sus subconceptos, que lo buscan con Traer.
+        /// The concept goes into the map before loading its subconcepts, which look it up with Traer.
         /// </summary>
         private static cConcepto Crear(DataRow fila)
         {
@@ -53,7 +53,7 @@ namespace CONTROLADORA
 
         #region Subconceptos
         /// <summary>
-        /// Un subconcepto "Todos" del concepto, de ID() -1, seguido de sus subconceptos.
+        /// A "Todos" subconcept of the concept, with ID() -1, followed by its subconcepts.
         /// </summary>
         public List<cSubconcepto> ListaParaComboBoxConTodos(cConcepto concepto)
         {
@@ -65,7 +65,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Todos los subconceptos, por concepto.
+        /// All subconcepts, by concept.
         /// </summary>
         public List<cSubconcepto> DevolverListaSubconceptos()
         {
@@ -76,9 +76,9 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// viejo null agrega el subconcepto nuevo; si no, lo guarda en lugar de viejo y copia sus
-        /// datos en viejo. Un concepto sin guardar (ID() 0) se agrega antes, y el que queda sin
-        /// subconceptos se borra; los conceptos tocados recargan su lista de subconceptos.
+        /// viejo null adds the new subconcept; otherwise saves it in place of viejo and copies its
+        /// data into viejo. An unsaved concept (ID() 0) is added first, and one left without
+        /// subconcepts is deleted; the concepts touched reload their subconcept list.
         /// </summary>
         public void GuardarSubconcepto(cSubconcepto viejo, cSubconcepto nuevo)
         {
@@ -118,7 +118,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Borra el concepto si quedó sin subconceptos; si no, vuelve a cargar su lista.
+        /// Deletes the concept if it was left without subconcepts; otherwise reloads its list.
         /// </summary>
         private static void Recargar(cConcepto concepto)
         {

@@ -8,13 +8,13 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Abre la conección a HOTEL que usan todas las controladoras y carga cConfiguracion.
+    /// Opens the connection to HOTEL that all controllers use and loads cConfiguracion.
     /// </summary>
     public class ctrlConfiguracion
     {
         #region Constructores
         /// <summary>
-        /// Usa la conección ya abierta.
+        /// Uses the connection already open.
         /// </summary>
         public ctrlConfiguracion()
         {
@@ -25,13 +25,13 @@ namespace CONTROLADORA
             MySqlConnectionStringBuilder cadena = new MySqlConnectionStringBuilder();
             cadena.Server = coneccion.Descripcion;
             cadena.Database = coneccion.BaseDeDatos;
-            // Sin usuario es la seguridad integrada: el usuario del sistema operativo.
+            // No user means integrated security: the operating-system user.
             cadena.UserID = coneccion.Usuario == "" ? Environment.UserName : coneccion.Usuario;
             Conectar(cadena.ConnectionString);
         }
 
         /// <summary>
-        /// Fichero de conección anterior: su primera línea es la cadena de conección.
+        /// Previous connection file: its first line is the connection string.
         /// </summary>
         public ctrlConfiguracion(string rutaFichero)
         {
@@ -75,7 +75,7 @@ namespace CONTROLADORA
 
         #region Guardar
         /// <summary>
-        /// Datos del establecimiento (inmobiliaria = false) o de la inmobiliaria; nombre y dirección son obligatorios.
+        /// Data of the establishment (inmobiliaria = false) or of the real-estate agency; name and address are required.
         /// </summary>
         public void GuardarHotel(cHotel datos, bool inmobiliaria)
         {
@@ -94,7 +94,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// La seña y el contra asiento pueden quedar en null (ninguno).
+        /// The deposit and the counter-entry can be left null (none).
         /// </summary>
         public void GuardarSistema(int alturaFilas, bool enviarEmail, cEstado vencido, cSubconcepto aCuenta, cSubconcepto senia, cFormaDePago contraAsiento)
         {
@@ -113,7 +113,7 @@ namespace CONTROLADORA
 
         #region Backup
         /// <summary>
-        /// Escribe en la carpeta un volcado SQL de la base (HOTEL_aaaaMMdd_HHmmss.sql) con mysqldump.
+        /// Writes into the folder an SQL dump of the database (HOTEL_yyyyMMdd_HHmmss.sql) with mysqldump.
         /// </summary>
         public void CrearBackup(string carpeta)
         {

@@ -5,8 +5,8 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Consultas de sólo lectura que devuelven tablas. Las de operaciones tienen siempre las mismas
-    /// columnas (Num, la reserva, es la de índice 2) y no incluyen señas pendientes.
+    /// Read-only queries that return tables. The operation ones always have the same columns
+    /// (Num, the reservation, is the one at index 2) and do not include pending deposits.
     /// </summary>
     public class ctrlConsultas
     {
@@ -16,7 +16,7 @@ namespace CONTROLADORA
             "JOIN FormasDePago f ON f.id = o.idFormaDePago JOIN Usuarios u ON u.id = o.idUsuario LEFT JOIN Ocupaciones oc ON oc.id = o.idOcupacion " +
             "WHERE NOT (o.senia AND o.pendiente) AND ";
         private const string _entreFechas = " AND o.fecha >= @p1 AND o.fecha < @p2";
-        // Lo que debe la reserva r (estadías y ventas) y lo que pagó (sin señas pendientes).
+        // What reservation r owes (stays and sales) and what it paid (without pending deposits).
         private const string _importeReserva = "(SELECT IFNULL(SUM(e.importe), 0) FROM Ocupaciones e WHERE e.idReserva = r.id) + " +
             "(SELECT IFNULL(SUM(v.importe), 0) FROM Ventas v JOIN Ocupaciones e ON e.id = v.idOcupacion WHERE e.idReserva = r.id)";
         private const string _pagadoReserva = "(SELECT IFNULL(SUM(IF(p.esIngreso, p.importe, -p.importe)), 0) FROM Operaciones p JOIN Ocupaciones e ON e.id = p.idOcupacion " +
@@ -28,7 +28,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Carga en la misma caja (cerrada) sus operaciones y saldos iniciales.
+        /// Loads into the same (closed) register its operations and opening balances.
         /// </summary>
         public void CargarCajaCerrada(cCaja caja)
         {
@@ -36,7 +36,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Reservas no canceladas cuyo saldo (estadías + ventas - pagos) es mayor que cero.
+        /// Non-cancelled reservations whose balance (stays + sales - payments) is above zero.
         /// </summary>
         public DataTable ReservasDeudas()
         {
@@ -78,7 +78,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Todas las operaciones del contrato.
+        /// All operations of the contract.
         /// </summary>
         public DataTable OperacionesContaduria(cContrato contrato)
         {
@@ -86,7 +86,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Los ingresos (depósitos) en la cuenta del contrato.
+        /// The income entries (deposits) into the contract's account.
         /// </summary>
         public DataTable OperacionesDepositos(cContrato contrato)
         {
@@ -94,7 +94,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Las operaciones de los subconceptos derivados a la unidad.
+        /// The operations of the subconcepts assigned to the unit.
         /// </summary>
         public DataTable OperacionesUnidad(cUnidadExterna unidad, DateTime desde, DateTime hasta)
         {
@@ -110,7 +110,7 @@ namespace CONTROLADORA
         #endregion
 
         /// <summary>
-        /// Una fila por estadía (de reserva no cancelada) en la unidad que se superpone con el rango.
+        /// One row per stay (of a non-cancelled reservation) in the unit that overlaps the range.
         /// </summary>
         public DataTable FacturacionUnidad(cUnidadExterna unidad, DateTime desde, DateTime hasta)
         {
@@ -122,8 +122,8 @@ namespace CONTROLADORA
 
         #region Clientes e inmobiliaria
         /// <summary>
-        /// Un renglón por cliente con reservas no canceladas que ocupan algún día de [desde, hasta]:
-        /// cuántas, sus noches, lo que deben (estadías y ventas), lo pagado y el saldo.
+        /// One line per client with non-cancelled reservations occupying some day of [desde, hasta]:
+        /// how many, their nights, what they owe (stays and sales), what was paid and the balance.
         /// </summary>
         public DataTable Clientes(DateTime desde, DateTime hasta)
         {
@@ -138,9 +138,9 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Un renglón por unidad de terceros en [desde, hasta], con las mismas cuentas que la
-        /// consulta de la unidad: Facturado como FacturacionUnidad, Operaciones (ingresos menos
-        /// egresos) como OperacionesUnidad, y las noches ocupadas dentro del rango.
+        /// One line per third-party unit in [desde, hasta], with the same sums as the unit's query:
+        /// Facturado as FacturacionUnidad, Operaciones (income minus expenses) as OperacionesUnidad,
+        /// and the nights occupied within the range.
         /// </summary>
         public DataTable EstadoInmobiliario(DateTime desde, DateTime hasta)
         {
@@ -160,8 +160,8 @@ namespace CONTROLADORA
 
         #region Estadisticas
         /// <summary>
-        /// Noches de unidades ocupadas en [desde, hasta): las mismas estadías que
-        /// ctrlReservas.OcupacionesDelDia cuenta día por día.
+        /// Nights of occupied units in [desde, hasta): the same stays that
+        /// ctrlReservas.OcupacionesDelDia counts day by day.
         /// </summary>
         private static int NochesOcupadas(DateTime desde, DateTime hasta)
         {
@@ -170,8 +170,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Mes por mes de [desde, hasta], las noches ocupadas y su porcentaje sobre las noches de
-        /// todas las unidades, junto a las del mismo período un año antes.
+        /// Month by month of [desde, hasta], the occupied nights and their percentage of the nights of
+        /// all units, next to those of the same period a year before.
         /// </summary>
         public DataTable ComparacionAnual(DateTime desde, DateTime hasta)
         {
@@ -195,7 +195,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Sólo una sentencia SELECT, escrita por el usuario.
+        /// Only a single SELECT statement, written by the user.
         /// </summary>
         public DataTable Consulta(string sql)
         {
@@ -208,7 +208,7 @@ namespace CONTROLADORA
 
         #region Tablas
         /// <summary>
-        /// Tabla vacía con las columnas dadas como pares nombre, tipo.
+        /// Empty table with the columns given as name, type pairs.
         /// </summary>
         internal static DataTable Tabla(params object[] columnas)
         {
@@ -219,7 +219,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Copia en la tabla, por posición, las filas de la consulta.
+        /// Copies into the table, by position, the rows of the query.
         /// </summary>
         internal static DataTable Llenar(DataTable tabla, string sql, params object[] valores)
         {

@@ -6,7 +6,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Contratos sobre las cuentas, abiertos o cerrados.
+    /// Contracts on the accounts, open or closed.
     /// </summary>
     public class ctrlContratos
     {
@@ -27,8 +27,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// viejo null agrega el contrato nuevo; si no, lo guarda en lugar de viejo y copia sus datos
-        /// en viejo. Devuelve el registro con que los otros puestos recargan el contrato.
+        /// viejo null adds the new contract; otherwise saves it in place of viejo and copies its data
+        /// into viejo. Returns the record with which the other workstations reload the contract.
         /// </summary>
         public cRegistro Guardar(cContrato viejo, cContrato nuevo)
         {
@@ -67,7 +67,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// 0 abiertos, 1 cerrados, 2 todos.
+        /// 0 open, 1 closed, 2 all.
         /// </summary>
         public List<cContrato> DevolverLista(int estado)
         {

@@ -6,7 +6,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Cuentas bancarias y sus bancos.
+    /// Bank accounts and their banks.
     /// </summary>
     public class ctrlCuentas
     {
@@ -28,8 +28,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// viejo null agrega la cuenta nueva; si no, la guarda en lugar de viejo y copia sus datos
-        /// en viejo. Un banco sin guardar (ID() 0) se agrega antes.
+        /// viejo null adds the new account; otherwise saves it in place of viejo and copies its data
+        /// into viejo. An unsaved bank (ID() 0) is added first.
         /// </summary>
         public void Guardar(cCuenta viejo, cCuenta nuevo)
         {

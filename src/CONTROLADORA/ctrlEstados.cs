@@ -7,8 +7,8 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Estados de las reservas y los estados a los que puede pasar cada uno. Una sola instancia
-    /// por estado: cConfiguracion.EstadoVencido se compara por referencia.
+    /// Reservation states and the states each one can move to. A single instance per state:
+    /// cConfiguracion.EstadoVencido is compared by reference.
     /// </summary>
     public class ctrlEstados
     {
@@ -22,7 +22,7 @@ namespace CONTROLADORA
 
         #region Listas
         /// <summary>
-        /// Todos los estados, recargados con sus siguientes.
+        /// All states, reloaded with their next states.
         /// </summary>
         public List<cEstado> DevolverLista()
         {
@@ -48,7 +48,7 @@ namespace CONTROLADORA
 
         #region ABM
         /// <summary>
-        /// Guarda también los estados siguientes que trae nuevo.Siguientes().
+        /// Also saves the next states that nuevo.Siguientes() holds.
         /// </summary>
         public void Guardar(cEstado viejo, cEstado nuevo)
         {

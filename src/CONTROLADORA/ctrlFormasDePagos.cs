@@ -6,7 +6,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Formas de pago; el nombre es único.
+    /// Payment methods; the name is unique.
     /// </summary>
     public class ctrlFormasDePagos
     {
@@ -19,7 +19,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Las formas de pago más un item sin guardar, de ID() -1, que abre el alta de formas de pago.
+        /// The payment methods plus an unsaved item, with ID() -1, that opens adding a payment method.
         /// </summary>
         public List<cFormaDePago> ListaParaComboBox()
         {
@@ -39,7 +39,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// La forma de pago con ese nombre, o null si no hay ninguna.
+        /// The payment method with that name, or null if there is none.
         /// </summary>
         public cFormaDePago Buscar(string nombre)
         {
@@ -48,8 +48,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// viejo null agrega la forma de pago nueva; si no, la guarda en lugar de viejo y copia sus
-        /// datos en viejo, la instancia que comparten operaciones y combos.
+        /// viejo null adds the new payment method; otherwise saves it in place of viejo and copies its
+        /// data into viejo, the instance that operations and combos share.
         /// </summary>
         public void Guardar(cFormaDePago viejo, cFormaDePago nuevo)
         {

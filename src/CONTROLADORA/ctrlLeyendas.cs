@@ -7,7 +7,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Leyendas (plantillas de correo): particulares, sin estado, o de un estado y forma de pago.
+    /// Legends (mail templates): standalone ones, without a state, or of a state and payment method.
     /// </summary>
     public class ctrlLeyendas
     {
@@ -20,8 +20,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// La leyenda del estado de la reserva para la forma de pago de su último pago; si no
-        /// hay, la predefinida de ese estado; si tampoco, null.
+        /// The legend of the reservation's state for the payment method of its last payment; if there
+        /// is none, that state's predefined one; if neither, null.
         /// </summary>
         public cLeyenda LeyendaCorrespondiente(cReserva reserva)
         {
@@ -38,7 +38,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Las que tienen el filtro en el título o en el texto.
+        /// Those with the filter in the title or in the text.
         /// </summary>
         public List<cLeyenda> DevolverListaParticulares(string filtro)
         {
@@ -94,7 +94,7 @@ namespace CONTROLADORA
 
         #region Carga
         /// <summary>
-        /// Nueva: la agrega al mapa; modificada: copia la nueva en la vieja, que comparten las grillas.
+        /// New: adds it to the map; modified: copies the new one into the old one, shared by the grids.
         /// </summary>
         private static void GuardarEnMemoria(cLeyenda viejo, cLeyenda nuevo)
         {

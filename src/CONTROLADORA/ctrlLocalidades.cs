@@ -6,7 +6,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Provincias y localidades de las personas.
+    /// Provinces and localities of people.
     /// </summary>
     public class ctrlLocalidades
     {
@@ -58,7 +58,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Todas las localidades, por provincia.
+        /// All localities, by province.
         /// </summary>
         public List<cLocalidad> DevolverLista()
         {
@@ -69,9 +69,9 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// viejo null agrega la localidad nueva; si no, la guarda en lugar de viejo y copia sus
-        /// datos en viejo. Una provincia sin guardar (ID() 0) se agrega antes, y la que queda sin
-        /// localidades se borra.
+        /// viejo null adds the new locality; otherwise saves it in place of viejo and copies its
+        /// data into viejo. An unsaved province (ID() 0) is added first, and one left without
+        /// localities is deleted.
         /// </summary>
         public void Guardar(cLocalidad viejo, cLocalidad nuevo)
         {

@@ -6,8 +6,8 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Lugares de la grilla. Tiene el único mapa de lugares: según su tipo, cada uno es una
-    /// cUnidadExterna, una cUnidad o un cLugar (item adicional).
+    /// Places of the grid. Holds the only map of places: by its type, each one is a
+    /// cUnidadExterna, a cUnidad or a cLugar (additional item).
     /// </summary>
     public class ctrlLugares
     {
@@ -20,8 +20,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Lugares libres en [desde, hasta). La ocupación dada no cuenta como ocupante y, si no es
-        /// null, sólo se devuelven lugares de su misma clase (unidades o adicionales).
+        /// Free places in [desde, hasta). The given occupation does not count as occupying and, if not
+        /// null, only places of its same kind (units or additionals) are returned.
         /// </summary>
         public List<cLugar> Disponibles(DateTime desde, DateTime hasta, cOcupacion ocupacion)
         {
@@ -33,9 +33,9 @@ namespace CONTROLADORA
 
         #region ABM
         /// <summary>
-        /// Alta (viejo null) o modificación de un lugar según su clase: unidad con condición y
-        /// armado, unidad de terceros además con descripción y propietario, o item adicional. El
-        /// alta devuelve el registro con que los otros puestos agregan la fila; la modificación, null.
+        /// Add (viejo null) or update of a place by its kind: unit with condition and setup,
+        /// third-party unit also with description and owner, or additional item. The add returns
+        /// the record with which the other workstations add the row; the update, null.
         /// </summary>
         public cRegistro Guardar(cLugar viejo, cLugar nuevo)
         {
@@ -69,7 +69,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Lugares (l) que cumplen la condición sobre ellos y su tipo (t), ordenados por nombre.
+        /// Places (l) that meet the condition on them and their type (t), ordered by name.
         /// </summary>
         internal static List<cLugar> Lista(string condicion, params object[] valores)
         {

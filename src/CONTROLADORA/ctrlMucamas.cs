@@ -7,8 +7,8 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Mucamas con las unidades que limpia cada una, y los cambios de limpieza (cDeber) que tocan
-    /// a las unidades de terceros.
+    /// Maids with the units each one cleans, and the cleaning changes (cDeber) due in
+    /// third-party units.
     /// </summary>
     public class ctrlMucamas
     {
@@ -37,8 +37,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Alta (vieja null) o modificación. Las unidades de la nueva pasan a ser suyas, aunque
-        /// fueran de otra mucama.
+        /// Add (vieja null) or edit. The units of nueva become hers, even if they belonged to
+        /// another maid.
         /// </summary>
         public void Guardar(cMucama vieja, cMucama nueva)
         {
@@ -65,7 +65,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Nombre de la mucama que limpia el lugar; "" si no tiene.
+        /// Name of the maid who cleans the place; "" if it has none.
         /// </summary>
         internal static string MucamaDe(cLugar lugar)
         {
@@ -75,8 +75,8 @@ namespace CONTROLADORA
 
         #region Deberes
         /// <summary>
-        /// Los cDeber del día: por cada estadía no cancelada en una unidad de un tercero que cubre
-        /// la fecha, los cambios que le tocan (CambiosDe).
+        /// The day's cDeber: for each non-cancelled stay in a third-party unit that covers the
+        /// date, the changes due to it (CambiosDe).
         /// </summary>
         public List<object> ExternasConDeberes(DateTime fecha)
         {
@@ -100,8 +100,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Los cambios que le tocan a una estadía que llegó antes de la fecha: el día de salida
-        /// todos; los demás días, los tipos cuya frecuencia divide los días que lleva.
+        /// The changes due to a stay that arrived before the date: all of them on the departure
+        /// day; on other days, the types whose frequency divides the days it has stayed.
         /// </summary>
         internal static List<cTipoCambio> CambiosDe(cEstadia estadia, DateTime fecha, List<cTipoCambio> tipos)
         {

@@ -6,7 +6,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Notas entre usuarios y de mantenimiento.
+    /// Notes between users, and maintenance notes.
     /// </summary>
     public class ctrlNotas
     {
@@ -17,7 +17,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Las notas que recibió el usuario, de mantenimiento o no, la más reciente primero.
+        /// The notes the user received, the maintenance ones or the others, most recent first.
         /// </summary>
         public List<cNota> DevolverLista(cUsuario receptor, bool mantenimiento)
         {
@@ -28,7 +28,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Guarda la nota nueva (ID 0) o la modificada; el registro lleva su id en Venta.
+        /// Saves the new note (ID 0) or the edited one; the record carries its id in Venta.
         /// </summary>
         public cRegistro Guardar(cNota nota)
         {
@@ -45,7 +45,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Vuelve a leer la nota que guardó otro puesto.
+        /// Rereads the note another workstation saved.
         /// </summary>
         internal static cNota Recargar(int id)
         {

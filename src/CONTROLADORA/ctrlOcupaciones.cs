@@ -6,8 +6,8 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Ocupaciones (estadías y causas). El mapa estático es la única instancia de cada ocupación:
-    /// la que dibuja la grilla y la que tiene su reserva en Estadias().
+    /// Occupations (stays and blocking ones). The static map holds the only instance of each
+    /// occupation: the one the board draws and the one its reservation holds in Estadias().
     /// </summary>
     public class ctrlOcupaciones
     {
@@ -17,7 +17,7 @@ namespace CONTROLADORA
         #endregion
 
         /// <summary>
-        /// La primera vez carga las ocupaciones de dos meses antes a dos meses después de hoy.
+        /// The first time, loads the occupations from two months before to two months after today.
         /// </summary>
         public ctrlOcupaciones()
         {
@@ -28,8 +28,8 @@ namespace CONTROLADORA
 
         #region Memoria
         /// <summary>
-        /// Carga las ocupaciones que se superponen con [desde, hasta) y devuelve las que no estaban
-        /// cargadas antes.
+        /// Loads the occupations that overlap [desde, hasta) and returns those that were not
+        /// loaded before.
         /// </summary>
         public List<cOcupacion> CargarDesde(DateTime desde, DateTime hasta)
         {
@@ -53,7 +53,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Todas las ocupaciones cargadas (copia de la lista), para la grilla.
+        /// All loaded occupations (a copy of the list), for the board.
         /// </summary>
         internal static List<cOcupacion> EnMemoria()
         {
@@ -69,8 +69,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Vuelve a leer de la base la ocupación que cambió otro puesto, en la misma instancia; si
-        /// no estaba cargada, la carga.
+        /// Rereads from the database the occupation another workstation changed, into the same
+        /// instance; if it was not loaded, loads it.
         /// </summary>
         internal static cOcupacion Recargar(int id)
         {
@@ -108,7 +108,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Guarda una estadía nueva de una reserva ya guardada (le da su id) y la deja en memoria.
+        /// Saves a new stay of an already saved reservation (gives it its id); keeps it in memory.
         /// </summary>
         internal static void Insertar(cEstadia estadia)
         {
@@ -130,7 +130,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Sólo en memoria: el cambio ya está guardado (lo hizo otro puesto).
+        /// Memory only: the change is already saved (by another workstation, or CambiarUbicacion).
         /// </summary>
         public void ActualizarUbicacion(cOcupacion ocupacion, int idLugar)
         {

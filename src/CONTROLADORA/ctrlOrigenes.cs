@@ -6,7 +6,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Orígenes o canales de las reservas.
+    /// Origins or channels of the reservations.
     /// </summary>
     public class ctrlOrigenes
     {

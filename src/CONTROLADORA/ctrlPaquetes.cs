@@ -6,7 +6,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Paquetes de estadía que ofrece el establecimiento.
+    /// Stay packages the establishment offers.
     /// </summary>
     public class ctrlPaquetes
     {

@@ -3,7 +3,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Alta de una reserva nueva (asistente de reserva): cliente, reserva, estadías y seña.
+    /// Creation of a new reservation (reservation wizard): client, reservation, stays and deposit.
     /// </summary>
     public class ctrlProcesosReserva
     {
@@ -12,8 +12,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Sin cliente existente guarda clienteNuevo y lo usa. Guarda la reserva (le da su id) y
-        /// sus estadías y las deja en memoria.
+        /// With no existing client, saves clienteNuevo and uses it. Saves the reservation (gives it
+        /// its id) and its stays, and keeps them in memory.
         /// </summary>
         public cRegistro CrearReserva(cReserva reserva, cCliente cliente, cCliente clienteNuevo)
         {
@@ -36,9 +36,9 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Imputa la seña a la estadía de pago y la guarda con ctrlCajas (que la agrega a Pagos()).
-        /// El comentario que armó el asistente antes de tener número ("Reserva nro: X") recibe el
-        /// número de la reserva.
+        /// Assigns the deposit to the payment stay and saves it with ctrlCajas (which adds it to
+        /// Pagos()). The comment the wizard wrote before there was a number ("Reserva nro: X") gets
+        /// the reservation number.
         /// </summary>
         public cRegistro CrearSenia(cReserva reserva, cSenia senia)
         {
@@ -49,8 +49,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Manda al cliente la leyenda del estado de la reserva desde la cuenta del usuario; sin
-        /// usuario ("Ninguno" o null) o sin leyenda no manda nada. true si se envió.
+        /// Sends the client the legend of the reservation's state from the user's account; with no
+        /// user ("Ninguno" or null) or no legend it sends nothing. true if it was sent.
         /// </summary>
         public bool EnviarMail(cReserva reserva, cUsuario usuario)
         {

@@ -7,7 +7,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Propietarios de cuentas bancarias y de unidades de terceros.
+    /// Owners of bank accounts and of third-party units.
     /// </summary>
     public class ctrlPropietarios
     {
@@ -28,8 +28,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// viejo null agrega el propietario nuevo; si no, lo guarda en lugar de viejo y copia sus
-        /// datos en viejo, la instancia que comparten cuentas y unidades.
+        /// viejo null adds the new owner; otherwise saves it in place of viejo and copies its data
+        /// into viejo, the instance that accounts and units share.
         /// </summary>
         public void Guardar(cPropietario viejo, cPropietario nuevo)
         {
@@ -55,7 +55,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Lista de cPropietario.
+        /// List of cPropietario.
         /// </summary>
         public IList DevolverLista()
         {

@@ -6,14 +6,14 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Registro de cambios que comparten los puestos sobre la misma base. Cada puesto guarda los
-    /// suyos y aplica los de los demás (MetodoDeActualizacion).
+    /// Log of changes shared by the workstations on the same database. Each workstation saves
+    /// its own and applies those of the others (MetodoDeActualizacion).
     /// </summary>
     public static class ctrlRegistros
     {
         #region Atributos
         /// <summary>
-        /// Identifica a este puesto (esta ejecución del programa) en la tabla Registros.
+        /// Identifies this workstation (this run of the program) in the Registros table.
         /// </summary>
         private static readonly string _equipo = Guid.NewGuid().ToString();
         private static int _ultimoId;
@@ -30,7 +30,7 @@ namespace CONTROLADORA
         private const string _pendientes = " FROM Registros WHERE id > @p0 AND fecha >= @p1 AND equipo <> @p2";
 
         /// <summary>
-        /// Registros de otros puestos guardados desde UltimoRegistro que este todavía no aplicó.
+        /// Records of other workstations saved since UltimoRegistro, not yet applied by this one.
         /// </summary>
         public static List<cRegistro> NuevosRegistros()
         {
@@ -52,7 +52,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// El informe de uso se envía una vez por mes; al decir que sí queda marcado como enviado.
+        /// The usage report is sent once a month; when it answers yes, it is marked as sent.
         /// </summary>
         public static bool EnviarReporteDeInforme()
         {
@@ -76,7 +76,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Carga la estadía nueva en memoria y en las estadías de su reserva.
+        /// Loads the new stay into memory and into its reservation's stays.
         /// </summary>
         public static cOcupacion AgregarEstadiaComun(cRegistro registro)
         {
@@ -90,7 +90,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// La saca de memoria y de su reserva; null si este puesto no la tenía cargada.
+        /// Removes it from memory and from its reservation; null if not loaded on this workstation.
         /// </summary>
         public static cOcupacion EliminarOcupacionComun(cRegistro registro)
         {
@@ -102,7 +102,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// La estadía de la seña, con su reserva (estado y pagos) releída; null si no está cargada.
+        /// The deposit's stay with its reservation (state and payments) reread; null if not loaded.
         /// </summary>
         public static cOcupacion ConfirmarSeña(cRegistro registro)
         {
@@ -117,8 +117,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Carga la operación nueva en su caja y, si es un pago, en los pagos de su reserva. El
-        /// estado de la reserva no se relee aquí: lo compara después CambiarEstadoPendiente.
+        /// Loads the new operation into its register and, if a payment, into the payments of its
+        /// reservation, whose state is not reread here: CambiarEstadoPendiente compares it later.
         /// </summary>
         public static cOperacion AgregarOperacionYPago(cRegistro registro)
         {
@@ -129,7 +129,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// La reserva cargada del pago; null si no es un pago o este puesto no la tiene cargada.
+        /// The payment's loaded reservation; null if not a payment or this workstation lacks it.
         /// </summary>
         public static cReserva TraerReserva(cOperacion operacion)
         {
@@ -179,7 +179,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// La reserva y las fechas de todas sus estadías.
+        /// The reservation and the dates of all its stays.
         /// </summary>
         public static cReserva CambiarFechas(cRegistro registro)
         {
@@ -190,7 +190,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Venta trae el id del contrato; releer todos los contratos lo incluye.
+        /// Venta carries the contract id; rereading all contracts includes it.
         /// </summary>
         public static void Contratos(cRegistro registro)
         {
@@ -208,7 +208,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Operacion trae el id de la caja; releer las cajas marca la cerrada y carga la que se abrió.
+        /// Operacion has the register id; rereading registers marks it closed and loads the new one.
         /// </summary>
         public static void CerrarCaja(cRegistro registro)
         {
@@ -226,7 +226,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// La reserva releída, o cargada si este puesto todavía no la tenía.
+        /// The reservation reread, or loaded if this workstation did not have it yet.
         /// </summary>
         private static cReserva CargarReserva(int id)
         {
@@ -234,7 +234,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// La estadía cargada con su reserva releída; null si este puesto no la tiene.
+        /// The loaded stay with its reservation reread; null if this workstation does not have it.
         /// </summary>
         private static cEstadia RecargarEstadia(int idOcupacion)
         {

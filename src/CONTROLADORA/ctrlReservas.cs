@@ -8,8 +8,8 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Reservas. El mapa estático es la única instancia de cada reserva; al cargarla se cargan sus
-    /// estadías (las de ctrlOcupaciones), sus pagos (los de ctrlCajas) y sus ventas.
+    /// Reservations. The static map holds the only instance of each reservation; loading one loads
+    /// its stays (those of ctrlOcupaciones), its payments (those of ctrlCajas) and its sales.
     /// </summary>
     public class ctrlReservas
     {
@@ -19,7 +19,7 @@ namespace CONTROLADORA
         #endregion
 
         /// <summary>
-        /// La primera vez carga las reservas abiertas.
+        /// The first time, loads the open reservations.
         /// </summary>
         public ctrlReservas()
         {
@@ -64,8 +64,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Vuelve a leer de la base, en la misma instancia, la reserva que cambió otro puesto: sus
-        /// datos, estadías, pagos y ventas. null si este puesto no la tiene cargada.
+        /// Rereads from the database, into the same instance, the reservation another workstation
+        /// changed: its data, stays, payments and sales. null if this workstation did not load it.
         /// </summary>
         internal static cReserva Recargar(int id)
         {
@@ -89,7 +89,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Los pagos de sus estadías por fecha; Saldo es lo que restaba pagar después de cada uno.
+        /// The payments of its stays by date; Saldo is what was left to pay after each one.
         /// </summary>
         private static void CargarPagosDe(cReserva reserva)
         {
@@ -130,7 +130,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Las reservas abiertas en ese estado.
+        /// The open reservations in that state.
         /// </summary>
         public List<cReserva> DevolverLista(cEstado estado)
         {
@@ -138,7 +138,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Las que se superponen con [desde, hasta).
+        /// Those that overlap [desde, hasta).
         /// </summary>
         public List<cReserva> DevolverLista(DateTime desde, DateTime hasta)
         {
@@ -146,7 +146,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Lanza el aviso para el usuario si no existe (la búsqueda por número lo muestra).
+        /// Throws the message for the user if it does not exist (the search by number shows it).
         /// </summary>
         public cReserva DevolverReservaPorID(int id)
         {
@@ -156,7 +156,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// La última reserva del cliente con ese DNI, o null.
+        /// The latest reservation of the client with that DNI, or null.
         /// </summary>
         public cReserva DevolverReservaPorDNI(int dni)
         {
@@ -193,7 +193,7 @@ namespace CONTROLADORA
 
         #region Estadisticas
         /// <summary>
-        /// Estadías en unidades de reservas no canceladas que ocupan ese día.
+        /// Stays in units of non-cancelled reservations that occupy that day.
         /// </summary>
         public List<cEstadiaCompleja> OcupacionesDelDia(DateTime dia)
         {
@@ -204,7 +204,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Tarifa diaria promedio: el promedio del precio por noche de las estadías.
+        /// Average daily rate: the average price per night of the stays.
         /// </summary>
         public decimal CalcularADRDiario(List<cEstadiaCompleja> ocupaciones)
         {
@@ -213,10 +213,10 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Pax por régimen de comidas (clave: su descripción) de las estadías que ocupan el día.
-        /// filtro: un cTipoLugar para contar sólo sus lugares; null = todos. soloDesayuno: sólo los
-        /// que desayunan ese día sin irse, es decir, sin los que llegan ese día (los que se van los
-        /// cuenta PaxDesayunosPorCheckOut).
+        /// Pax per meal plan (key: its description) of the stays that occupy the day.
+        /// filtro: a cTipoLugar to count only its places; null = all. soloDesayuno: only those who
+        /// have breakfast that day without leaving, that is, without those arriving that day (those
+        /// leaving are counted by PaxDesayunosPorCheckOut).
         /// </summary>
         public Dictionary<string, int> CalcularRegimenDiario(List<cEstadiaCompleja> ocupaciones, DateTime dia, object filtro, bool soloDesayuno)
         {
@@ -235,7 +235,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Pax de las estadías en unidades (reservas no canceladas) que se van ese día.
+        /// Pax of the stays in units (non-cancelled reservations) that leave that day.
         /// </summary>
         public int PaxDesayunosPorCheckOut(DateTime dia)
         {
@@ -243,8 +243,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Un renglón por día de [desde, hasta) sobre todas las unidades: ocupadas, libres,
-        /// porcentaje, llegadas, salidas, reservas, pax y ADR, como los cuenta el estado actual.
+        /// One row per day of [desde, hasta) over all units: occupied, free, percentage,
+        /// arrivals, departures, reservations, pax and ADR, as the current data counts them.
         /// </summary>
         public DataTable OcupacionDiaria(DateTime desde, DateTime hasta)
         {
@@ -265,7 +265,7 @@ namespace CONTROLADORA
 
         #region Estado y seña
         /// <summary>
-        /// Trae el estado guardado (otro puesto pudo cambiarlo); true si era otro.
+        /// Fetches the saved state (another workstation may have changed it); true if it differed.
         /// </summary>
         public bool CambiarEstadoPendiente(cReserva reserva)
         {
@@ -276,7 +276,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Pasa a EstadoVencido las reservas abiertas no canceladas con una seña pendiente vencida.
+        /// Puts open, non-cancelled reservations with an overdue pending deposit in EstadoVencido.
         /// </summary>
         public void VerificarVencimientos()
         {
@@ -294,7 +294,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// La estadía a la que se imputan los pagos: la primera unidad, si no la primera estadía.
+        /// The stay that payments are assigned to: the first unit stay, otherwise the first stay.
         /// </summary>
         public cEstadia EstadiaParaPago(cReserva reserva)
         {
@@ -302,9 +302,9 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Después de guardar una seña nueva (frm_reserva ya la imputó y la guardó con ctrlCajas):
-        /// saca la reserva del estado vencido si corresponde y manda la leyenda al cliente desde la
-        /// cuenta del usuario. true si cambió el estado y hay que repintar.
+        /// After saving a new deposit (frm_reserva already assigned it and saved it via ctrlCajas):
+        /// takes the reservation out of the expired state if due and sends the legend to the client
+        /// from the user's account. true if the state changed and a repaint is needed.
         /// </summary>
         public bool NuevaSenia(cReserva reserva, cSenia senia, cUsuario usuario)
         {
@@ -314,8 +314,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Confirma la seña (ya guardada con la fecha y caja de la confirmación), saca la reserva
-        /// del estado vencido si corresponde y manda la leyenda como NuevaSenia.
+        /// Confirms the deposit (already saved with the confirmation date and register), takes the
+        /// reservation out of the expired state if due and sends the legend as NuevaSenia does.
         /// </summary>
         public cRegistro ConfirmacionDeSenia(cReserva reserva, cSenia senia, cUsuario usuario)
         {
@@ -329,8 +329,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Una reserva vencida sin señas pendientes vencidas vuelve al primer estado no cancelado
-        /// que sigue al vencido.
+        /// An expired reservation with no overdue pending deposits goes back to the first
+        /// non-cancelled state that follows the expired one.
         /// </summary>
         private bool QuitarVencimiento(cReserva reserva)
         {
@@ -394,7 +394,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Borra la reserva con sus estadías y acompañantes si no tiene pagos ni ventas.
+        /// Deletes the reservation with its stays and companions if it has no payments or sales.
         /// </summary>
         public cRegistro Eliminar(cReserva reserva)
         {
@@ -411,9 +411,9 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Mueve la reserva y todas sus estadías a [desde, hasta), guardando los importes que el
-        /// formulario ya prorrateó en las estadías. error llega por valor (frm_reserva.cs:772) y no
-        /// puede devolver nada: los rechazos se lanzan, y devuelven antes los importes guardados.
+        /// Moves the reservation and all its stays to [desde, hasta), saving the amounts the form
+        /// already prorated in the stays. error comes by ref (frm_reserva.btn_guardarFechas_Click)
+        /// and gathers the warnings; rejections are thrown, after restoring the saved amounts.
         /// </summary>
         public cRegistro ModificarFechas(cReserva reserva, DateTime desde, DateTime hasta, ref string error)
         {
@@ -425,7 +425,7 @@ namespace CONTROLADORA
                     estadia.Importe = (decimal)cBaseDatos.Valor("SELECT importe FROM Ocupaciones WHERE id = @p0", estadia.ID());
                 throw new Exception("La fecha de salida debe ser posterior a la de ingreso.");
             }
-            // Un lugar ocupado en las nuevas fechas no impide el cambio: queda como aviso.
+            // A place occupied on the new dates does not block the change: it stays as a warning.
             foreach (cEstadia estadia in reserva.Estadias())
                 if (Convert.ToInt32(cBaseDatos.Valor("SELECT COUNT(*) FROM Ocupaciones o LEFT JOIN Reservas r ON r.id = o.idReserva LEFT JOIN Estados e ON e.id = r.idEstado " +
                     "WHERE o.idLugar = @p0 AND o.desde < @p2 AND o.hasta > @p1 AND (o.idReserva IS NULL OR (o.idReserva <> @p3 AND e.cancelada = 0))", estadia.Lugar.ID(), desde, hasta, reserva.ID())) > 0)
@@ -493,8 +493,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Guarda los cambios dados ("columna = @p2, …", valores desde @p2) y al usuario logueado
-        /// como el último que modificó la reserva.
+        /// Saves the given changes ("columna = @p2, …", values from @p2) and the logged-in user
+        /// as the last one who modified the reservation.
         /// </summary>
         private static void Modificada(cReserva reserva, string cambios, params object[] valores)
         {

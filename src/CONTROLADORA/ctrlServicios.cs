@@ -6,7 +6,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Servicios que ofrece el establecimiento.
+    /// Services the establishment offers.
     /// </summary>
     public class ctrlServicios
     {

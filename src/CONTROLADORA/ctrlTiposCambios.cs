@@ -5,7 +5,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Tipos de cambio de limpieza (blancos, toallas…) con su frecuencia en días.
+    /// Types of cleaning change (linens, towels…) with their frequency in days.
     /// </summary>
     public class ctrlTiposCambios
     {

@@ -7,7 +7,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Tipos de condición de las unidades (limpia, sucia…) con su color.
+    /// Condition types of the units (clean, dirty…) with their color.
     /// </summary>
     public class ctrlTiposCondiciones
     {

@@ -6,7 +6,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Tipos de lugar: de unidades propias, de unidades de terceros o de items adicionales.
+    /// Place types: of own units, of third-party units or of additional items.
     /// </summary>
     public class ctrlTiposLugares
     {

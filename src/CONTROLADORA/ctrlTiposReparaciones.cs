@@ -6,7 +6,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Tipos de reparación de las unidades.
+    /// Repair types of the units.
     /// </summary>
     public class ctrlTiposReparaciones
     {

@@ -6,7 +6,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Armados de las unidades (matrimonial, twin…).
+    /// Setups of the units (double, twin…).
     /// </summary>
     public class ctrlTiposReservas
     {

@@ -5,7 +5,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Unidades (propias y de terceros), tomadas del mapa de lugares de ctrlLugares.
+    /// Units (own and third-party), taken from the place map of ctrlLugares.
     /// </summary>
     public class ctrlUnidades
     {
@@ -14,7 +14,7 @@ namespace CONTROLADORA
         #endregion
 
         /// <summary>
-        /// La primera vez carga todos los lugares en memoria; después los reutiliza.
+        /// The first time, loads all places into memory; afterwards reuses them.
         /// </summary>
         public ctrlUnidades()
         {
@@ -30,7 +30,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Sólo las unidades propias, sin las de terceros.
+        /// Only the own units, without the third-party ones.
         /// </summary>
         public List<cUnidad> DevolverListaHotel()
         {

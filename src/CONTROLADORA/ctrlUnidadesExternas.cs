@@ -5,7 +5,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Unidades de terceros, tomadas del mapa de lugares de ctrlLugares.
+    /// Third-party units, taken from the place map of ctrlLugares.
     /// </summary>
     public class ctrlUnidadesExternas
     {

@@ -7,7 +7,7 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Usuarios del sistema, con sus perfiles de permisos e interfaces de colores.
+    /// System users, with their permission profiles and color interfaces.
     /// </summary>
     public class ctrlUsuarios
     {
@@ -42,7 +42,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Los usuarios más uno sin guardar llamado "Ninguno", para no elegir remitente.
+        /// The users plus an unsaved one called "Ninguno", to choose no sender.
         /// </summary>
         public List<cUsuario> ListaParaComboBoxConNinguno()
         {
@@ -52,7 +52,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// El usuario de ese id, o null si no existe.
+        /// The user with that id, or null if it does not exist.
         /// </summary>
         public cUsuario Buscar(int id)
         {
@@ -68,8 +68,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// viejo null agrega el usuario nuevo; si no, guarda nuevo en lugar de viejo y copia sus
-        /// datos en viejo, la instancia que comparten las ventanas (y cConfiguracion.UsuarioLogueado).
+        /// viejo null adds the new user; otherwise saves nuevo in place of viejo and copies its
+        /// data into viejo, the instance the windows share (and cConfiguracion.UsuarioLogueado).
         /// </summary>
         public void Guardar(cUsuario viejo, cUsuario nuevo)
         {
@@ -123,7 +123,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Como Guardar: el perfil modificado se copia en la instancia que tienen sus usuarios.
+        /// Like Guardar: the edited profile is copied into the instance its users hold.
         /// </summary>
         public void GuardarPermiso(cPermiso viejo, cPermiso nuevo)
         {
@@ -176,7 +176,7 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// Como Guardar: la interfaz modificada se copia en la instancia que tienen sus usuarios.
+        /// Like Guardar: the edited interface is copied into the instance its users hold.
         /// </summary>
         public void GuardarInterfaz(cInterfaz viejo, cInterfaz nuevo)
         {

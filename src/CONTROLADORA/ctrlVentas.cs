@@ -6,12 +6,12 @@ using CLASES;
 namespace CONTROLADORA
 {
     /// <summary>
-    /// Ventas de artículos a las estadías; cuentan en el total de ventas de su reserva.
+    /// Sales of articles to stays; they count in the sales total of their reservation.
     /// </summary>
     public class ctrlVentas
     {
         /// <summary>
-        /// Las ventas de la reserva; con estadía, sólo las de esa estadía.
+        /// The reservation's sales; with a stay, only those of that stay.
         /// </summary>
         public List<cVenta> DevolverLista(cReserva reserva, cEstadia estadia)
         {
@@ -19,8 +19,8 @@ namespace CONTROLADORA
         }
 
         /// <summary>
-        /// vieja null agrega nueva; si no, guarda nueva en lugar de vieja. Las ventas de la reserva
-        /// se recargan: sus instancias cambian con cada carga.
+        /// vieja null adds nueva; otherwise saves nueva in place of vieja. The reservation's sales
+        /// are reloaded: their instances change with each load.
         /// </summary>
         public cRegistro Guardar(cVenta vieja, cVenta nueva)
         {

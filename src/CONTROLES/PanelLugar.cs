@@ -6,8 +6,8 @@ using CLASES;
 namespace CONTROLES
 {
     /// <summary>
-    /// Fila de un lugar en la grilla: la etiqueta con el nombre y, detrás, los días. Las barras de
-    /// sus ocupaciones son hijas de la fila.
+    /// Row of a place in the grid: the label with the name and, behind it, the days. The bars of
+    /// its occupations are children of the row.
     /// </summary>
     public class PanelLugar : Panel
     {
@@ -36,7 +36,7 @@ namespace CONTROLES
         public cLugar oLugar { get; private set; }
 
         /// <summary>
-        /// Nombre del lugar y color de la condición de la unidad; el mensaje dice condición y armado.
+        /// Place name and colour of the unit's condition; the tooltip tells condition and setup.
         /// </summary>
         public void ActualizarCondicion(ToolTip tooltip)
         {
@@ -56,7 +56,7 @@ namespace CONTROLES
         }
 
         /// <summary>
-        /// Ancho de la columna de nombres y fondo con los días (ver PonerImgDeFondo).
+        /// Width of the names column and background with the days (see PonerImgDeFondo).
         /// </summary>
         internal void Dimensionar(int anchoColumna, Image fondo)
         {

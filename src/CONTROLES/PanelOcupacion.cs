@@ -6,16 +6,16 @@ using CLASES;
 namespace CONTROLES
 {
     /// <summary>
-    /// Barra de una ocupación: el color del estado de la reserva (gris las causas) y el nombre del
-    /// cliente o la descripción de la causa.
+    /// Bar of an occupation: the colour of the reservation's state (grey for blocking occupations)
+    /// and the client's name or the description of the blocking occupation.
     /// </summary>
     public class PanelOcupacion : Panel
     {
         private Label _lbl;
         private ToolTip _tooltip;
         /// <summary>
-        /// Su fila está en la grilla, cae en los días que se ven y pasa el filtro de cerradas; lo
-        /// decide ctrlPanelContenedorOcupaciones.
+        /// Its row is in the grid, it falls in the days shown and it passes the closed filter; set
+        /// by ctrlPanelContenedorOcupaciones.
         /// </summary>
         internal bool _ubicada;
 
@@ -41,7 +41,7 @@ namespace CONTROLES
         public cOcupacion Ocupacion { get; internal set; }
 
         /// <summary>
-        /// Color, texto y mensaje actuales; las reservas canceladas sólo se ven con verCanceladas.
+        /// Current colour, text and tooltip; cancelled reservations show only with verCanceladas.
         /// </summary>
         public void Repintar(bool verCanceladas)
         {
@@ -69,7 +69,7 @@ namespace CONTROLES
         }
 
         /// <summary>
-        /// Negro o blanco, lo que más se lea sobre el fondo.
+        /// Black or white, whichever reads better on the background.
         /// </summary>
         internal static Color ColorTexto(Color fondo)
         {

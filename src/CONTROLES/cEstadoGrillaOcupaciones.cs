@@ -3,14 +3,14 @@ using System;
 namespace CONTROLES
 {
     /// <summary>
-    /// Estado de la grilla de ocupaciones: días que muestra, lugares y qué reservas se ven. Lo
-    /// comparten ctrlPanelesDias y ctrlPanelContenedorOcupaciones.
+    /// State of the occupation grid: the days it shows, the places and which reservations are seen.
+    /// Shared by ctrlPanelesDias and ctrlPanelContenedorOcupaciones.
     /// </summary>
     public class cEstadoGrillaOcupaciones
     {
         #region Atributos
         /// <summary>
-        /// Días que se ven antes de la fecha media.
+        /// Days shown before the middle date.
         /// </summary>
         private const int DiasAntes = 7;
         private DateTime _fechaMedia;
@@ -26,18 +26,18 @@ namespace CONTROLES
         #region Fechas
         public DateTime Desde { get { return _fechaMedia.AddDays(-DiasAntes); } }
         /// <summary>
-        /// Fin de la ventana, excluido.
+        /// End of the window, excluded.
         /// </summary>
         public DateTime Hasta { get { return Desde.AddDays(CantDias); } }
         public DateTime Fechamedia { set { _fechaMedia = value.Date; } }
         public int CantDias { internal get; set; }
         /// <summary>
-        /// Ancho en pixeles de un día; lo calcula ctrlPanelesDias al dibujar la cabecera.
+        /// Width of a day in pixels; ctrlPanelesDias works it out when drawing the header.
         /// </summary>
         internal int AnchoDia { get; set; }
 
         /// <summary>
-        /// Avanza una página; los últimos días de la anterior quedan al principio.
+        /// Moves one page forward; the last days of the previous page stay at the start.
         /// </summary>
         public void Siguientes() { _fechaMedia = _fechaMedia.AddDays(CantDias - DiasAntes); }
         public void Anteriores() { _fechaMedia = _fechaMedia.AddDays(DiasAntes - CantDias); }
@@ -45,12 +45,12 @@ namespace CONTROLES
 
         #region Filtros
         /// <summary>
-        /// "Unidades", "Disponibles,desde,hasta", un armado, un tipo de lugar o "G-" + armado.
+        /// "Unidades", "Disponibles,desde,hasta", a setup, a place type or "G-" + setup.
         /// </summary>
         public string Lugares { internal get; set; }
         public bool VerCanceladas { get; set; }
         /// <summary>
-        /// Muestra también las reservas cerradas (planilla de facturación).
+        /// Also shows closed reservations (billing sheet).
         /// </summary>
         public bool VerCerradas { internal get; set; }
         #endregion

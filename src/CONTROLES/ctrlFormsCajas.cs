@@ -6,7 +6,7 @@ using CLASES;
 namespace CONTROLES
 {
     /// <summary>
-    /// Ventanas de caja abiertas (una por caja); el Tag de cada una es su cCaja.
+    /// Open cash register windows (one per register); the Tag of each one is its cCaja.
     /// </summary>
     public class ctrlFormsCajas
     {
@@ -20,7 +20,7 @@ namespace CONTROLES
         }
 
         /// <summary>
-        /// Por ID(): quien pregunta puede tener otra instancia de la caja. null si no hay.
+        /// By ID(): the caller may hold another instance of the register. null if there is none.
         /// </summary>
         public Form BuscarForm(cCaja caja)
         {

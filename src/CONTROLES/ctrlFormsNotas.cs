@@ -5,8 +5,8 @@ using System.Windows.Forms;
 namespace CONTROLES
 {
     /// <summary>
-    /// Ventanas de notas abiertas (novedades y mantenimiento); el Tag de cada una es el bool de
-    /// mantenimiento. Nadie las quita al cerrarse: se saltean las ya cerradas.
+    /// Open notes windows (news and maintenance); the Tag of each one is the maintenance bool.
+    /// Nobody removes them when they close: closed ones are skipped.
     /// </summary>
     public class ctrlFormsNotas
     {

@@ -6,7 +6,7 @@ using CLASES;
 namespace CONTROLES
 {
     /// <summary>
-    /// Ventanas de reserva abiertas (una por reserva); el Tag de cada una es su cReserva.
+    /// Open reservation windows (one per reservation); the Tag of each one is its cReserva.
     /// </summary>
     public class ctrlFormsReservas
     {
@@ -20,7 +20,7 @@ namespace CONTROLES
         }
 
         /// <summary>
-        /// Por ID(): quien pregunta puede tener otra instancia de la reserva. null si no hay.
+        /// By ID(): the caller may hold another instance of the reservation. null if there is none.
         /// </summary>
         public Form BuscarForm(cReserva reserva)
         {

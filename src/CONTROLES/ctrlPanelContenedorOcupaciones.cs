@@ -9,9 +9,9 @@ using CONTROLADORA;
 namespace CONTROLES
 {
     /// <summary>
-    /// Arma la grilla de ocupaciones en el panel contenedor: una fila (PanelLugar) por lugar y una
-    /// barra (PanelOcupacion) por ocupación cargada, ubicada en la fila de su lugar según los días
-    /// que se ven.
+    /// Builds the occupation grid in the container panel: one row (PanelLugar) per place and one
+    /// bar (PanelOcupacion) per loaded occupation, placed in the row of its place by the days
+    /// shown.
     /// </summary>
     public class ctrlPanelContenedorOcupaciones
     {
@@ -25,16 +25,16 @@ namespace CONTROLES
         private Font _fuenteLugar, _fuenteOcupacion;
         private int _anchoColumna;
         /// <summary>
-        /// Fondo de todas las filas y el Desde con que se dibujó.
+        /// Background of all the rows and the Desde it was drawn for.
         /// </summary>
         private Bitmap _fondo;
         private DateTime _fondoDesde;
         /// <summary>
-        /// Filas por id de lugar; sólo se ven las del filtro actual.
+        /// Rows by place id; only those of the current filter are shown.
         /// </summary>
         private Dictionary<int, PanelLugar> _filas = new Dictionary<int, PanelLugar>();
         /// <summary>
-        /// Barras por id de ocupación.
+        /// Bars by occupation id.
         /// </summary>
         private Dictionary<int, PanelOcupacion> _barras = new Dictionary<int, PanelOcupacion>();
         #endregion
@@ -54,13 +54,13 @@ namespace CONTROLES
         }
 
         /// <summary>
-        /// La grilla de la ventana principal; null antes de crearla.
+        /// The main window's grid; null before it is created.
         /// </summary>
         public static ctrlPanelContenedorOcupaciones Activa() { return _activa; }
 
         #region Lugares
         /// <summary>
-        /// Muestra, en orden, las filas de los lugares que pide estado.Lugares.
+        /// Shows, in order, the rows of the places that estado.Lugares asks for.
         /// </summary>
         public void DibujarUnidades()
         {
@@ -84,8 +84,8 @@ namespace CONTROLES
         }
 
         /// <summary>
-        /// Lugar agregado en otro puesto: ya está en las listas de las controladoras, así que
-        /// aparece en su lugar si el filtro actual lo incluye.
+        /// Place added at another workstation: it is already in the controllers' lists, so it
+        /// shows up in its position if the current filter includes it.
         /// </summary>
         public void DibujarNuevaUnidad(cLugar lugar)
         {
@@ -121,8 +121,8 @@ namespace CONTROLES
         }
 
         /// <summary>
-        /// La fila del lugar; se crea oculta la primera vez y, después, toma el nombre y la condición
-        /// que el lugar tenga ahora.
+        /// The place's row; it is created hidden the first time and, after that, it takes the name
+        /// and condition the place has now.
         /// </summary>
         private PanelLugar Fila(cLugar lugar)
         {
@@ -143,8 +143,8 @@ namespace CONTROLES
 
         #region Fondo
         /// <summary>
-        /// Dibuja los días (fines de semana y hoy sombreados) detrás de las filas, después de la
-        /// columna de nombres.
+        /// Draws the days (weekends and today shaded) behind the rows, to the right of the
+        /// names column.
         /// </summary>
         public void PonerImgDeFondo(int anchoColumnaUnidades)
         {
@@ -178,7 +178,7 @@ namespace CONTROLES
 
         #region Ocupaciones
         /// <summary>
-        /// Barras de las ocupaciones que acaba de cargar ctrlOcupaciones.CargarDesde.
+        /// Bars for the occupations that ctrlOcupaciones.CargarDesde has just loaded.
         /// </summary>
         public void PintarNuevasOcupaciones(List<cOcupacion> ocupaciones)
         {
@@ -189,8 +189,8 @@ namespace CONTROLES
         }
 
         /// <summary>
-        /// Sincroniza las barras con las ocupaciones en memoria (agrega las nuevas, quita las que
-        /// ya no están) y las ubica para los días, filtros y vistas actuales.
+        /// Syncs the bars with the occupations in memory (adds new ones, removes those no longer
+        /// there) and places them for the current days, filters and views.
         /// </summary>
         public void CambiarOcupaciones()
         {
@@ -212,7 +212,7 @@ namespace CONTROLES
         }
 
         /// <summary>
-        /// La ocupación ya tiene su lugar nuevo: la barra pasa a esa fila.
+        /// The occupation already has its new place: the bar moves to that row.
         /// </summary>
         public void CambiarLugar(cOcupacion ocupacion, cLugar lugarAnterior)
         {
@@ -220,7 +220,7 @@ namespace CONTROLES
         }
 
         /// <summary>
-        /// La estadía cambió de lugar o de fechas.
+        /// The stay changed place or dates.
         /// </summary>
         public void ModificarOcupacion(cEstadia estadia, cLugar lugarAnterior)
         {
@@ -233,7 +233,7 @@ namespace CONTROLES
         }
 
         /// <summary>
-        /// Todas las barras de la reserva (estado, cliente, cancelada).
+        /// All the bars of the reservation (state, client, cancelled).
         /// </summary>
         public void RepintarOcupaciones(cReserva reserva)
         {
@@ -246,7 +246,7 @@ namespace CONTROLES
         }
 
         /// <summary>
-        /// Abrir o cerrar una reserva la muestra u oculta según VerCerradas.
+        /// Opening or closing a reservation shows or hides it according to VerCerradas.
         /// </summary>
         public void AbrirReserva(cReserva reserva)
         {
@@ -301,8 +301,8 @@ namespace CONTROLES
         }
 
         /// <summary>
-        /// Pone la barra en la fila de su lugar, de la mitad del día de entrada a la mitad del de
-        /// salida, recortada a los días que se ven.
+        /// Puts the bar in its place's row, from the middle of the arrival day to the middle of the
+        /// departure day, clipped to the days shown.
         /// </summary>
         private void Ubicar(PanelOcupacion barra)
         {
@@ -317,7 +317,7 @@ namespace CONTROLES
         }
 
         /// <summary>
-        /// Mitad del día en la fila, entre el principio y el fin de los días que se ven.
+        /// Middle of the day in the row, kept between the start and the end of the days shown.
         /// </summary>
         private int X(DateTime fecha)
         {
@@ -326,8 +326,8 @@ namespace CONTROLES
         }
 
         /// <summary>
-        /// Suspende el diseño del contenedor y de las filas durante los cambios masivos; devuelve
-        /// las filas suspendidas (las que se creen mientras tanto no lo están).
+        /// Suspends the layout of the container and the rows during bulk changes; returns the
+        /// suspended rows (rows created in the meantime are not suspended).
         /// </summary>
         private List<PanelLugar> Suspender()
         {

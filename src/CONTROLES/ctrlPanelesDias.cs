@@ -7,7 +7,7 @@ using System.Windows.Forms;
 namespace CONTROLES
 {
     /// <summary>
-    /// Cabecera de la grilla: una etiqueta por día y el mes arriba.
+    /// Header of the grid: one label per day and the month above.
     /// </summary>
     public class ctrlPanelesDias
     {
@@ -18,7 +18,7 @@ namespace CONTROLES
         private List<Label> _dias = new List<Label>();
         #endregion
 
-        /// <param name="lblDia">Etiqueta modelo: las de los días copian su aspecto.</param>
+        /// <param name="lblDia">Template label: the day labels copy its look.</param>
         public ctrlPanelesDias(Panel pDias, Label lblDia, Label lblMes, cEstadoGrillaOcupaciones estado)
         {
             _pDias = pDias;
@@ -28,8 +28,8 @@ namespace CONTROLES
         }
 
         /// <summary>
-        /// Una columna por día. El ancho deja lugar a la barra de desplazamiento de la grilla, así
-        /// las filas de abajo no necesitan desplazarse a lo ancho.
+        /// One column per day. The width leaves room for the grid's scroll bar, so the rows below
+        /// never need to scroll sideways.
         /// </summary>
         public void DibujarDias()
         {
@@ -57,7 +57,7 @@ namespace CONTROLES
         }
 
         /// <summary>
-        /// Textos y colores para el Desde actual.
+        /// Texts and colours for the current Desde.
         /// </summary>
         public void CambiarDias()
         {
@@ -76,8 +76,8 @@ namespace CONTROLES
         }
 
         /// <summary>
-        /// Hoy resaltado y fines de semana sombreados sobre el color de fondo; lo usa también el
-        /// fondo de las filas.
+        /// Today highlighted and weekends shaded over the background colour; the background of the
+        /// rows uses it too.
         /// </summary>
         internal static Color ColorDia(DateTime dia, Color fondo)
         {

@@ -13,8 +13,8 @@ using Xunit;
 namespace ObnoRen.Tests
 {
     /// <summary>
-    /// Cajas: la ventana, sus operaciones, el cierre, reportes y gráficos, plata a cuenta, la rutina
-    /// de inicio y las estadísticas.
+    /// Cajas: the window, its operations, the closing, reports and charts, money on account, the
+    /// start-up routine and the statistics.
     /// </summary>
     public class CajasPruebas
     {

@@ -14,8 +14,8 @@ using Xunit;
 namespace ObnoRen.Tests
 {
     /// <summary>
-    /// Los ABM de Reservas y Unidades (issue 3): cada uno agrega dos, modifica uno, elimina otro y
-    /// rechaza el nombre vacío; la grilla muestra lo que queda en la base.
+    /// The Reservas and Unidades ABMs (issue 3): each one adds two, modifies one, deletes another
+    /// and refuses the empty name; the grid shows what is left in the database.
     /// </summary>
     public class CatalogosPruebas
     {
@@ -52,7 +52,7 @@ namespace ObnoRen.Tests
         }
 
         /// <summary>
-        /// Muestra el formulario, hace los pasos cuando está en pantalla y lo cierra.
+        /// Shows the form, does the steps once it is on screen and closes it.
         /// </summary>
         private static void Operar(Form f, Action pasos)
         {
@@ -69,9 +69,9 @@ namespace ObnoRen.Tests
         }
 
         /// <summary>
-        /// Agrega a y b, renombra a como "a bis", elimina b e intenta guardar uno sin nombre;
-        /// campos completa lo demás antes de cada guardado. Comprueba la búsqueda y que la grilla
-        /// sea lo que devuelve la consulta (nombres en la base), y devuelve los diálogos vistos.
+        /// Adds a and b, renames a to "a bis", deletes b and tries to save one without a name;
+        /// campos fills in the rest before each save. Checks the search and that the grid is what
+        /// the query returns (names in the database), and returns the dialogs seen.
         /// </summary>
         private static List<string> Abm(Form f, string a, string b, string consulta, object filtro = null, Action campos = null, string txtNombre = "txt_nombre")
         {

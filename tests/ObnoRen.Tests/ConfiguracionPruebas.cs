@@ -15,8 +15,8 @@ using Xunit;
 namespace ObnoRen.Tests
 {
     /// <summary>
-    /// El servidor SMTP local de scripts/start.sh (smtpd de Python), que la prueba inicia si no
-    /// corre. Cuentan los correos llegados desde el primer uso en la corrida.
+    /// The local SMTP server of scripts/start.sh (Python's smtpd), which the test starts if it is
+    /// not running. Only mails that arrived since its first use in the run count.
     /// </summary>
     internal static class Correo
     {
@@ -40,7 +40,7 @@ namespace ObnoRen.Tests
         }
 
         /// <summary>
-        /// Los cuerpos de los correos llegados con ese asunto.
+        /// The bodies of the mails that arrived with that subject.
         /// </summary>
         internal static List<string> Cuerpos(string asunto)
         {
@@ -64,7 +64,7 @@ namespace ObnoRen.Tests
     }
 
     /// <summary>
-    /// Configuración guardada y leída al reiniciar, backup restaurado y correos que llegan.
+    /// Settings saved and read back on restart, backup restored and mails that arrive.
     /// </summary>
     public class ConfiguracionPruebas
     {
@@ -80,7 +80,7 @@ namespace ObnoRen.Tests
         }
 
         /// <summary>
-        /// Muestra el formulario como el menú, lo llena y pulsa Guardar; devuelve los avisos.
+        /// Shows the form as the menu does, fills it and presses Guardar; returns the notices.
         /// </summary>
         private static List<string> Guardar(Form f, Action llenar)
         {
@@ -95,7 +95,7 @@ namespace ObnoRen.Tests
         }
 
         /// <summary>
-        /// Como al iniciar: cConfiguracion se vuelve a cargar de la base.
+        /// As at start-up: cConfiguracion is loaded again from the database.
         /// </summary>
         private static void Reiniciar()
         {
@@ -223,7 +223,7 @@ namespace ObnoRen.Tests
         }
 
         /// <summary>
-        /// Login ▸ Mensaje a soporte; si no se puede enviar, el aviso lo dice y el programa sigue.
+        /// Login ▸ Mensaje a soporte; if sending fails, the notice says so and the program goes on.
         /// </summary>
         [Fact]
         public void ElMensajeASoporteLlegaYSiFallaSoloAvisa()
@@ -254,7 +254,7 @@ namespace ObnoRen.Tests
         }
 
         /// <summary>
-        /// Un registro de otro puesto que falla al aplicarse se avisa y se manda a soporte.
+        /// A record of another workstation that fails to apply is reported and sent to support.
         /// </summary>
         [Fact]
         public void ElErrorDeSincronizacionLlegaPorCorreo()

@@ -15,8 +15,8 @@ using Xunit;
 namespace ObnoRen.Tests
 {
     /// <summary>
-    /// Consultas y estadísticas sobre marzo de 2033: cuatro reservas (una cancelada) en dos
-    /// habitaciones y una unidad de terceros, una del año anterior, dos cajas y un contrato.
+    /// Queries and statistics over March 2033: four reservations (one cancelled) in two rooms and
+    /// a third-party unit, one of the year before, two registers and two contracts (one closed).
     /// </summary>
     public class ConsultasPruebas
     {

@@ -12,10 +12,10 @@ using Xunit;
 namespace ObnoRen.Tests
 {
     /// <summary>
-    /// ABM de usuarios, permisos, interfaces, localidades, clientes, propietarios, bancos, cuentas,
-    /// contratos, formas de pago, conceptos, artículos y consumos, por sus formularios: dos altas,
-    /// una modificación, una baja y un alta sin un dato obligatorio; después, una ventana nueva y la
-    /// base muestran el resultado.
+    /// ABM of users, permissions, interfaces, localities, clients, owners, banks, accounts,
+    /// contracts, payment methods, concepts, articles and consumptions, through their forms: two
+    /// additions, one modification, one deletion and an addition missing a required field; then a
+    /// new window and the database show the result.
     /// </summary>
     public class DatosMaestrosPruebas
     {
@@ -28,7 +28,7 @@ namespace ObnoRen.Tests
 
         #region Ayudas
         /// <summary>
-        /// Muestra el formulario, corre los pasos con él abierto y lo cierra.
+        /// Shows the form, runs the steps while it is open and closes it.
         /// </summary>
         private static void Abrir(Form f, Action<Form> pasos)
         {
@@ -49,7 +49,7 @@ namespace ObnoRen.Tests
         }
 
         /// <summary>
-        /// Pares nombre de control, valor.
+        /// Pairs of control name, value.
         /// </summary>
         private static void Poner(Form f, object[] campos)
         {
@@ -102,7 +102,7 @@ namespace ObnoRen.Tests
         }
 
         /// <summary>
-        /// Las filas que empiezan con el prefijo en una ventana nueva, como al reiniciar el programa.
+        /// The rows starting with the prefix in a new window, as when the program restarts.
         /// </summary>
         private static List<string> AlReabrir<T>(Form f, string prefijo, Func<T, string> texto)
         {
@@ -112,7 +112,7 @@ namespace ObnoRen.Tests
         }
 
         /// <summary>
-        /// La primera fila de la consulta, sus valores separados por espacios.
+        /// The first row of the query, its values separated by spaces.
         /// </summary>
         private static string Fila(string sql, params object[] valores)
         {
@@ -154,8 +154,8 @@ namespace ObnoRen.Tests
         }
 
         /// <summary>
-        /// Como el asistente de Frm_index: abre agregando, con el perfil de administrador, y se
-        /// cierra al guardar.
+        /// As Frm_index's wizard does: it opens adding, with the administrator profile, and
+        /// closes on saving.
         /// </summary>
         [Fact]
         public void PrimerIngresoCreaAlAdministrador()

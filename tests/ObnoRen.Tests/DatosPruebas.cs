@@ -8,8 +8,8 @@ using Xunit;
 namespace ObnoRen.Tests
 {
     /// <summary>
-    /// Reglas de la capa de datos en las que se apoya el resto: una instancia por id, lo guardado
-    /// queda en la base, y el registro de cambios entre puestos.
+    /// Data-layer rules the rest relies on: one instance per id, what is saved stays in the
+    /// database, and the log of changes between workstations.
     /// </summary>
     public class DatosPruebas
     {

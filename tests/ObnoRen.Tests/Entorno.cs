@@ -13,9 +13,9 @@ using Xunit;
 namespace ObnoRen.Tests
 {
     /// <summary>
-    /// Base de las pruebas (HOTEL_PRUEBAS, u otra con la variable HOTEL_PRUEBAS), creada una vez
-    /// por corrida con Hotel.sql y Predefinido.sql, y el fichero de conección junto al programa
-    /// apuntando a ella.
+    /// The test database (HOTEL_PRUEBAS, or another one via the HOTEL_PRUEBAS variable), created
+    /// once per run with Hotel.sql and Predefinido.sql, and the connection file beside the program
+    /// pointing at it.
     /// </summary>
     internal static class Entorno
     {
@@ -37,7 +37,7 @@ namespace ObnoRen.Tests
         }
 
         /// <summary>
-        /// Deja el fichero de conección y la conección del programa en la base de las pruebas.
+        /// Points the connection file and the program's connection at the test database.
         /// </summary>
         internal static void Conectar()
         {
@@ -46,7 +46,7 @@ namespace ObnoRen.Tests
         }
 
         /// <summary>
-        /// El fichero que busca la pantalla de inicio junto al programa.
+        /// The file the splash screen looks for beside the program.
         /// </summary>
         internal static void EscribirConeccion(string servidor)
         {
@@ -60,7 +60,7 @@ namespace ObnoRen.Tests
         }
 
         /// <summary>
-        /// Todos los controles de un tipo dentro de otro.
+        /// All the controls of a type inside another one.
         /// </summary>
         internal static List<T> Buscar<T>(Control raiz) where T : Control
         {
@@ -75,8 +75,8 @@ namespace ObnoRen.Tests
     }
 
     /// <summary>
-    /// Contesta los diálogos modales que abre el programa: anota su título y sus textos y los
-    /// cierra, salvo que el responder de la prueba los atienda.
+    /// Answers the modal dialogs the program opens: records their title and texts and closes
+    /// them, unless the test's responder handles them.
     /// </summary>
     internal sealed class Dialogos : IDisposable
     {

@@ -10,8 +10,8 @@ namespace ObnoRen.Tests
     public class InicioPruebas
     {
         /// <summary>
-        /// Como Program.Main: la pantalla de inicio conecta y carga, y la ventana principal, tras el
-        /// aviso de período finalizado, dibuja una fila por unidad y una barra por ocupación.
+        /// As Program.Main: the splash screen connects and loads, and the main window, after the
+        /// "Periodo finalizado" notice, draws a row per unit and a bar per occupation.
         /// </summary>
         [Fact]
         public void ArrancaYDibujaLaGrillaConLasUnidadesYReservasDeLaBase()

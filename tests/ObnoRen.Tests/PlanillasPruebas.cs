@@ -13,8 +13,8 @@ using Xunit;
 namespace ObnoRen.Tests
 {
     /// <summary>
-    /// Planillas impresas, mucamas y balneario sobre un día F con llegadas, salidas, un cambio de
-    /// unidad, estadías que siguen, una reserva cancelada y dos unidades de terceros.
+    /// Printed sheets, maids and beach club over a day F with arrivals, departures, a change of
+    /// unit, stays that go on, a cancelled reservation and two third-party units.
     /// </summary>
     public class PlanillasPruebas
     {

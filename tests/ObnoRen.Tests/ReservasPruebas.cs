@@ -13,8 +13,8 @@ using Xunit;
 namespace ObnoRen.Tests
 {
     /// <summary>
-    /// Reservas: el asistente, la ventana de la reserva, las ventas, la tarjeta de registro, las
-    /// listas y el vencimiento al iniciar, con la grilla abierta como en el programa.
+    /// Reservations: the wizard, the reservation window, sales, the registration card, the lists
+    /// and expiry at start-up, with the board open as in the program.
     /// </summary>
     public class ReservasPruebas
     {

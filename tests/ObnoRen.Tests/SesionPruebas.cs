@@ -12,7 +12,7 @@ using Xunit;
 namespace ObnoRen.Tests
 {
     /// <summary>
-    /// Ingreso y salida de la sesión, notas entre usuarios y el asistente del primer ingreso.
+    /// Logging in and out, notes between users and the first-run wizard.
     /// </summary>
     public class SesionPruebas
     {
@@ -38,7 +38,7 @@ namespace ObnoRen.Tests
         }
 
         /// <summary>
-        /// Login: elige al usuario en la lista y escribe la clave.
+        /// Login: picks the user in the list and types the password.
         /// </summary>
         private static void Ingresar(Frm_index principal, string usuario, string clave)
         {
@@ -58,7 +58,7 @@ namespace ObnoRen.Tests
         }
 
         /// <summary>
-        /// Nueva en la ventana de notas, escribiendo en frm_abmNotas; devuelve los avisos.
+        /// Nueva in the notes window, writing in frm_abmNotas; returns the notices.
         /// </summary>
         private static Dialogos Escribir(frm_notas ventana, string para, string texto)
         {
@@ -120,7 +120,7 @@ namespace ObnoRen.Tests
         }
 
         /// <summary>
-        /// Login ▸ Novedades: Ana escribe a Beto, que la ve en sus novedades y no en sus mantenimientos.
+        /// Login ▸ Novedades: Ana writes to Beto, who sees it in his Novedades, not in Mantenimientos.
         /// </summary>
         [Fact]
         public void UnaNotaEnviadaLaVeSuReceptor()
@@ -142,8 +142,8 @@ namespace ObnoRen.Tests
         }
 
         /// <summary>
-        /// Login ▸ Mantenimientos: una nota vacía no se guarda; la guardada va al mismo usuario, y si
-        /// otro puesto la modifica, la misma instancia y la ventana abierta se recargan.
+        /// Login ▸ Mantenimientos: an empty note is not saved; the saved one goes to the same user,
+        /// and if another workstation modifies it, the same instance and the open window reload.
         /// </summary>
         [Fact]
         public void LaNotaQueModificaOtroPuestoSeRecargaEnLaVentanaAbierta()
@@ -168,8 +168,8 @@ namespace ObnoRen.Tests
         }
 
         /// <summary>
-        /// Sin usuarios, el login corre el asistente; en un dominio propio (estado estático nuevo)
-        /// sobre una base propia vacía.
+        /// Without users, the login runs the wizard; in a domain of its own (new static state) on
+        /// an empty database of its own.
         /// </summary>
         [Fact]
         public void ElAsistenteInicialDejaUsuarioHotelPropietarioCuentaContratoYUnidad()

@@ -14,8 +14,8 @@ using Xunit;
 namespace ObnoRen.Tests
 {
     /// <summary>
-    /// La grilla de la ventana principal: fechas, vistas, búsqueda, menús, causas, captura y los
-    /// cambios de otro puesto (sus filas y su registro con otro equipo) que trae F5.
+    /// The main window's board: dates, views, search, menus, causes, capture and the changes of
+    /// another workstation that F5 brings in (their rows, and their record from another machine).
     /// </summary>
     public class TableroPruebas
     {
