@@ -741,7 +741,8 @@ namespace ObnoRen
 					if (ocupacion is CLASES.cEstadia)
 					{
 						// Cleared on every hover so that only the states reachable from the
-						// reservation's current state are offered.
+						// reservation's current state are offered; the old swatches are freed.
+						foreach (ToolStripItem viejo in item.DropDownItems) viejo.Image.Dispose();
 						item.DropDownItems.Clear();
 						// The panel the context menu was opened on is kept in this parent item's
 						// Tag. cmsCambiarEstado_Click reads it back through OwnerItem, because the

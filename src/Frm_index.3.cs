@@ -107,8 +107,8 @@ namespace ObnoRen
                     _ctrlReservas.CargarPagos(oReserva);
                     _ctrlReservas.CargarVentas(oReserva);
                     // A closed reservation, or a user without occupation permission, cannot be
-                    // moved, have its state changed, or get new sales. This overrides the
-                    // permission-based values set just above.
+                    // moved, have its state changed, or get new sales. New sales also still need
+                    // the sales permission.
                     if (oReserva.Cerrada() || !cConfiguracion.UsuarioLogueado.Permiso.Ocupaciones())
                     {
                         cmsCambiarLugar.Visible = false;
@@ -119,7 +119,7 @@ namespace ObnoRen
                     {
                         cmsCambiarLugar.Visible = true;
                         cmsCambiarEstado.Visible = true;
-                        cmsNuevaVenta.Visible = true;
+                        cmsNuevaVenta.Visible = cConfiguracion.UsuarioLogueado.Permiso.Ventas();
                     }
                 
                 }
@@ -500,7 +500,8 @@ namespace ObnoRen
                     Stream ms = saveFileDialog.OpenFile();
                     if (ms != null)
                     {
-                        capturaGrilla.Save(ms, System.Drawing.Imaging.ImageFormat.Bmp);
+                        // The first filter is JPEG, the second BMP.
+                        capturaGrilla.Save(ms, saveFileDialog.FilterIndex == 1 ? System.Drawing.Imaging.ImageFormat.Jpeg : System.Drawing.Imaging.ImageFormat.Bmp);
                         capturaGrilla.Dispose();
                         ms.Close();
                     }

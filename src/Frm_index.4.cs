@@ -19,6 +19,8 @@ namespace ObnoRen
 
             frm_eleccionFechas frmhasta = new frm_eleccionFechas("Hasta",_estadoGrilla.Hasta);
             frmhasta.ShowDialog();
+            // Cancelling either dialog charts nothing.
+            if (!frm.Eligio || !frmhasta.Eligio) return;
 
             List<cEstadiaCompleja> lista;
             // The unit count is read once and used for every day in the range.
@@ -51,6 +53,7 @@ namespace ObnoRen
             frm.ShowDialog();
             frm_eleccionFechas frmhasta = new frm_eleccionFechas("Hasta", _estadoGrilla.Hasta);
             frmhasta.ShowDialog();
+            if (!frm.Eligio || !frmhasta.Eligio) return;
             List<cEstadiaCompleja> lista;
             for (DateTime fecha = frm.Fecha; fecha < frmhasta.Fecha; fecha = fecha.AddDays(1))
             {
@@ -154,9 +157,9 @@ namespace ObnoRen
                             item.Click += tsm_mucama_Click;
                         if (Convert.ToInt32(item.Tag) == (int)cTipoInforme.Cambios)
                             item.Click += tsm_cambiosUnidades_Click;
-                        // The Tag takes the first entry of DevolverLista, not of
-                        // ListaSoloUnidades, so the handler reads that place type from the Tag.
-                        item.Tag = tiposlugares.DevolverLista()[0];
+                        // The Tag takes the single unit type, and the handler reads that place
+                        // type from the Tag.
+                        item.Tag = tiposlugares.ListaSoloUnidades()[0];
                     }
                 }
                 else

@@ -81,7 +81,9 @@ namespace ObnoRen
                     CLASES.cCondicion condicion = ((CLASES.cUnidad)p.oLugar).Condicion;
     
                     // The submenu is rebuilt every time the mouse enters it. Without clearing,
-                    // each hover would append another full copy of the list.
+                    // each hover would append another full copy of the list. The old swatches
+                    // are freed.
+                    foreach (ToolStripItem viejo in tsm.DropDownItems) viejo.Image.Dispose();
                     tsm.DropDownItems.Clear();
                     // The panel is stored on this item so cmsCambiarTipoCondicion_Click can get it
                     // back through the child's OwnerItem.Tag.

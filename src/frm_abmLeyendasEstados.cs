@@ -159,14 +159,17 @@ namespace ObnoRen
         {
             cFormaDePago forma = (cFormaDePago)cb_formasPagos.SelectedItem;
             // The item whose ID() is -1 opens the payment-method screen modally, and the list is
-            // reloaded afterwards so methods added there can be chosen.
+            // reloaded afterwards, with that item again, so methods added there can be chosen.
             if (forma != null)
                 if (forma.ID() == -1)
                 {
                     frm_abmFormasDePago frm = frm_abmFormasDePago.AbrirForm();
                     frm.DejarPanelDerechoVisible = true;
                     frm.ShowDialog();
-                    ActualizarCB(_formas.DevolverLista());
+                    // The first method is chosen before the reload; a reload on the "add new"
+                    // item would keep it selected and open the screen again.
+                    cb_formasPagos.SelectedIndex = 0;
+                    ActualizarCB(_formas.ListaParaComboBox());
                 }
         }
         #endregion

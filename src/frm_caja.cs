@@ -324,8 +324,8 @@ namespace ObnoRen
         private void btn_verificar_Click(object sender, EventArgs e)
         {
 
-            // This acts on the operation picked by the last right click, not on the grid's current
-            // row, and then recolours the current row by the new Vista value.
+            // This acts on the operation picked by the last right click on a row, which made it the
+            // grid's current row, and then recolours the current row by the new Vista value.
             MetodoDeActualizacion.Actualizar(_ctrl.CambiarVerificacion(_oOperacion));
             if (_oOperacion.Vista == true)
             {
@@ -458,7 +458,9 @@ namespace ObnoRen
                             row.Selected = false;
 
                         dgrid_operaciones.Rows[e.RowIndex].Selected = true;
-                        dgrid_operaciones.Rows[e.RowIndex].Cells[0].Selected = true;
+                        // The clicked cell becomes the current one, so the current row is the
+                        // clicked row.
+                        dgrid_operaciones.CurrentCell = dgrid_operaciones.Rows[e.RowIndex].Cells[e.ColumnIndex];
                         // The field set here is the operation that btn_verificar_Click and
                         // cms_grilla_Opening act on.
                         _oOperacion = (cOperacion)dgrid_operaciones.CurrentRow.DataBoundItem;
@@ -550,7 +552,7 @@ namespace ObnoRen
                                 "\nComentario: " + _oOperacion.Comentario +
                                 "\nForma de pago: " + _oOperacion.FormaPago.ToString() +
                                 "\nImporte: $" + _oOperacion.Importe + contrato +
-                                "\nUsuario: " + _oOperacion.Usuario.ToString() + "\nVerificada: Si", true);
+                                "\nUsuario: " + _oOperacion.Usuario.ToString() + text, true);
                             _confirmar.ShowDialog();
                         }
                     }

@@ -51,9 +51,10 @@ namespace ObnoRen
             bs_conceptos.ResetBindings(true);
             bs_conceptos.DataSource = _lista;
             cb_conceptos.DataSource = bs_conceptos;
-            // Selecting index 0 fires SelectedIndexChanged, which loads the subconcepts. This
-            // throws ArgumentOutOfRangeException on an empty list.
-            cb_conceptos.SelectedIndex = 0;
+            // Selecting index 0 fires SelectedIndexChanged, which loads the subconcepts. An empty
+            // list has nothing to select.
+            if (_lista.Count > 0)
+                cb_conceptos.SelectedIndex = 0;
         }
         void ActualizarCB(List<cSubconcepto> _lista)
         {
@@ -172,10 +173,8 @@ namespace ObnoRen
             // subconcepts.
             ActualizarCB(cajas.DevolverTodas());
             ActualizarCB(ctrl.DevolverLista());
-            // Starts the range on the last day of the previous month: subtracting today's day
-            // number steps back past day 1. For example, on the 15th it goes back 15 days to the
-            // last day of the month before.
-            dtp_desde.Value = DateTime.Today.AddDays(-DateTime.Today.Day);
+            // The range starts on the first day of the current month.
+            dtp_desde.Value = DateTime.Today.AddDays(1 - DateTime.Today.Day);
         }
 
         /// <summary>

@@ -143,9 +143,8 @@ namespace ObnoRen
         private void frm_consultaCaja_Shown(object sender, EventArgs e)
         {
             ActualizarCB (ctrl.DevolverLista());
-            // Subtracting the day of the month gives the last day of the previous month, e.g. on
-            // the 15th of a month the start date becomes the last day of the month before.
-            dtp_desde.Value = DateTime.Today.AddDays(-DateTime.Today.Day);
+            // The range starts on the first day of the current month.
+            dtp_desde.Value = DateTime.Today.AddDays(1 - DateTime.Today.Day);
         }
 
         /// <summary>
@@ -201,7 +200,9 @@ namespace ObnoRen
 
                     foreach (DataGridViewRow row in dgrid_objetos.Rows)
                     {
-                        grafico.AgregarDato("Operaciones", Convert.ToDateTime(row.Cells["Fecha"].Value), Convert.ToDecimal(row.Cells["Importe"].Value));
+                        // Expenses go in negative, as the subtotal subtracts them.
+                        decimal importe = Convert.ToDecimal(row.Cells["Importe"].Value);
+                        grafico.AgregarDato("Operaciones", Convert.ToDateTime(row.Cells["Fecha"].Value), Convert.ToBoolean(row.Cells["Ingreso"].Value) ? importe : -importe);
                     }
 
                     foreach (DataGridViewRow row in dgrid_facturacion.Rows)

@@ -42,10 +42,13 @@ namespace ObnoRen
                     MetodoDeActualizacion.Actualizar(null);
                     // The booking is saved before the deposit so the deposit can be attached to
                     // it; if the deposit save throws, the booking is already stored and the catch
-                    // only shows the message, leaving both forms open.
-                    MetodoDeActualizacion.Actualizar(ctrl.CrearReserva(_formReserva.Reserva, _formReserva.Cliente, _formReserva.ClienteNuevo));
+                    // only shows the message, leaving both forms open. Saving again stores the
+                    // booking (once it has an id) and the deposit (once it is among its payments)
+                    // no second time.
+                    if (_formReserva.Reserva.ID() == 0)
+                        MetodoDeActualizacion.Actualizar(ctrl.CrearReserva(_formReserva.Reserva, _formReserva.Cliente, _formReserva.ClienteNuevo));
                     cSenia s = null;
-                    if (Convert.ToDecimal(txt_importe.Text) > 0)
+                    if (Convert.ToDecimal(txt_importe.Text) > 0 && _formReserva.Reserva.Pagos().Count == 0)
                     {
                         s = new cSenia(cConfiguracion.UsuarioLogueado, fp, (cSubconcepto)cb_subconceptos.SelectedItem, Convert.ToDecimal(txt_importe.Text), txt_comentario.Text, dtp_dia.Value, true, false, contrato, true, dtp_vencimiento.Value, (cCaja)cb_cajas.SelectedItem);
                         MetodoDeActualizacion.Actualizar(ctrl.CrearSenia(_formReserva.Reserva, s));

@@ -310,7 +310,8 @@ namespace ObnoRen
                     foreach (DataGridViewRow DR in dgrid.SelectedRows)
                         DR.Selected = false;
                     dgrid.Rows[e.RowIndex].Selected = true;
-                    dgrid.Rows[e.RowIndex].Cells[0].Selected = true;
+                    // The menu's items act on the current row: the clicked cell becomes current.
+                    dgrid.CurrentCell = dgrid.Rows[e.RowIndex].Cells[e.ColumnIndex];
                     this.cmsEliminar.Visible = true;
                     this.cmsModificar.Visible = true;
                 }
@@ -760,7 +761,7 @@ namespace ObnoRen
                     foreach (DataGridViewRow DR in this.dgrid_pagos.SelectedRows)
                         DR.Selected = false;
                     this.dgrid_pagos.Rows[e.RowIndex].Selected = true;
-                    this.dgrid_pagos.Rows[e.RowIndex].Cells[0].Selected = true;
+                    this.dgrid_pagos.CurrentCell = this.dgrid_pagos.Rows[e.RowIndex].Cells[e.ColumnIndex];
                 }
                 this.cms_pagos.Show(Control.MousePosition);
             }
@@ -780,9 +781,9 @@ namespace ObnoRen
                     frm_confirmacion frm = null;
                     foreach (cEstadia obj in Reserva.Estadias())
                     {
-                        // Items with a zero amount are never prorated or asked about; they keep
-                        // their zero.
-                        if (obj.Importe != 0)
+                        // Items with a zero amount, or with no night to prorate by, are never
+                        // prorated or asked about; they keep their amount.
+                        if (obj.Importe != 0 && (obj.Hasta - obj.Desde).Days != 0)
                         {
                             decimal importe = 0;
                             if (obj.Importe != 0)

@@ -63,10 +63,10 @@ namespace ObnoRen
             Microsoft.Win32.RegistryKey instanceKey =
               Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
               @"SOFTWARE\Microsoft\Microsoft SQL Server");
-            // If the registry key or value is absent this throws or yields null, so the callers'
-            // Count() ends up in the catch of Frm_Splash_screen_Shown.
+            // An absent registry key or value gives an empty list: no instance installed.
+            if (instanceKey == null) return new string[0];
             string[] instances = (string[])instanceKey.GetValue("InstalledInstances");
-            return instances;
+            return instances ?? new string[0];
         }
 
         private string CualquierInstanciaExistente()
@@ -335,13 +335,14 @@ namespace ObnoRen
             else
             {
                 frm_seleccion frmEstable = new frm_seleccion(coneccionesBD, "Elija el modo de coneccion que desee");
-                // The selection dialog reopens until an entry is chosen, so closing it without a
-                // choice does not exit this loop.
+                // Closing the selection dialog without a choice stops the start, through the
+                // catch of Frm_Splash_screen_Shown.
                 while (_coneccion == null)
                 {
                     frmEstable.ShowDialog();
                     if (frmEstable.ObjetoSeleccionado != null)
                         _coneccion = (cConeccionBD)frmEstable.ObjetoSeleccionado;
+                    else throw new Exception("No se eligió ningún modo de conección.");
                 }
             }
         }

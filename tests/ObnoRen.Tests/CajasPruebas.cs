@@ -225,10 +225,12 @@ namespace ObnoRen.Tests
                 Assert.StartsWith("Operación " + ingreso.Nro + ": ", dialogos.Vistos.Single());
             }
             Assert.True(ingreso.Vista);
+            // The right click picks its row, not the current one.
+            Elegir(ventana, pago);
             Llamar(ventana, "dgrid_operaciones_CellMouseClick", Grilla(ventana), new DataGridViewCellMouseEventArgs(0, Items(ventana).IndexOf(ingreso), 1, 1, new MouseEventArgs(MouseButtons.Right, 1, 1, 1, 0)));
             Menu(ventana, "tsm_verificar");
             Campo<ContextMenuStrip>(ventana, "cms_grilla").Close();
-            Assert.False(ingreso.Vista);
+            Assert.False(ingreso.Vista || pago.Vista);
 
             // A double click on a payment opens its reservation.
             Elegir(ventana, pago);

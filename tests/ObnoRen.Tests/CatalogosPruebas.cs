@@ -180,10 +180,10 @@ namespace ObnoRen.Tests
             {
                 C<ComboBox>(f, "cb_estados").SelectedIndex = 1;
                 ComboBox formas = C<ComboBox>(f, "cb_formasPagos");
-                // The "add new" item opens the payment-method form (the list comes back without
-                // it); then a real one is chosen.
-                if (formas.Items.Cast<cFormaDePago>().Any(p => p.ID() == -1))
-                    formas.SelectedItem = formas.Items.Cast<cFormaDePago>().Single(p => p.ID() == -1);
+                // The "add new" item opens the payment-method form, and the list comes back with
+                // it; then a real one is chosen.
+                formas.SelectedItem = formas.Items.Cast<cFormaDePago>().Single(p => p.ID() == -1);
+                Assert.Contains(formas.Items.Cast<cFormaDePago>(), p => p.ID() == -1);
                 formas.SelectedItem = formas.Items.Cast<cFormaDePago>().Single(p => p.Nombre == "Transferencia");
                 C<TextBox>(f, "txt_leyDescripcion").Text = "#<1>Datos#DatosReserva";
             }, "txt_leyTitulo");

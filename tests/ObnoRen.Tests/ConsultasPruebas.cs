@@ -160,9 +160,9 @@ namespace ObnoRen.Tests
                 Assert.Equal(3, reporte.Rows.Count);
                 DataRow facturado = Fila(reporte, "Concepto", "Facturacion");
                 Assert.Equal(new object[] { _r3, 800m, M.AddDays(5) }, new[] { facturado["Num"], facturado["Importe"], facturado["Fecha"] });
-                // 60 days or less: charted by day.
+                // 60 days or less: charted by day; the expense goes in negative.
                 Click(f, "btn_grafico");
-                Assert.Equal(new[] { 100m, 30m }, new[] { Punto("Operaciones", 5), Punto("Operaciones", 6) });
+                Assert.Equal(new[] { -100m, 30m }, new[] { Punto("Operaciones", 5), Punto("Operaciones", 6) });
                 Assert.Equal(800m, Punto("Facturado", 5));
 
                 Fechas(f, M.AddYears(5), M.AddYears(5).AddDays(3));

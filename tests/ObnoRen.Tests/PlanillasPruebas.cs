@@ -147,6 +147,24 @@ namespace ObnoRen.Tests
                 "P10 105 | Dario Planillas | 1 | Salida | ",
                 "P10 106 | Dario Planillas | 1 | Ingreso | ",
             }, Planilla(new CambiosUnidadesFrm(F, habitaciones)));
+
+            // With a single unit type, listed after a type that is not one, the menu item runs
+            // the report for that unit type.
+            List<int> unidades = new ctrlTiposLugares().ListaSoloUnidades().Select(t => t.ID()).ToList();
+            Frm_index principal = new Frm_index(null, null, null, null, null);
+            try
+            {
+                cBaseDatos.Ejecutar("UPDATE TiposLugares SET unidad = (id = 2) WHERE unidad");
+                ToolStripMenuItem retiro = (ToolStripMenuItem)typeof(Frm_index).GetField("tsm_avisoRetiro", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(principal);
+                typeof(Frm_index).GetMethod("avisoDeRetiroToolStripMenuItem_MouseEnter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(principal, new object[] { retiro, EventArgs.Empty });
+                Assert.Same(Tipo(2), retiro.Tag);
+            }
+            finally
+            {
+                foreach (int id in unidades) cBaseDatos.Ejecutar("UPDATE TiposLugares SET unidad = 1 WHERE id = @p0", id);
+                new ctrlTiposLugares().DevolverLista();
+                principal.Dispose();
+            }
         }
 
         [Fact]

@@ -252,6 +252,15 @@ namespace ObnoRen.Tests
                     Assert.Contains(dialogos.Vistos.Skip(vistos), d => d.StartsWith("Mensaje de error o aviso"));
                     Assert.Equal(1L, Valor("SELECT COUNT(*) FROM Reservas WHERE dniCliente = 40201100"));
 
+                    // The register closed meanwhile on another workstation: the deposit fails
+                    // after the booking is stored, and saving again does not store it twice.
+                    cCaja caja = (cCaja)C<ComboBox>(paso3, "cb_cajas").SelectedItem;
+                    caja.Cerrada = true;
+                    Poner(paso3, "txt_importe", "50");
+                    Clic(paso3, "btn_guardar");
+                    caja.Cerrada = false;
+                    Assert.Contains(dialogos.Vistos, d => d.Contains("está cerrada"));
+                    Assert.Equal(2L, Valor("SELECT COUNT(*) FROM Reservas WHERE dniCliente = 40201100"));
                     responder = f => f.Text == "Seña" && Si(f);
                     Poner(paso3, "txt_importe", "0");
                     Clic(paso3, "btn_guardar");
@@ -278,7 +287,10 @@ namespace ObnoRen.Tests
                     Assert.Equal("900", Totales(ventana)[0]);
                     Assert.Equal("Cliente 40200300", Barra(principal, nueva).Controls[0].Text);
 
-                    Fila(estadias, o => o == nueva);
+                    // The right click makes its row the one the menu acts on.
+                    Fila(estadias, o => o != nueva);
+                    ventana.GetType().GetMethod("dgrid_estadias_CellMouseClick", Privado).Invoke(ventana, new object[] { estadias,
+                        new DataGridViewCellMouseEventArgs(0, estadias.Rows.Cast<DataGridViewRow>().Single(r => r.DataBoundItem == nueva).Index, 1, 1, new MouseEventArgs(MouseButtons.Right, 1, 1, 1, 0)) });
                     responder = f => f is frm_incluirEstadiaCompleja && Incluir(f, b, "500", 4);
                     Menu(ventana, "cms_opciones", estadias, "cmsModificar");
                     Assert.Equal(new object[] { 500m, 4 }, new object[] { nueva.Importe, nueva.Pax });
@@ -304,25 +316,30 @@ namespace ObnoRen.Tests
         public void VentanaCambiaLasFechasProrrateandoYRechazaUnRangoSinNoches()
         {
             cReserva reserva = Crear(40200400, 3, 6, Lugar("Fechas 301"), 300);
-            using (Dialogos dialogos = new Dialogos(f => f.Text == "Actualizar el importe" && Si(f)))
+            // An extra of no night keeps its amount; deleted at the end.
+            Entorno.Insertar("INSERT INTO Ocupaciones (idLugar, desde, hasta, idReserva, importe, compleja) VALUES (@p0, @p1, @p1, @p2, 40, 0)", Lugar("Cochera 301", 3), Dia(3), reserva.ID());
+            reserva = Recargar(reserva);
+            using (Dialogos dialogos = new Dialogos(f => (f.Text == "Actualizar el importe" || f.Text == "Eliminar estadia") && Si(f)))
                 ConTablero(principal =>
                 {
                     frm_reserva ventana = Ventana(reserva);
-                    cEstadia estadia = reserva.Estadias()[0];
+                    cEstadia estadia = reserva.EstadiasComplejas()[0];
                     int ancho = Barra(principal, estadia).Width;
                     Poner(ventana, "dtp_hasta", Dia(9));
                     Clic(ventana, "btn_guardarFechas");
                     Assert.Equal(new object[] { 600m, Dia(9) }, new object[] { estadia.Importe, estadia.Hasta });
                     Assert.InRange(Barra(principal, estadia).Width, 2 * ancho - 2, 2 * ancho + 2);
                     Assert.Equal(600m, C<DataGridView>(ventana, "dgrid_estadias").Rows[0].Cells["Importe"].Value);
-                    Assert.Equal("600", Totales(ventana)[0]);
+                    Assert.Equal(new[] { "600", "40,00" }, Totales(ventana).Take(2));
 
                     Poner(ventana, "dtp_hasta", Dia(3));
                     Clic(ventana, "btn_guardarFechas");
                     Assert.Contains(dialogos.Vistos, d => d.StartsWith("Mensaje de error o aviso") && d.Contains("posterior"));
                     Assert.Equal(600m, estadia.Importe);
                     cReserva fresca = Recargar(reserva);
-                    Assert.Equal(new object[] { Dia(3), Dia(9), 600m }, new object[] { fresca.Desde, fresca.Hasta, fresca.Estadias()[0].Importe });
+                    Assert.Equal(new object[] { Dia(3), Dia(9), 600m }, new object[] { fresca.Desde, fresca.Hasta, fresca.EstadiasComplejas()[0].Importe });
+                    Fila(C<DataGridView>(ventana, "dgrid_adicionales"), o => true);
+                    Menu(ventana, "cms_opciones", C<DataGridView>(ventana, "dgrid_adicionales"), "cmsEliminar");
                 });
         }
 

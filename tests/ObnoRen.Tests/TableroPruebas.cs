@@ -245,6 +245,11 @@ namespace ObnoRen.Tests
             List<string> vistos = Tablero(f =>
             {
                 PanelOcupacion barra = Barra(f, estadia);
+                // Occupations without sales: no new sale.
+                cConfiguracion.UsuarioLogueado = new cUsuario("Sin ventas", 3, "", "", "", "", null, "x", new cPermiso("Sin ventas", true, true, true, true, true, true, true, true, true, false, true, true), null);
+                Menu(f, "cms_opcionesOcupacion", barra);
+                Assert.False(M(f, "cmsNuevaVenta").Available);
+                cConfiguracion.UsuarioLogueado = _admin;
                 Menu(f, "cms_opcionesOcupacion", barra);
                 M(f, "cmsVer").PerformClick();
                 Assert.Same(DeLaBarra(f, estadia), Cerrar());
