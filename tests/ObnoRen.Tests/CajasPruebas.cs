@@ -26,7 +26,7 @@ namespace ObnoRen.Tests
             Entorno.Preparar();
             _usuario = _usuario ?? new ctrlUsuarios().Buscar(Entorno.Insertar("INSERT INTO Usuarios (nombre, dni, clave, idPermiso, idInterfaz) VALUES ('Cajero', 2, 'x', 1, 1)"));
             cConfiguracion.UsuarioLogueado = _usuario;
-            // As at start-up (Frm_index.3.cs:640); records of other classes are not applied.
+            // As at start-up (Frm_index_Shown); records of other classes are not applied.
             new ctrlCajas().RutinaDeControl();
             cConfiguracion.UltimoRegistro = DateTime.Now;
         }
