@@ -102,8 +102,7 @@ namespace ObnoRen
                     cmsTarjetaDeRegistro.Visible = cConfiguracion.UsuarioLogueado.Permiso.Ocupaciones();
                     cms_eliminarOcupacion.Visible = false;
                     cReserva oReserva = ((cEstadia)pOcupacion.Ocupacion).Reserva();
-                    // Payments and sales are loaded before Cerrada() is checked, presumably
-                    // because the closed state depends on them.
+                    // Payments and sales are loaded before Cerrada() is checked.
                     _ctrlReservas.CargarPagos(oReserva);
                     _ctrlReservas.CargarVentas(oReserva);
                     // A closed reservation, or a user without occupation permission, cannot be
@@ -221,18 +220,17 @@ namespace ObnoRen
         {
             // The panel comes from the options menu's Tag, set when that menu opened.
             cOcupacion oOcupacion = ((PanelOcupacion)cms_opcionesOcupacion.Tag).Ocupacion;
-            ctrlUsuarios ctrlUsr = new ctrlUsuarios();
-            ctrlLeyendas ctrlLByV = new ctrlLeyendas();
+            ctrlLeyendas ctrlLey = new ctrlLeyendas();
             cReserva oReserva = ((cEstadia)oOcupacion).Reserva();
-            EnviarCorreo(oReserva, ctrlLByV.LeyendaCorrespondiente(oReserva));
+            EnviarCorreo(oReserva, ctrlLey.LeyendaCorrespondiente(oReserva));
         }
 
         private void tsm_mostrar_Click(object sender, System.EventArgs e)
         {
             try
             {
-                ToolStripMenuItem lbl_mostrarSeleccion = (ToolStripMenuItem)sender;
-                if(lbl_mostrarSeleccion.Text == "Disponibles")
+                ToolStripMenuItem seleccionado = (ToolStripMenuItem)sender;
+                if(seleccionado.Text == "Disponibles")
                 {
                     frm_eleccionFechas fElegirfechaD = new frm_eleccionFechas("Desde", _estadoGrilla.Desde);
                     fElegirfechaD.ShowDialog();
@@ -244,7 +242,7 @@ namespace ObnoRen
                     _estadoGrilla.Lugares = "Disponibles," + fElegirfechaD.Fecha.ToShortDateString() + "," + fElegirfechaH.Fecha.ToShortDateString();
                 }
                 else
-                    _estadoGrilla.Lugares = lbl_mostrarSeleccion.Text;
+                    _estadoGrilla.Lugares = seleccionado.Text;
                 // Changing the place filter changes the rows, so the units are redrawn before the
                 // occupations and the background are laid out again.
                 _PanelOcupaciones.DibujarUnidades();
@@ -262,10 +260,10 @@ namespace ObnoRen
 
         private void tsmDias30_Click(object sender, System.EventArgs e)
         {
-            ToolStripMenuItem lbl_mostrarSeleccion = (ToolStripMenuItem)sender;
+            ToolStripMenuItem seleccionado = (ToolStripMenuItem)sender;
              // The item's Tag holds the number of days to show. The day header is redrawn for the
              // new width before the occupations are reloaded.
-             _estadoGrilla.CantDias = Convert.ToInt32(lbl_mostrarSeleccion.Tag);
+             _estadoGrilla.CantDias = Convert.ToInt32(seleccionado.Tag);
             _panelesDias.DibujarDias();
               CambioDeFecha();
             _PanelOcupaciones.PonerImgDeFondo(lbl_unidades.Width);
@@ -273,17 +271,17 @@ namespace ObnoRen
 
         private void tsmVerVigentes_Click(object sender, System.EventArgs e)
         {
-            ToolStripMenuItem lbl_mostrarSeleccion = (ToolStripMenuItem)sender;
+            ToolStripMenuItem seleccionado = (ToolStripMenuItem)sender;
             // The item's Tag is parsed as a boolean, so each menu item must carry "true" or
             // "false".
-            _estadoGrilla.VerCanceladas = Convert.ToBoolean(lbl_mostrarSeleccion.Tag);
+            _estadoGrilla.VerCanceladas = Convert.ToBoolean(seleccionado.Tag);
             _PanelOcupaciones.CambiarOcupaciones();
         }
 
         private void tsmVistasAbiertas_Click(object sender, System.EventArgs e)
         {
-            ToolStripMenuItem lbl_mostrarSeleccion = (ToolStripMenuItem)sender;
-            _estadoGrilla.VerCerradas = Convert.ToBoolean(lbl_mostrarSeleccion.Tag);
+            ToolStripMenuItem seleccionado = (ToolStripMenuItem)sender;
+            _estadoGrilla.VerCerradas = Convert.ToBoolean(seleccionado.Tag);
             _PanelOcupaciones.CambiarOcupaciones();
         }
 
@@ -451,7 +449,7 @@ namespace ObnoRen
                         tsm_mostrar.DropDownItems.Add(tsm);
                     }
 
-                    List<cTipoReserva> lUnidades = new List<cTipoReserva>();
+                    List<cTipoReserva> tiposReserva = new List<cTipoReserva>();
 
                     // Each reservation type appears once, taken from the hotel units that have a
                     // Condicion. Units with no Condicion are skipped.
@@ -459,21 +457,21 @@ namespace ObnoRen
                     {
                         if (oUnidad.Condicion != null)
                         {
-                            if (!lUnidades.Contains(oUnidad.Condicion.TipoReserva)) lUnidades.Add(oUnidad.Condicion.TipoReserva);
+                            if (!tiposReserva.Contains(oUnidad.Condicion.TipoReserva)) tiposReserva.Add(oUnidad.Condicion.TipoReserva);
                         }
                     }
-                    if (lUnidades.Count > 0)
+                    if (tiposReserva.Count > 0)
                     {
-                        ToolStripMenuItem tsmLUnidades = new ToolStripMenuItem("Agrupados");
-                        tsm_mostrar.DropDownItems.Add(tsmLUnidades);
-                        foreach (cTipoReserva uniObj in lUnidades)
+                        ToolStripMenuItem tsmAgrupados = new ToolStripMenuItem("Agrupados");
+                        tsm_mostrar.DropDownItems.Add(tsmAgrupados);
+                        foreach (cTipoReserva tipoReserva in tiposReserva)
                         {
                             // Group entries are labelled "G-" plus the type name and have no Tag.
                             // tsm_mostrar_Click then uses this label as the filter.
-                            ToolStripMenuItem tsmUnidad = new ToolStripMenuItem("G-" + uniObj.Nombre);
-                            tsmUnidad.Click += tsm_mostrar_Click;
+                            ToolStripMenuItem tsmGrupo = new ToolStripMenuItem("G-" + tipoReserva.Nombre);
+                            tsmGrupo.Click += tsm_mostrar_Click;
 
-                            tsmLUnidades.DropDownItems.Add(tsmUnidad);
+                            tsmAgrupados.DropDownItems.Add(tsmGrupo);
                         }
                     }
                 }
@@ -560,8 +558,6 @@ namespace ObnoRen
             try
             {
                 ToolStripMenuItem itemCorreo = (ToolStripMenuItem)sender;
-
-                ToolStripMenuItem menuPrincipal = (ToolStripMenuItem)itemCorreo.OwnerItem;
                 // The panel comes from the options menu's Tag, and only stays have a reservation
                 // to send.
                 PanelOcupacion panel = (PanelOcupacion)cms_opcionesOcupacion.Tag;
@@ -839,9 +835,9 @@ namespace ObnoRen
             {
                 detallesTotales = ctrlM.ExternasConDeberes(fecha);
                 
-                foreach(cTipoCambio cTipCam in ctrlTC.DevolverLista())
+                foreach(cTipoCambio tipoCambio in ctrlTC.DevolverLista())
                 {
-                    grafico.AgregarDato(cTipCam.Descripcion, fecha, ctrlM.CantidadDe(detallesTotales, cTipCam));
+                    grafico.AgregarDato(tipoCambio.Descripcion, fecha, ctrlM.CantidadDe(detallesTotales, tipoCambio));
                 }
             }
 

@@ -285,8 +285,6 @@ namespace ObnoRen
             frm_eleccionFechas elegirfecha = new frm_eleccionFechas("Dia de estado");
             elegirfecha.ShowDialog();
 
-            DateTime fecha = elegirfecha.Fecha;
-
             frm_balneario frm = new frm_balneario(elegirfecha.Fecha);
             frm.Show();
         }

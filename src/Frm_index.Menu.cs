@@ -18,15 +18,15 @@ namespace ObnoRen
 			if (Convert.ToInt32(ts_unidades.Tag) == 0)
 			{
 				ts_unidades.Tag = 1;
-				var _ctrlTiposLugares = new CONTROLADORA.ctrlTiposLugares();
-				foreach (CLASES.cTipoLugar _tiposLugares in _ctrlTiposLugares.ListaSoloUnidades())
+				var ctrlTiposLugares = new CONTROLADORA.ctrlTiposLugares();
+				foreach (CLASES.cTipoLugar tipoLugar in ctrlTiposLugares.ListaSoloUnidades())
 				{
-					System.Windows.Forms.ToolStripMenuItem tiposLugares = new System.Windows.Forms.ToolStripMenuItem(_tiposLugares.Descripcion);
-					tiposLugares.Click += ts_unidades_Click;
-					tiposLugares.Tag = _tiposLugares;
+					System.Windows.Forms.ToolStripMenuItem item = new System.Windows.Forms.ToolStripMenuItem(tipoLugar.Descripcion);
+					item.Click += ts_unidades_Click;
+					item.Tag = tipoLugar;
 					// Each item is inserted at index 0, so the unit types end up above the menu's
 					// fixed items and in reverse order of the returned list.
-					ts_unidades.DropDownItems.Insert(0, tiposLugares);
+					ts_unidades.DropDownItems.Insert(0, item);
 				}
 			}
 		}
@@ -245,7 +245,6 @@ namespace ObnoRen
 			frm.ShowDialog();
 			var frm2 = new REPORTES.LavaderoFrm(frm.Fecha, (CLASES.cTipoLugar)(((ToolStripMenuItem)sender).Tag));
 			frm2.Show();
-			frm2.Show();
 		}
 
 
@@ -308,8 +307,6 @@ namespace ObnoRen
 			tsm_buscar.Visible = false;
 			btn_nuevaReserva.Enabled = false;
 			p_reservas.Enabled = false;
-			ts_clientes.Enabled = false;
-			ts_propietarios.Enabled = false;
 		}
 
 		private void tsm_reparaciones_Click(object sender, System.EventArgs e)
@@ -562,7 +559,7 @@ namespace ObnoRen
 					CLASES.cEstado est = (CLASES.cEstado)(item.Tag);
 					// Compared by reference against the configured expired state, which opens its
 					// own query screen instead of the selection list.
-					if ((object)est == (object)CLASES.cConfiguracion.EstadoVencido)
+					if (est == CLASES.cConfiguracion.EstadoVencido)
 					{
 						var frm = new frm_consultaVencidas();
 						frm.Show();

@@ -89,9 +89,9 @@ namespace ObnoRen
                     // back through the child's OwnerItem.Tag.
                     tsm.Tag =p;
 
-                  ctrlTiposCondiciones ctrlEstados = new ctrlTiposCondiciones();
+                  ctrlTiposCondiciones ctrlTipos = new ctrlTiposCondiciones();
 
-                    foreach (CLASES.cTipoCondicion estado in ctrlEstados.DevolverLista())
+                    foreach (CLASES.cTipoCondicion estado in ctrlTipos.DevolverLista())
                     {
                         // The type equal to the unit's current condition is skipped, so the
                         // submenu only offers real changes. If the list has a single type that
@@ -169,9 +169,9 @@ namespace ObnoRen
                         // This is read back in cmsCambiarTipoArmado_Click through OwnerItem.Tag.
                         tsm.Tag = p;
 
-                       ctrlTiposReservas ctrlEstados = new ctrlTiposReservas();
+                       ctrlTiposReservas ctrlTipos = new ctrlTiposReservas();
 
-                        foreach (CLASES.cTipoReserva tiporeserva in ctrlEstados.DevolverLista())
+                        foreach (CLASES.cTipoReserva tiporeserva in ctrlTipos.DevolverLista())
                         {
                             // The current setup type is excluded, so choosing an item always
                             // changes it.
@@ -504,10 +504,10 @@ namespace ObnoRen
                                     frmc.ShowDialog();
                                     CONTROLADORA.ctrlPropietarios ctrlProp = new CONTROLADORA.ctrlPropietarios();
                                     frmc.SoloAceptar = true;
-                                    // soyElPrimero is false on the first pass, so the form opens
+                                    // reintento is false on the first pass, so the form opens
                                     // without the reminder. Every later pass shows the reminder
                                     // before reopening the form.
-                                    bool soyElPrimero = false;
+                                    bool reintento = false;
                                     if (frmc.RespuestaSi)
                                     {
                                     // The owner is built from the logged user's own data.
@@ -522,7 +522,7 @@ namespace ObnoRen
                                         // exists.
                                         while (ctrlProp.DevolverLista().Count == 0)
                                         {
-                                            if(soyElPrimero)
+                                            if(reintento)
                                             {
 
                                                 frmc.Argumento = "Por favor ingrese un propietario de cuenta para seguir con el tutorial del sistema.";
@@ -531,7 +531,7 @@ namespace ObnoRen
 
                                             frmProp.ShowDialog();
 
-                                            soyElPrimero = true;
+                                            reintento = true;
                                         }
                                     }
                                     frmc.Argumento = "Ahora tenemos que cargar los datos de la cuenta, esta información se utiliza para el\nenvio de correos con el fin de que el cliente transfiera o depostite sin errores de datos.";
@@ -541,13 +541,13 @@ namespace ObnoRen
 
                                     // The reminder flag is reset so the accounts loop also starts
                                     // without a reminder.
-                                    soyElPrimero = false;
+                                    reintento = false;
                                         
                                     // The accounts form keeps reopening until at least one account
                                     // exists. The automatic contract below depends on that.
                                     while (ctrlCuentas.DevolverLista().Count == 0)
                                     {
-                                        if (soyElPrimero)
+                                        if (reintento)
                                         {
 
                                             frmc.Argumento = "Por favor ingrese los datos de la cuenta para seguir con el tutorial del sistema.";
@@ -556,7 +556,7 @@ namespace ObnoRen
 
                                         frmAbmCuentas.ShowDialog();
 
-                                        soyElPrimero = true;
+                                        reintento = true;
                                     }
                                     frmc.Argumento = "¡Muy bien! Ya solo nos queda dar de alta un contrato(forma parte de la gestión para\ncuentas de terceros). Si solo administra cuentas propias y esto no le interesa, \n¿Quiere que le cree un contrato con plazo y limite largo?";
                                     // This is a yes/no question, and the flag goes back to
@@ -569,14 +569,14 @@ namespace ObnoRen
                                         ctrlContratos.Agregar(new CLASES.cContrato(ctrlCuentas.DevolverLista()[0], "Creado por el sistema", DateTime.Today.AddDays(-1), DateTime.Today.AddYears(10), 99999999M, 99999999M, false));
                                     else
                                     {
-                                        soyElPrimero = false;
+                                        reintento = false;
                                         frm_abmContratos frmAbmContratos = new frm_abmContratos();
 
                                         // Without the automatic contract, the contracts form keeps
                                         // reopening until one exists.
                                         while (ctrlContratos.DevolverLista().Count == 0)
                                         {
-                                            if (soyElPrimero)
+                                            if (reintento)
                                             {
 
                                                 frmc.Argumento = "Por favor ingrese los datos del contrato para seguir con el tutorial del sistema.";
@@ -585,7 +585,7 @@ namespace ObnoRen
 
                                             frmAbmContratos.ShowDialog();
 
-                                            soyElPrimero = true;
+                                            reintento = true;
                                         }
                                     }
 
@@ -601,7 +601,7 @@ namespace ObnoRen
                                     // one place type must exist or indexing throws.
                                     frm_abmUnidades ABMUnidades = new frm_abmUnidades(ctrlTl.DevolverLista()[0]);
 
-                                    soyElPrimero = false;
+                                    reintento = false;
 
                                     CONTROLADORA.ctrlUnidades ctrlUnidades = new CONTROLADORA.ctrlUnidades();
                                    
@@ -609,7 +609,7 @@ namespace ObnoRen
                                     // added.
                                     while (ctrlUnidades.DevolverLista().Count == 0)
                                     {
-                                        if (soyElPrimero)
+                                        if (reintento)
                                         {
 
                                             frmc.Argumento = "Por favor alguna unidad para seguir con el sistema.";
@@ -618,7 +618,7 @@ namespace ObnoRen
 
                                         ABMUnidades.ShowDialog();
 
-                                        soyElPrimero = true;
+                                        reintento = true;
                                     }
 
 
