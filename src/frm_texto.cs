@@ -15,13 +15,13 @@ namespace ObnoRen
         private int _lengTexto = 100;
         //=====================================================================//
         /*_______________________CONSTRUCTOR_PPAL_____________________________*/
-        public frm_texto(string caption, string argumento, int cantidadDeTextO)
+        public frm_texto(string caption, string argumento, int cantidadDeTexto)
         {
             InitializeComponent();
             _caption = caption;
             _argumento = argumento;
             // 0 keeps the default limit of 100 characters.
-            if (cantidadDeTextO != 0) _lengTexto = cantidadDeTextO;
+            if (cantidadDeTexto != 0) _lengTexto = cantidadDeTexto;
         }
         //=====================================================================//
         //=====================================================================//
@@ -37,9 +37,9 @@ namespace ObnoRen
             Close();
         }
 
-        private void btn_no_Click(object sender, EventArgs e)
+        private void btn_aceptar_Click(object sender, EventArgs e)
         {
-            // btn_no is the Aceptar button. Only this path and Enter store the text; any other
+            // Only this path and Enter store the text; any other
             // close leaves Texto at its initial value.
             _texto = txt_descripcion.Text;
             Close();

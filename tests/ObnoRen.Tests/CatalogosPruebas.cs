@@ -158,7 +158,7 @@ namespace ObnoRen.Tests
             {
                 if (!(f is frm_texto)) return false;
                 C<TextBox>(f, "txt_descripcion").Text = "Sombrillas";
-                Clic(f, "btn_no");
+                Clic(f, "btn_aceptar");
                 return true;
             }))
                 typeof(Frm_index).GetMethod("tsm_nuevoAdcional_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(principal, new object[] { null, EventArgs.Empty });

@@ -234,7 +234,7 @@ namespace ObnoRen.Tests
             {
                 if (!(f is frm_texto)) return false;
                 Campo(f, "txt_descripcion").Text = "Necesito ayuda";
-                SesionPruebas.Clic(f, "btn_no");
+                SesionPruebas.Clic(f, "btn_aceptar");
                 return true;
             };
             using (Dialogos dialogos = new Dialogos(escribir))
