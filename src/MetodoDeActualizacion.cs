@@ -123,8 +123,7 @@ namespace ObnoRen
                                                     // open reservation window is refreshed either way.
                                                     if (ctrlRes.CambiarEstadoPendiente(resAfectada))
                                                     {
-                                                        ctrlPanelContenedorOcupaciones reservasAbrir = ctrlPanelContenedorOcupaciones.Activa();
-                                                        reservasAbrir.RepintarOcupaciones(resAfectada);
+                                                        ctrlPanelContenedorOcupaciones.Activa().RepintarOcupaciones(resAfectada);
                                                     }
                                                     frm_reserva formActualizar = (frm_reserva)ctrlFormsReservas.Activa().BuscarForm(resAfectada);
                                                     if (formActualizar != null) formActualizar.ActualizarDatos();
@@ -168,8 +167,8 @@ namespace ObnoRen
                                         }
                                     }
                                 }
-                                // Only stays open reservation windows; shared causes have no
-                                // reservation window.
+                                // Only stays have a reservation window to refresh; shared causes
+                                // have none.
                                 if (ocupacionActual != null)
                                 {
                                     if (ocupacionActual is cEstadia)
@@ -280,8 +279,8 @@ namespace ObnoRen
                                             else if(reg.Modificar) ctrlRegistros.ModificarComentario(reg);
                                             else if(reg.Eliminar) ctrlRegistros.CerrarCaja(reg);
                                         }
-                                        // Set even when the branch above threw nothing visible, so
-                                        // every open cash window is reloaded once after the loop.
+                                        // Set whichever branch above ran, so every open cash window
+                                        // is reloaded once after the loop.
                                         actualizarCajas = true;
                                     }
                                 }

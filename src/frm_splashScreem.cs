@@ -48,7 +48,7 @@ namespace ObnoRen
         public ctrlOcupaciones Ocupaciones { get { return _Ocupaciones; } }
         //=====================================================================//
         /*______________________PROPIEDADES_DE_FUNCIONES______________________*/
-        private decimal cienxCiento = 0;
+        private decimal pixelesPorCiento = 0;
         //=====================================================================//
         /*_______________________CONSTRUCTOR_PPAL_____________________________*/
         public frm_splashScreem()
@@ -266,8 +266,8 @@ namespace ObnoRen
             List<string> listaArchivos = new List<string>();
             listaArchivos.Add(@"C:\\coneccionJSON.txt");
             listaArchivos.Add(@"C:\\coneccion.txt");
-            listaArchivos.Add(@Application.StartupPath + @"\coneccionJSON.txt");
-            listaArchivos.Add(@Application.StartupPath + @"\coneccion.txt");
+            listaArchivos.Add(Application.StartupPath + @"\coneccionJSON.txt");
+            listaArchivos.Add(Application.StartupPath + @"\coneccion.txt");
 
             // The list order is the priority: the first existing file wins, and _fichero keeps its
             // full path.
@@ -357,14 +357,12 @@ namespace ObnoRen
 
         private void ActualizarBarra(decimal porcentaje)
         {
-            decimal atras = porcentaje * cienxCiento;
-
-            int nuevoAtras = Convert.ToInt32(Math.Round(atras));
+            int anchoObjetivo = Convert.ToInt32(Math.Round(porcentaje * pixelesPorCiento));
 
             // The bar only grows, one pixel per repaint. A lower percentage than the current width
             // leaves it as it is. For example, 30 gives 30 × 8.76 = 262.8, which rounds to 263 px.
             // Math.Round on a decimal rounds midpoints to even.
-            while (p_barraDeProgreso.Width < nuevoAtras)
+            while (p_barraDeProgreso.Width < anchoObjetivo)
             {
                 p_barraDeProgreso.Width += 1;
 
@@ -381,7 +379,7 @@ namespace ObnoRen
             try
             {
                 //BARRA DE PROGRESO.
-                cienxCiento = p_barraContenedora.Width / 100m;
+                pixelesPorCiento = p_barraContenedora.Width / 100m;
 
                 ActualizarBarra(0);
                 lbl_unidades.Refresh();
@@ -498,7 +496,7 @@ namespace ObnoRen
                         cMail mail = new cMail();
 
                         mail.EnviarMail("installs@mail.example", "<SMTP_PASSWORD>", "info@mail.example", "Informe de " + cConfiguracion.Hotel.Nombre,
-                                        mail.FormularInforme(_ctrlReservas.UltimoID(), _ctrlUnidades.DevolverLista().Count, _ctrlCaja.UltimaOpe()), (cUsuario)null);
+                                        mail.FormularInforme(_ctrlReservas.UltimoID(), _ctrlUnidades.DevolverLista().Count, _ctrlCaja.UltimaOpe()), null);
 
                         ctrlRegistros.AgregarRegistro(new cRegistro(1, 1, 1, 1, 1, true, true, true));
                     }
@@ -513,8 +511,8 @@ namespace ObnoRen
             {
                 // Any exception from the steps above ends here. The message is shown and the form
                 // closes without setting ConeccionCorrecta.
-                frm_confirmacion frmNum = new frm_confirmacion("Error o aviso", er.Message, true);
-                frmNum.ShowDialog();
+                frm_confirmacion frm = new frm_confirmacion("Error o aviso", er.Message, true);
+                frm.ShowDialog();
                 Close();
             }
         }
