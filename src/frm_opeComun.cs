@@ -34,8 +34,9 @@ namespace ObnoRen
                 // is passed.
                 if (fp.VerCuentas)
                     cuenta = (cContrato)cb_contratos.SelectedItem;
-                    // Convert.ToDecimal reads the amount with the current culture.
-                    _objNuevo = new cOperacion(cConfiguracion.UsuarioLogueado, (cFormaDePago)cb_formasDePago.SelectedItem, (cSubconcepto)cb_subconceptos.SelectedItem, Convert.ToDecimal(txt_importe.Text), txt_comentario.Text, dtp_dia.Value,rb_ingreso.Checked, false, cuenta, (cCaja)cb_cajas.SelectedItem);
+
+                // Convert.ToDecimal reads the amount with the current culture.
+                _objNuevo = new cOperacion(cConfiguracion.UsuarioLogueado, (cFormaDePago)cb_formasDePago.SelectedItem, (cSubconcepto)cb_subconceptos.SelectedItem, Convert.ToDecimal(txt_importe.Text), txt_comentario.Text, dtp_dia.Value,rb_ingreso.Checked, false, cuenta, (cCaja)cb_cajas.SelectedItem);
                 Guardar = true;
                 this.Close();
             }

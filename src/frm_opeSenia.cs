@@ -80,9 +80,9 @@ namespace ObnoRen
             
             if (_oSenia != null)
             {
-                this.txt_comentario.Text = ((cSenia)_oSenia).Comentario;
-                this.txt_importe.Text = ((cSenia)_oSenia).Importe.ToString();
-                if (!((cSenia)_oSenia).EsIngreso())
+                this.txt_comentario.Text = _oSenia.Comentario;
+                this.txt_importe.Text = _oSenia.Importe.ToString();
+                if (!_oSenia.EsIngreso())
                 {
                     this.rb_ingreso.Checked = false;
                     this.rb_egreso.Checked = true;
@@ -90,26 +90,26 @@ namespace ObnoRen
                 }
                 // Assign the current cash box first, because the box combo is filled from Caja()
                 // below.
-                if (((cOperacion)_oSenia).Caja() == null) {
-                    CONTROLADORA.ctrlCajas _ctrlCut = new CONTROLADORA.ctrlCajas();
-                    ((cOperacion)_oSenia).Caja(_ctrlCut.TraerCajaActual());
+                if (_oSenia.Caja() == null) {
+                    CONTROLADORA.ctrlCajas ctrlCaja = new CONTROLADORA.ctrlCajas();
+                    _oSenia.Caja(ctrlCaja.TraerCajaActual());
                                 
                 }
 
 
                 // Combos are selected by text, so each item's ToString must match what is set
                 // here.
-                this.cb_conceptos.Text = ((cSenia)_oSenia).Concepto.ToString();
-                this.cb_subconceptos.Text =((cSenia)_oSenia).Subconcepto.ToString();
+                this.cb_conceptos.Text = _oSenia.Concepto.ToString();
+                this.cb_subconceptos.Text =_oSenia.Subconcepto.ToString();
 
-                this.cb_formasDePago.Text =((cSenia)_oSenia).FormaPago.Nombre;
-                this.cb_cajas.Text = ((cSenia)_oSenia).Caja().ToString();
+                this.cb_formasDePago.Text =_oSenia.FormaPago.Nombre;
+                this.cb_cajas.Text = _oSenia.Caja().ToString();
                 
-                if(((cSenia)_oSenia).FormaPago.VerCuentas)
-                    this.cb_contratos.Text =((cSenia)_oSenia).oContrato().Cuenta.ToString();
+                if(_oSenia.FormaPago.VerCuentas)
+                    this.cb_contratos.Text =_oSenia.oContrato().Cuenta.ToString();
                 
                 
-                this.dtp_dia.Value = ((cSenia)_oSenia).Fecha;
+                this.dtp_dia.Value = _oSenia.Fecha;
                 this.dtp_vencimiento.Value =_oSenia.Vencimiento;
 
                 

@@ -246,7 +246,6 @@ namespace ObnoRen
         }
         private void btn_cambiarEstado_Click(object sender, EventArgs e)
         {
-            ctrlEstados ctrlEs = new ctrlEstados();
             frm_seleccion frm = new frm_seleccion(this._obj.Estado.Siguientes());
             frm.ShowDialog();
             MetodoDeActualizacion.Actualizar(null);
@@ -613,8 +612,6 @@ namespace ObnoRen
         {
             try
             {
-                ToolStripMenuItem item = (ToolStripMenuItem)sender;
-                ContextMenuStrip cms = (ContextMenuStrip)item.GetCurrentParent();
                 cSenia pago = (cSenia)this.dgrid_pagos.CurrentRow.DataBoundItem;
                 ctrlCajas ctrlCaja = new ctrlCajas();
                 frm_opeSenia frm = new frm_opeSenia(pago, this._obj, false);
@@ -625,7 +622,7 @@ namespace ObnoRen
                     // The replacement deposit keeps the occupation number of the one it replaces.
                     senia.NroOcupacion(pago.NroOcupacion());
                     MetodoDeActualizacion.Actualizar(null);
-                    MetodoDeActualizacion.Actualizar(ctrlCaja.GuardarOperacion((cOperacion)pago, (cOperacion)senia));
+                    MetodoDeActualizacion.Actualizar(ctrlCaja.GuardarOperacion(pago, senia));
                     this.ActualizarGrilla(this._obj.Pagos());
                     this.MostrarResultados();
                 }
@@ -653,9 +650,9 @@ namespace ObnoRen
                     cSenia senia = frm.Senia;
                     // A new deposit is attached to the stay that EstadiaParaPago picks for this
                     // booking.
-                    senia.Ocupacion((cOcupacion)this._ctrl.EstadiaParaPago(this._obj));
+                    senia.Ocupacion(this._ctrl.EstadiaParaPago(this._obj));
                     MetodoDeActualizacion.Actualizar(null);
-                    MetodoDeActualizacion.Actualizar(ctrlCaja.GuardarOperacion(null, (cOperacion)senia));
+                    MetodoDeActualizacion.Actualizar(ctrlCaja.GuardarOperacion(null, senia));
                     this.ActualizarGrilla(this._obj.Pagos());
                     // The board is repainted only when NuevaSenia reports true.
                     if (this._ctrl.NuevaSenia(this._obj, senia, (cUsuario)frmUsu.ObjetoSeleccionado))
@@ -700,8 +697,6 @@ namespace ObnoRen
         {
             try
             {
-                ToolStripMenuItem item = (ToolStripMenuItem)sender;
-                ContextMenuStrip cms = (ContextMenuStrip)item.GetCurrentParent();
                 cSenia senia = (cSenia)this.dgrid_pagos.CurrentRow.DataBoundItem;
                 frm_opeSenia opeFrm = new frm_opeSenia(senia, this._obj, true);
                 opeFrm.ShowDialog();
@@ -720,7 +715,7 @@ namespace ObnoRen
                         MetodoDeActualizacion.Actualizar(null);
                         // The edited deposit replaces the pending one before the confirmation
                         // itself is recorded.
-                        MetodoDeActualizacion.Actualizar(ctrlCaja.GuardarOperacion(senia, (cOperacion)nuevaSenia));
+                        MetodoDeActualizacion.Actualizar(ctrlCaja.GuardarOperacion(senia, nuevaSenia));
                         MetodoDeActualizacion.Actualizar(this._ctrl.ConfirmacionDeSenia(this.Reserva, senia, (cUsuario)frmUsu.ObjetoSeleccionado));
                         this.ActualizarGrilla(this._obj.Pagos());
                         this.MostrarResultados();
@@ -745,7 +740,6 @@ namespace ObnoRen
 
         private void dgrid_pagos_MouseClick(object sender, MouseEventArgs e)
         {
-            DataGridView dgrid = (DataGridView)sender;
             if (e.Button == MouseButtons.Right)
             {
                 this.cms_pagos.Show(Control.MousePosition);
@@ -1009,8 +1003,6 @@ namespace ObnoRen
         {
             try
             {
-                ToolStripMenuItem item = (ToolStripMenuItem)sender;
-                ContextMenuStrip cms = (ContextMenuStrip)item.GetCurrentParent();
                 cSenia senia = (cSenia)this.dgrid_pagos.CurrentRow.DataBoundItem;
                 ctrlCajas ctrlCaja = new ctrlCajas();
                 frm_confirmacion frm = new frm_confirmacion("Confirmación", "¿Está seguro que desea eliminar la senia de la reserva?", false);
