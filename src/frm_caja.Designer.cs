@@ -135,7 +135,7 @@ namespace ObnoRen
             this.dgrid_operaciones.SelectionChanged += new System.EventHandler(this.dgrid_operaciones_SelectionChanged);
             this.dgrid_operaciones.MouseClick += new System.Windows.Forms.MouseEventHandler(this.dgrid_operaciones_MouseClick); 
             this.dgrid_operaciones.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.dgrid_operaciones_MouseDoubleClick);
-            this.dgrid_operaciones.Resize += new System.EventHandler(this.frm_caja_ResizeEnd);
+            this.dgrid_operaciones.Resize += new System.EventHandler(this.dgrid_operaciones_Resize);
             // 
             // lbl_saldoCaja
             // 
@@ -300,7 +300,7 @@ namespace ObnoRen
             this.tsm_verificar.Name = "tsm_verificar";
             this.tsm_verificar.Size = new System.Drawing.Size(185, 22);
             this.tsm_verificar.Text = "Verificar";
-            this.tsm_verificar.Click += new System.EventHandler(this.btn_verificar_Click);
+            this.tsm_verificar.Click += new System.EventHandler(this.tsm_verificar_Click);
             // 
             // p_abajo
             // 

@@ -99,7 +99,7 @@ namespace ObnoRen
                 // changes which columns get the fixed 90 width and the manual sizing.
                 dgrid_operaciones.Columns[0].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
                 dgrid_operaciones.Columns[0].Width = 90;
-                // Column 4 is taken out of auto-sizing so that frm_caja_ResizeEnd can set its
+                // Column 4 is taken out of auto-sizing so that dgrid_operaciones_Resize can set its
                 // width.
                 dgrid_operaciones.Columns[4].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
 
@@ -224,11 +224,11 @@ namespace ObnoRen
             // columns that binding creates.
             Actualizar();
             this.Text = _oCaja.ToString() + " Nro de caja: " + _oCaja.ID().ToString();
-            btn_cerrarCaja.Visible = _ctrl.PermitirCerrar(_oCaja); ;
+            btn_cerrarCaja.Visible = _ctrl.PermitirCerrar(_oCaja);
             // New entries cannot be added to a closed register.
             btn_agregar.Visible = !_oCaja.Cerrada;
             CargarContexMenuStrip();
-            frm_caja_ResizeEnd(sender, e);
+            dgrid_operaciones_Resize(sender, e);
             dgrid_operaciones.Select();
         }
 
@@ -261,10 +261,9 @@ namespace ObnoRen
             this.Close();
         }
 
-        private void frm_caja_ResizeEnd(object sender, EventArgs e)
+        private void dgrid_operaciones_Resize(object sender, EventArgs e)
         {
             // Columns exist only after the grid is bound, so the handler does nothing until then.
-            // It is also wired to the grid's Resize event.
             if (dgrid_operaciones.Columns.Count > 4)
             {
                 // Only a column 4 that is 160 or narrower is adjusted, so a column already wider
@@ -301,8 +300,8 @@ namespace ObnoRen
                     // pixels for the header. Only double clicks whose Y falls between the header
                     // and that bottom edge count. For example, 10 rows of 22 pixels give 253, so a
                     // click at Y 20 (header) or Y 300 (empty space) is ignored.
-                    int NroUltimaFila = _grilla.Rows[0].Height * _grilla.Rows.Count + 33;
-                    if (NroUltimaFila > e.Location.Y && e.Location.Y > 33)
+                    int bordeInferiorFilas = _grilla.Rows[0].Height * _grilla.Rows.Count + 33;
+                    if (bordeInferiorFilas > e.Location.Y && e.Location.Y > 33)
                     {
                         cOperacion _ope = (cOperacion)_grilla.CurrentRow.DataBoundItem;
                         if (_ope is cPago)
@@ -321,7 +320,7 @@ namespace ObnoRen
             }
         }
 
-        private void btn_verificar_Click(object sender, EventArgs e)
+        private void tsm_verificar_Click(object sender, EventArgs e)
         {
 
             // This acts on the operation picked by the last right click on a row, which made it the
@@ -381,7 +380,6 @@ namespace ObnoRen
             // box.
             frm_seleccion _frm = new frm_seleccion(_ctrl.ComprarDuplicas(_oCaja), "Operaciones duplicadas");
             _frm.Show();
-            texto = "";
 
             // Opening balances come first, then a blank gap, then the ConteoDeSero subtotals, one
             // payment form and amount per line.
@@ -426,13 +424,13 @@ namespace ObnoRen
             {
                 if (dgrid_operaciones.SelectedRows.Count > 0)
                 {
-                    cOperacion _e = (cOperacion)dgrid_operaciones.CurrentRow.DataBoundItem;
-                    frm_modTexto _frm = new frm_modTexto(_e.Comentario, "Operación " + _e.Nro + " comentario", "Comentario nuevo", 200);
+                    cOperacion operacion = (cOperacion)dgrid_operaciones.CurrentRow.DataBoundItem;
+                    frm_modTexto _frm = new frm_modTexto(operacion.Comentario, "Operación " + operacion.Nro + " comentario", "Comentario nuevo", 200);
                     _frm.ShowDialog();
                     // An empty comment is ignored. The edit box is given a limit of 200.
                     if (_frm.Guardar && _frm.Texto != "")
                     {
-                        MetodoDeActualizacion.Actualizar(_ctrl.CambiarComentario(_e, _frm.Texto));
+                        MetodoDeActualizacion.Actualizar(_ctrl.CambiarComentario(operacion, _frm.Texto));
                         ActualizarGrilla(_oCaja.OperacionesConcretadas(false));
                     }
                 }
@@ -461,7 +459,7 @@ namespace ObnoRen
                         // The clicked cell becomes the current one, so the current row is the
                         // clicked row.
                         dgrid_operaciones.CurrentCell = dgrid_operaciones.Rows[e.RowIndex].Cells[e.ColumnIndex];
-                        // The field set here is the operation that btn_verificar_Click and
+                        // The field set here is the operation that tsm_verificar_Click and
                         // cms_grilla_Opening act on.
                         _oOperacion = (cOperacion)dgrid_operaciones.CurrentRow.DataBoundItem;
                     }
@@ -504,55 +502,55 @@ namespace ObnoRen
                     if (_texto.Text == "") _texto.Owner.Focus(); else
                     {
 
-                        // This local variable hides the field of the same name, so a lookup never
-                        // changes the operation that the context menu targets. A number too large
-                        // for Int32 throws, and the error is shown by the catch below.
-                        cOperacion _oOperacion = _ctrl.BuscarOperacion(Convert.ToInt32(_texto.Text));
+                        // The lookup is kept in a local, so it never changes the operation that the
+                        // context menu targets. A number too large for Int32 throws, and the error is
+                        // shown by the catch below.
+                        cOperacion buscada = _ctrl.BuscarOperacion(Convert.ToInt32(_texto.Text));
                         string contrato = "";
-                        string text = "";
+                        string lineaVerificacion = "";
 
 
-                        if (_oOperacion.Vista)
-                            text = "\nVerificada: Si";
-                        else text = "\nVerificada: No";
-                        if (_oOperacion.Contrato != null)
-                            contrato = "\nContrato: " + _oOperacion.Contrato.ToString();
+                        if (buscada.Vista)
+                            lineaVerificacion = "\nVerificada: Si";
+                        else lineaVerificacion = "\nVerificada: No";
+                        if (buscada.Contrato != null)
+                            contrato = "\nContrato: " + buscada.Contrato.ToString();
 
 
 
                         // Only operations in an open register can be verified or unverified from
                         // here. For a closed register the details are only shown.
-                        if (!_oOperacion.Caja().Cerrada)
+                        if (!buscada.Caja().Cerrada)
                         {
-                            if (_oOperacion.Vista)
-                                text = "\n¿Quiere desverificar la operación?";
-                            else text = "\n¿Quiere verificar la operación?";
+                            if (buscada.Vista)
+                                lineaVerificacion = "\n¿Quiere desverificar la operación?";
+                            else lineaVerificacion = "\n¿Quiere verificar la operación?";
 
-                            frm_confirmacion _confirmar = new frm_confirmacion("Operación " + _oOperacion.ID(), "Fecha: " + _oOperacion.Fecha.ToString() +
-                                "\nCaja: " + _oOperacion.Caja().ToString() + " Estado: Abierta" +
-                                "\nConcepto: " + _oOperacion.Concepto.ToString() +
-                                "\nSubconcepto: " + _oOperacion.Subconcepto.ToString() +
-                                "\nComentario: " + _oOperacion.Comentario +
-                                "\nForma de pago: " + _oOperacion.FormaPago.ToString() +
-                                "\nImporte: $" + _oOperacion.Importe + contrato +
-                                "\nUsuario: " + _oOperacion.Usuario.ToString() + text, false);
+                            frm_confirmacion _confirmar = new frm_confirmacion("Operación " + buscada.ID(), "Fecha: " + buscada.Fecha.ToString() +
+                                "\nCaja: " + buscada.Caja().ToString() + " Estado: Abierta" +
+                                "\nConcepto: " + buscada.Concepto.ToString() +
+                                "\nSubconcepto: " + buscada.Subconcepto.ToString() +
+                                "\nComentario: " + buscada.Comentario +
+                                "\nForma de pago: " + buscada.FormaPago.ToString() +
+                                "\nImporte: $" + buscada.Importe + contrato +
+                                "\nUsuario: " + buscada.Usuario.ToString() + lineaVerificacion, false);
                             _confirmar.ShowDialog();
                             if (_confirmar.RespuestaSi)
                             {
-                                _ctrl.CambiarVerificacion(_oOperacion);
+                                _ctrl.CambiarVerificacion(buscada);
                                 ActualizarGrilla(_oCaja.OperacionesConcretadas(false));
                             }
                         }
                         else
                         {
-                            frm_confirmacion _confirmar = new frm_confirmacion("Operación " + _oOperacion.ID(), "Fecha: " + _oOperacion.Fecha.ToString() +
-                                "\nCaja: " + _oOperacion.Caja().ToString() + " Estado: Cerrada" +
-                                "\nConcepto: " + _oOperacion.Concepto.ToString() +
-                                "\nSubconcepto: " + _oOperacion.Subconcepto.ToString() +
-                                "\nComentario: " + _oOperacion.Comentario +
-                                "\nForma de pago: " + _oOperacion.FormaPago.ToString() +
-                                "\nImporte: $" + _oOperacion.Importe + contrato +
-                                "\nUsuario: " + _oOperacion.Usuario.ToString() + text, true);
+                            frm_confirmacion _confirmar = new frm_confirmacion("Operación " + buscada.ID(), "Fecha: " + buscada.Fecha.ToString() +
+                                "\nCaja: " + buscada.Caja().ToString() + " Estado: Cerrada" +
+                                "\nConcepto: " + buscada.Concepto.ToString() +
+                                "\nSubconcepto: " + buscada.Subconcepto.ToString() +
+                                "\nComentario: " + buscada.Comentario +
+                                "\nForma de pago: " + buscada.FormaPago.ToString() +
+                                "\nImporte: $" + buscada.Importe + contrato +
+                                "\nUsuario: " + buscada.Usuario.ToString() + lineaVerificacion, true);
                             _confirmar.ShowDialog();
                         }
                     }
@@ -642,7 +640,6 @@ namespace ObnoRen
 
         private void dgrid_operaciones_MouseClick(object sender, MouseEventArgs e)
         {
-            DataGridView _grilla = (DataGridView)sender;
             if (e.Button == MouseButtons.Right)
             {
                 cms_grilla.Show(Control.MousePosition);

@@ -167,7 +167,7 @@ namespace ObnoRen
 
         #region %EVENTOS%
 
-        private void frm_consultaCaja_Shown(object sender, EventArgs e)
+        private void frm_consultaConceptos_Shown(object sender, EventArgs e)
         {
             // Cajas load before conceptos. Loading the concepts cascades into loading the
             // subconcepts.
@@ -624,7 +624,7 @@ namespace ObnoRen
             this.ClientSize = new System.Drawing.Size(816, 387);
             this.Name = "frm_consultaConceptos";
             this.Text = "";
-            this.Shown += new System.EventHandler(this.frm_consultaCaja_Shown);
+            this.Shown += new System.EventHandler(this.frm_consultaConceptos_Shown);
             this.p_izquierdo.ResumeLayout(false);
             this.p_interiorIzquierdo.ResumeLayout(false);
             this.p_buscador.ResumeLayout(false);

@@ -473,7 +473,7 @@ namespace ObnoRen
             this.ClientSize = new global::System.Drawing.Size(908, 476);
             this.Name = "frm_consultaContratos";
             this.Text = "";
-            this.Shown += new global::System.EventHandler(this.frm_consultaCaja_Shown);
+            this.Shown += new global::System.EventHandler(this.frm_consultaContratos_Shown);
             this.p_izquierdo.ResumeLayout(false);
             this.p_interiorIzquierdo.ResumeLayout(false);
             this.p_buscador.ResumeLayout(false);

@@ -134,7 +134,7 @@ namespace ObnoRen
         #endregion
 
         #region Events
-        private void frm_consultaCaja_Shown(object sender, EventArgs e)
+        private void frm_consultaContratos_Shown(object sender, EventArgs e)
         {
             // Overload resolution sends the contract list to the contracts combo and the register
             // list to the registers combo. The first call loads every contract regardless of the
@@ -161,7 +161,7 @@ namespace ObnoRen
             }
             catch (Exception ex)
             {
-                frm_confirmacion obj = new frm_confirmacion("Mensaje", ex.Message, true); ;
+                frm_confirmacion obj = new frm_confirmacion("Mensaje", ex.Message, true);
                 obj.ShowDialog();
             }
         }
@@ -181,7 +181,7 @@ namespace ObnoRen
             }
             catch (Exception ex)
             {
-                frm_confirmacion frm = new frm_confirmacion("Mensaje", ex.Message, true); ;
+                frm_confirmacion frm = new frm_confirmacion("Mensaje", ex.Message, true);
                 frm.ShowDialog();
             }
 
@@ -208,7 +208,7 @@ namespace ObnoRen
             }
             catch (Exception ex)
             {
-                frm_confirmacion frm = new frm_confirmacion("Mensaje", ex.Message, true); ;
+                frm_confirmacion frm = new frm_confirmacion("Mensaje", ex.Message, true);
                 frm.ShowDialog();
             }
 
@@ -234,7 +234,7 @@ namespace ObnoRen
                 if (cb_configuracion.Checked)
                 {
                     cCaja caj = (CLASES.cCaja)cb_cajas.SelectedItem;
-                    _titulo=((object)caj).ToString();
+                    _titulo=caj.ToString();
                     ActualizarGrilla(ctrlConsul.OperacionesContrato(con, caj));
                 }
                 else
@@ -245,7 +245,7 @@ namespace ObnoRen
             }
             catch (Exception ex)
             {
-                frm_confirmacion frm = new frm_confirmacion("Mensaje", ex.Message, true); ;
+                frm_confirmacion frm = new frm_confirmacion("Mensaje", ex.Message, true);
                 frm.ShowDialog();
             }
         }
@@ -273,7 +273,7 @@ namespace ObnoRen
                         porDias = false;
 
                     cContrato con = (CLASES.cContrato)cb_contratos.SelectedItem;
-                    string titulo = "Operaciones del Contrato:" + ((object)con.Cuenta).ToString();
+                    string titulo = "Operaciones del Contrato:" + con.Cuenta.ToString();
                     cGrafico cg = new cGrafico(titulo,porDias);
 
                     foreach (DataGridViewRow item in dgrid_objetos.Rows)
@@ -291,7 +291,7 @@ namespace ObnoRen
             }
             catch (Exception ex)
             {
-                frm_confirmacion frm = new frm_confirmacion("Mensaje", ex.Message, true); ;
+                frm_confirmacion frm = new frm_confirmacion("Mensaje", ex.Message, true);
                 frm.ShowDialog();
                    
             }
@@ -327,7 +327,7 @@ namespace ObnoRen
             }
             catch(Exception ex)
             {
-                frm_confirmacion frm = new frm_confirmacion("Mensaje", ex.Message, true); ;
+                frm_confirmacion frm = new frm_confirmacion("Mensaje", ex.Message, true);
                 frm.ShowDialog();
             }
 
@@ -342,7 +342,7 @@ namespace ObnoRen
             }
             catch (Exception ex)
             {
-                frm_confirmacion frm = new frm_confirmacion("Mensaje", ex.Message, true); ;
+                frm_confirmacion frm = new frm_confirmacion("Mensaje", ex.Message, true);
                 frm.ShowDialog();
             }
 

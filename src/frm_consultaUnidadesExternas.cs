@@ -2,9 +2,7 @@ using CLASES;
 using CONTROLADORA;
 using System;
 using System.Collections.Generic;
-using System.Collections.Generic;
 using System.ComponentModel;
-using System.Data;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
@@ -140,7 +138,7 @@ namespace ObnoRen
 
         #region Eventos
 
-        private void frm_consultaCaja_Shown(object sender, EventArgs e)
+        private void frm_consultaUnidadesExternas_Shown(object sender, EventArgs e)
         {
             ActualizarCB (ctrl.DevolverLista());
             // The range starts on the first day of the current month.
@@ -187,16 +185,16 @@ namespace ObnoRen
             {
                 if (dgrid_objetos.Rows.Count > 0)
                 {
-                    bool mesear = true;
+                    bool porMes = true;
 
 
                     // A range of 60 days or less charts by day; a longer range charts by month.
                     if ((dtp_hasta.Value - dtp_desde.Value).Days <= 60)
-                        mesear = false;
+                        porMes = false;
 
 
                     string titulo = "Descripción de la unidad " + ((cUnidadExterna)cb_unidades.SelectedItem).Descripcion;
-                    cGrafico grafico = new cGrafico(titulo, !mesear);
+                    cGrafico grafico = new cGrafico(titulo, !porMes);
 
                     foreach (DataGridViewRow row in dgrid_objetos.Rows)
                     {
@@ -252,7 +250,7 @@ namespace ObnoRen
                     nueva["Importe"] = Convert.ToDecimal(row.Cells["importe"].Value);
                     nueva["FormaDePago"] = "No definido";
                     nueva["Usuario"] = "";
-                    nueva["Comentario"] = Convert.ToDateTime(row.Cells["Desde"].Value).ToShortDateString() + " al " + Convert.ToDateTime(row.Cells["Hasta"].Value).ToShortDateString(); ;
+                    nueva["Comentario"] = Convert.ToDateTime(row.Cells["Desde"].Value).ToShortDateString() + " al " + Convert.ToDateTime(row.Cells["Hasta"].Value).ToShortDateString();
                     
                     
                     dt_reporte.Rows.Add(nueva);
@@ -561,7 +559,7 @@ namespace ObnoRen
             this.ClientSize = new System.Drawing.Size(814, 537);
             this.Name = "frm_consultaUnidadesExternas";
             this.Text = "";
-            this.Shown += new System.EventHandler(this.frm_consultaCaja_Shown);
+            this.Shown += new System.EventHandler(this.frm_consultaUnidadesExternas_Shown);
             this.p_izquierdo.ResumeLayout(false);
             this.p_interiorIzquierdo.ResumeLayout(false);
             this.p_buscador.ResumeLayout(false);
