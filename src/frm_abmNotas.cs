@@ -68,7 +68,7 @@ namespace ObnoRen
                 txt_nota.Text = this._nota.Nota;
                 cb_receptores.Text = this._nota.Receptor().Nombre;
                 // For an existing note, its own flag replaces the constructor value.
-                this._mantenimiento = this._nota.M();
+                this._mantenimiento = this._nota.Mantenimiento();
             }
             // This runs after the list is bound, because setting Text on a DropDownList only
             // selects an item that is already in the list.

@@ -44,7 +44,7 @@ namespace CLASES
         /// </summary>
         public DateTime Fecha() { return _fecha; }
         public string Respuesta() { return _respuesta; }
-        public bool M() { return _mantenimiento; }
+        public bool Mantenimiento() { return _mantenimiento; }
         public bool Leida() { return _leida; }
     }
 }

@@ -36,10 +36,10 @@ namespace CONTROLADORA
             bool nueva = nota.ID() == 0;
             if (nueva)
                 nota._id = cBaseDatos.Insertar("INSERT INTO Notas (idEmisor, idReceptor, escrito, fecha, nota, respuesta, mantenimiento, leida) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7)",
-                    nota.Emisor().ID(), nota.Receptor().ID(), nota.Escrito(), nota.Fecha(), nota.Nota, nota.Respuesta(), nota.M(), nota.Leida());
+                    nota.Emisor().ID(), nota.Receptor().ID(), nota.Escrito(), nota.Fecha(), nota.Nota, nota.Respuesta(), nota.Mantenimiento(), nota.Leida());
             else
                 cBaseDatos.Ejecutar("UPDATE Notas SET idEmisor = @p0, idReceptor = @p1, fecha = @p2, nota = @p3, respuesta = @p4, mantenimiento = @p5, leida = @p6 WHERE id = @p7",
-                    nota.Emisor().ID(), nota.Receptor().ID(), nota.Fecha(), nota.Nota, nota.Respuesta(), nota.M(), nota.Leida(), nota.ID());
+                    nota.Emisor().ID(), nota.Receptor().ID(), nota.Fecha(), nota.Nota, nota.Respuesta(), nota.Mantenimiento(), nota.Leida(), nota.ID());
             cBaseDatos.Unico(_notas, nota._id, nota);
             return new cRegistro(0, 0, 0, nota.ID(), 0, nueva, !nueva, false);
         }
