@@ -22,7 +22,7 @@ namespace ObnoRen
         private System.Windows.Forms.DateTimePicker dtp_nacimiento;
         private System.Windows.Forms.Label label7;
         private System.Windows.Forms.TextBox txt_profesion;
-        protected CONTROLES.ButtonImages btn_importar;
+        protected CONTROLES.ButtonImages btn_exportarMails;
         protected CONTROLES.ButtonImages btn_exportarExcel;
 
         public cCliente OCliente
@@ -155,8 +155,7 @@ namespace ObnoRen
             try
             {
                 ActualizarGrilla(_ctrl.DevolverLista(txt_buscar.Text));
-                // Any text in the search box marks the grid as a search result, which changes how
-                // saving treats the selected client.
+                // Any text in the search box marks the grid as a search result.
                 if (txt_buscar.Text == "") _busqueda = false;
                 else _busqueda = true;
             }
@@ -178,7 +177,7 @@ namespace ObnoRen
         }
         #endregion
 
-        private void btn_importar_Click(object sender, EventArgs e)
+        private void btn_exportarMails_Click(object sender, EventArgs e)
         {
             try
             {
@@ -236,9 +235,9 @@ namespace ObnoRen
                         app.Visible = true;
                         Microsoft.Office.Interop.Excel._Workbook workbook = app.Workbooks.Add(Type.Missing);
                         int count = 1;
-                        Microsoft.Office.Interop.Excel._Worksheet titulos = (Microsoft.Office.Interop.Excel._Worksheet)workbook.ActiveSheet;
-                        titulos.Cells[count,1] = "Nombre";
-                        titulos.Cells[count, 2] = "Mail";
+                        Microsoft.Office.Interop.Excel._Worksheet hoja = (Microsoft.Office.Interop.Excel._Worksheet)workbook.ActiveSheet;
+                        hoja.Cells[count,1] = "Nombre";
+                        hoja.Cells[count, 2] = "Mail";
                         foreach (cReserva reserva in ctrlReservas.DevolverLista(fechas.Fecha, fechas2.Fecha))
                         {
                             if (reserva.Cliente.Mail() != "" && !escritos.Contains(reserva.Cliente.Mail()))
@@ -248,8 +247,8 @@ namespace ObnoRen
                                 // mails fill rows 2 to 4.
                                 count++;
                                 escritos.Add(reserva.Cliente.Mail());
-                                titulos.Cells[count,1] = reserva.Cliente.Nombre;
-                                titulos.Cells[count,2] = reserva.Cliente.Mail();
+                                hoja.Cells[count,1] = reserva.Cliente.Nombre;
+                                hoja.Cells[count,2] = reserva.Cliente.Mail();
                             }
                         }
                         app.Visible = true;
@@ -285,7 +284,7 @@ namespace ObnoRen
             this.dtp_nacimiento = new System.Windows.Forms.DateTimePicker();
             this.label7 = new System.Windows.Forms.Label();
             this.txt_profesion = new System.Windows.Forms.TextBox();
-            this.btn_importar = new CONTROLES.ButtonImages();
+            this.btn_exportarMails = new CONTROLES.ButtonImages();
             this.btn_exportarExcel = new CONTROLES.ButtonImages();
             this.p_izquierdo.SuspendLayout();
             this.p_derecho.SuspendLayout();
@@ -408,13 +407,13 @@ namespace ObnoRen
             // 
             // p_abm
             // 
-            this.p_abm.Controls.Add(this.btn_importar);
+            this.p_abm.Controls.Add(this.btn_exportarMails);
             this.p_abm.Controls.Add(this.btn_exportarExcel);
             this.p_abm.Size = new System.Drawing.Size(698, 37);
             this.p_abm.Controls.SetChildIndex(this.btn_salir, 0);
             this.p_abm.Controls.SetChildIndex(this.btn_agregar, 0);
             this.p_abm.Controls.SetChildIndex(this.p_modElim, 0);
-            this.p_abm.Controls.SetChildIndex(this.btn_importar, 0);
+            this.p_abm.Controls.SetChildIndex(this.btn_exportarMails, 0);
             this.p_abm.Controls.SetChildIndex(this.btn_exportarExcel, 0);
             // 
             // p_guardar
@@ -468,33 +467,33 @@ namespace ObnoRen
             this.txt_profesion.Size = new System.Drawing.Size(252, 31);
             this.txt_profesion.TabIndex = 200;
             // 
-            // btn_importar
+            // btn_exportarMails
             // 
-            this.btn_importar.Alineacion = System.Drawing.ContentAlignment.MiddleCenter;
-            this.btn_importar.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(166)))), ((int)(((byte)(70)))), ((int)(((byte)(134)))));
-            this.btn_importar.BackcolorEnableFalse = System.Drawing.Color.FromArgb(((int)(((byte)(196)))), ((int)(((byte)(204)))), ((int)(((byte)(201)))));
-            this.btn_importar.BackcolorMouseDown = System.Drawing.Color.FromArgb(((int)(((byte)(125)))), ((int)(((byte)(53)))), ((int)(((byte)(101)))));
-            this.btn_importar.BackcolorOnEnter = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(102)))), ((int)(((byte)(242)))));
-            this.btn_importar.BackcolorOnNothing = System.Drawing.Color.FromArgb(((int)(((byte)(166)))), ((int)(((byte)(70)))), ((int)(((byte)(134)))));
-            this.btn_importar.BackgroundImage = global::ObnoRen.Properties.Resources.salir;
-            this.btn_importar.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
-            this.btn_importar.Dock = System.Windows.Forms.DockStyle.Left;
-            this.btn_importar.FlatAppearance.BorderSize = 0;
-            this.btn_importar.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btn_importar.Font = new System.Drawing.Font("Segoe UI", 12F);
-            this.btn_importar.ForeColor = System.Drawing.Color.WhiteSmoke;
-            this.btn_importar.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.btn_importar.ImageEnableFalse = null;
-            this.btn_importar.ImageOnMouseDown = global::ObnoRen.Properties.Resources.salir_hover;
-            this.btn_importar.ImageOnMouseEnter = global::ObnoRen.Properties.Resources.salir_hover;
-            this.btn_importar.ImageOnNothing = global::ObnoRen.Properties.Resources.salir;
-            this.btn_importar.Location = new System.Drawing.Point(348, 0);
-            this.btn_importar.Name = "btn_importar";
-            this.btn_importar.Size = new System.Drawing.Size(145, 37);
-            this.btn_importar.TabIndex = 10;
-            this.btn_importar.Text = "     Exportar mails";
-            this.btn_importar.UseVisualStyleBackColor = false;
-            this.btn_importar.Click += new System.EventHandler(this.btn_importar_Click);
+            this.btn_exportarMails.Alineacion = System.Drawing.ContentAlignment.MiddleCenter;
+            this.btn_exportarMails.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(166)))), ((int)(((byte)(70)))), ((int)(((byte)(134)))));
+            this.btn_exportarMails.BackcolorEnableFalse = System.Drawing.Color.FromArgb(((int)(((byte)(196)))), ((int)(((byte)(204)))), ((int)(((byte)(201)))));
+            this.btn_exportarMails.BackcolorMouseDown = System.Drawing.Color.FromArgb(((int)(((byte)(125)))), ((int)(((byte)(53)))), ((int)(((byte)(101)))));
+            this.btn_exportarMails.BackcolorOnEnter = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(102)))), ((int)(((byte)(242)))));
+            this.btn_exportarMails.BackcolorOnNothing = System.Drawing.Color.FromArgb(((int)(((byte)(166)))), ((int)(((byte)(70)))), ((int)(((byte)(134)))));
+            this.btn_exportarMails.BackgroundImage = global::ObnoRen.Properties.Resources.salir;
+            this.btn_exportarMails.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
+            this.btn_exportarMails.Dock = System.Windows.Forms.DockStyle.Left;
+            this.btn_exportarMails.FlatAppearance.BorderSize = 0;
+            this.btn_exportarMails.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.btn_exportarMails.Font = new System.Drawing.Font("Segoe UI", 12F);
+            this.btn_exportarMails.ForeColor = System.Drawing.Color.WhiteSmoke;
+            this.btn_exportarMails.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.btn_exportarMails.ImageEnableFalse = null;
+            this.btn_exportarMails.ImageOnMouseDown = global::ObnoRen.Properties.Resources.salir_hover;
+            this.btn_exportarMails.ImageOnMouseEnter = global::ObnoRen.Properties.Resources.salir_hover;
+            this.btn_exportarMails.ImageOnNothing = global::ObnoRen.Properties.Resources.salir;
+            this.btn_exportarMails.Location = new System.Drawing.Point(348, 0);
+            this.btn_exportarMails.Name = "btn_exportarMails";
+            this.btn_exportarMails.Size = new System.Drawing.Size(145, 37);
+            this.btn_exportarMails.TabIndex = 10;
+            this.btn_exportarMails.Text = "     Exportar mails";
+            this.btn_exportarMails.UseVisualStyleBackColor = false;
+            this.btn_exportarMails.Click += new System.EventHandler(this.btn_exportarMails_Click);
             // 
             // btn_exportarExcel
             // 

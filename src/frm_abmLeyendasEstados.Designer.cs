@@ -21,10 +21,10 @@ namespace ObnoRen
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frm_abmLeyendasEstados));
             this.txt_leyDescripcion = new System.Windows.Forms.TextBox();
             this.cms_formato = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.cmsDatosCuentas = new System.Windows.Forms.ToolStripMenuItem();
-            this.cmsCambiarEstado = new System.Windows.Forms.ToolStripMenuItem();
-            this.cmsCambiarLugar = new System.Windows.Forms.ToolStripMenuItem();
-            this.cmsTarjetaDeRegistro = new System.Windows.Forms.ToolStripMenuItem();
+            this.cmsDatosReserva = new System.Windows.Forms.ToolStripMenuItem();
+            this.cmsDatosOperaciones = new System.Windows.Forms.ToolStripMenuItem();
+            this.cmsEstiloTitulo = new System.Windows.Forms.ToolStripMenuItem();
+            this.cmsEstiloResaltado = new System.Windows.Forms.ToolStripMenuItem();
             this.label5 = new System.Windows.Forms.Label();
             this.txt_leyTitulo = new System.Windows.Forms.TextBox();
             this.label2 = new System.Windows.Forms.Label();
@@ -143,45 +143,45 @@ namespace ObnoRen
             // 
             this.cms_formato.Font = new System.Drawing.Font("Segoe UI", 12F);
             this.cms_formato.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.cmsDatosCuentas,
-            this.cmsCambiarEstado,
-            this.cmsCambiarLugar,
-            this.cmsTarjetaDeRegistro});
+            this.cmsDatosReserva,
+            this.cmsDatosOperaciones,
+            this.cmsEstiloTitulo,
+            this.cmsEstiloResaltado});
             this.cms_formato.Name = "cms_opciones";
             this.cms_formato.ShowImageMargin = false;
             this.cms_formato.Size = new System.Drawing.Size(222, 108);
             // 
-            // cmsDatosCuentas
+            // cmsDatosReserva
             // 
-            this.cmsDatosCuentas.Name = "cmsDatosCuentas";
-            this.cmsDatosCuentas.Size = new System.Drawing.Size(221, 26);
-            this.cmsDatosCuentas.Tag = "#DatosReserva";
-            this.cmsDatosCuentas.Text = "Datos de Reserva";
-            this.cmsDatosCuentas.Click += new System.EventHandler(this.cmsDatosCuentas_Click);
+            this.cmsDatosReserva.Name = "cmsDatosReserva";
+            this.cmsDatosReserva.Size = new System.Drawing.Size(221, 26);
+            this.cmsDatosReserva.Tag = "#DatosReserva";
+            this.cmsDatosReserva.Text = "Datos de Reserva";
+            this.cmsDatosReserva.Click += new System.EventHandler(this.cmsInsertarEtiqueta_Click);
             // 
-            // cmsCambiarEstado
+            // cmsDatosOperaciones
             // 
-            this.cmsCambiarEstado.Name = "cmsCambiarEstado";
-            this.cmsCambiarEstado.Size = new System.Drawing.Size(221, 26);
-            this.cmsCambiarEstado.Tag = "#DatosOperaciones";
-            this.cmsCambiarEstado.Text = "Datos de operaciones";
-            this.cmsCambiarEstado.Click += new System.EventHandler(this.cmsDatosCuentas_Click);
+            this.cmsDatosOperaciones.Name = "cmsDatosOperaciones";
+            this.cmsDatosOperaciones.Size = new System.Drawing.Size(221, 26);
+            this.cmsDatosOperaciones.Tag = "#DatosOperaciones";
+            this.cmsDatosOperaciones.Text = "Datos de operaciones";
+            this.cmsDatosOperaciones.Click += new System.EventHandler(this.cmsInsertarEtiqueta_Click);
             // 
-            // cmsCambiarLugar
+            // cmsEstiloTitulo
             // 
-            this.cmsCambiarLugar.Name = "cmsCambiarLugar";
-            this.cmsCambiarLugar.Size = new System.Drawing.Size(221, 26);
-            this.cmsCambiarLugar.Tag = "#<1>";
-            this.cmsCambiarLugar.Text = "Estilo titulo";
-            this.cmsCambiarLugar.Click += new System.EventHandler(this.cmsDatosCuentas_Click);
+            this.cmsEstiloTitulo.Name = "cmsEstiloTitulo";
+            this.cmsEstiloTitulo.Size = new System.Drawing.Size(221, 26);
+            this.cmsEstiloTitulo.Tag = "#<1>";
+            this.cmsEstiloTitulo.Text = "Estilo titulo";
+            this.cmsEstiloTitulo.Click += new System.EventHandler(this.cmsInsertarEtiqueta_Click);
             // 
-            // cmsTarjetaDeRegistro
+            // cmsEstiloResaltado
             // 
-            this.cmsTarjetaDeRegistro.Name = "cmsTarjetaDeRegistro";
-            this.cmsTarjetaDeRegistro.Size = new System.Drawing.Size(221, 26);
-            this.cmsTarjetaDeRegistro.Tag = "#<2>";
-            this.cmsTarjetaDeRegistro.Text = "Estilo resaltado amarillo";
-            this.cmsTarjetaDeRegistro.Click += new System.EventHandler(this.cmsDatosCuentas_Click);
+            this.cmsEstiloResaltado.Name = "cmsEstiloResaltado";
+            this.cmsEstiloResaltado.Size = new System.Drawing.Size(221, 26);
+            this.cmsEstiloResaltado.Tag = "#<2>";
+            this.cmsEstiloResaltado.Text = "Estilo resaltado amarillo";
+            this.cmsEstiloResaltado.Click += new System.EventHandler(this.cmsInsertarEtiqueta_Click);
             // 
             // label5
             // 
@@ -330,9 +330,9 @@ namespace ObnoRen
         protected System.Windows.Forms.ComboBox cb_estados;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.ContextMenuStrip cms_formato;
-        private System.Windows.Forms.ToolStripMenuItem cmsDatosCuentas;
-        private System.Windows.Forms.ToolStripMenuItem cmsCambiarEstado;
-        private System.Windows.Forms.ToolStripMenuItem cmsCambiarLugar;
-        private System.Windows.Forms.ToolStripMenuItem cmsTarjetaDeRegistro;
+        private System.Windows.Forms.ToolStripMenuItem cmsDatosReserva;
+        private System.Windows.Forms.ToolStripMenuItem cmsDatosOperaciones;
+        private System.Windows.Forms.ToolStripMenuItem cmsEstiloTitulo;
+        private System.Windows.Forms.ToolStripMenuItem cmsEstiloResaltado;
     }
 }

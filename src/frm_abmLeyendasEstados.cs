@@ -127,8 +127,8 @@ namespace ObnoRen
             }
             catch (Exception ex)
             {
-                frm_confirmacion frm30 = new frm_confirmacion("Mensaje de error o aviso", ex.Message, true);
-                frm30.ShowDialog();
+                frm_confirmacion msgError = new frm_confirmacion("Mensaje de error o aviso", ex.Message, true);
+                msgError.ShowDialog();
             }
         }
         /// <summary>
@@ -143,8 +143,8 @@ namespace ObnoRen
             }
             catch (Exception ex)
             {
-                frm_confirmacion frm30 = new frm_confirmacion("Mensaje de error o aviso", ex.Message, true);
-                frm30.ShowDialog();
+                frm_confirmacion msgError = new frm_confirmacion("Mensaje de error o aviso", ex.Message, true);
+                msgError.ShowDialog();
             }
         }
         /// <summary>
@@ -155,7 +155,7 @@ namespace ObnoRen
             // The list is queried again on every keystroke.
             ActualizarGrilla(_ctrl.DevolverListaEstadosLeyendas(txt_buscar.Text));
         }
-        private void cb_estados_SelectedIndexChanged(object sender, EventArgs e)
+        private void cb_formasPagos_SelectedIndexChanged(object sender, EventArgs e)
         {
             cFormaDePago forma = (cFormaDePago)cb_formasPagos.SelectedItem;
             // The item whose ID() is -1 opens the payment-method screen modally, and the list is
@@ -178,21 +178,20 @@ namespace ObnoRen
             ActualizarGrilla(_ctrl.DevolverListaEstadosLeyendas());
             ActualizarCB(_formas.ListaParaComboBox());
             ActualizarCB(_estados.DevolverLista());
-            // This handler is attached to the payment-method combo despite its name, and only
-            // after both combos are bound, so filling the lists on show does not open the
-            // payment-method screen.
-            cb_formasPagos.SelectedIndexChanged += new EventHandler(cb_estados_SelectedIndexChanged);
+            // This handler is attached only after both combos are bound, so filling the lists on
+            // show does not open the payment-method screen.
+            cb_formasPagos.SelectedIndexChanged += new EventHandler(cb_formasPagos_SelectedIndexChanged);
         }
-        private void cmsDatosCuentas_Click(object sender, EventArgs e)
+        private void cmsInsertarEtiqueta_Click(object sender, EventArgs e)
         {
-            ToolStripMenuItem celda = (ToolStripMenuItem)sender;
+            ToolStripMenuItem seleccionado = (ToolStripMenuItem)sender;
             int cursor = txt_leyDescripcion.SelectionStart;
             // Every menu item shares this handler and inserts its Tag at the caret. Any selected
             // text stays in place rather than being replaced.
-            txt_leyDescripcion.Text = txt_leyDescripcion.Text.Insert(cursor, celda.Tag.ToString());
+            txt_leyDescripcion.Text = txt_leyDescripcion.Text.Insert(cursor, seleccionado.Tag.ToString());
             // Setting Text moves the caret, so it is put back just after the inserted tag. With
             // the caret at 5, inserting "#<1>" leaves it at 9.
-            txt_leyDescripcion.SelectionStart = cursor + celda.Tag.ToString().Length;
+            txt_leyDescripcion.SelectionStart = cursor + seleccionado.Tag.ToString().Length;
         }
     }
 }

@@ -291,7 +291,7 @@ namespace ObnoRen.Tests
                     Reservar(27444003, desde.AddDays(5));
                     Eliminar<cCliente>(f, c => c.DNI == 27444002);
                     Click(f, "btn_exportarExcel");
-                    Click(f, "btn_importar");
+                    Click(f, "btn_exportarMails");
                 });
                 Aviso(dialogos, "C4 Beto porque tiene reservas");
             }
