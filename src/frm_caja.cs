@@ -378,7 +378,7 @@ namespace ObnoRen
             string texto = "";
             // The duplicates list opens without blocking, while the balances follow in a message
             // box.
-            frm_seleccion _frm = new frm_seleccion(_ctrl.ComprarDuplicas(_oCaja), "Operaciones duplicadas");
+            frm_seleccion _frm = new frm_seleccion(_ctrl.CompararDuplicas(_oCaja), "Operaciones duplicadas");
             _frm.Show();
 
             // Opening balances come first, then a blank gap, then the ConteoDeSero subtotals, one

@@ -254,7 +254,7 @@ namespace CONTROLADORA
         /// <summary>
         /// The register's operations that share day, amount, subconcept and payment method.
         /// </summary>
-        public IList ComprarDuplicas(cCaja caja)
+        public IList CompararDuplicas(cCaja caja)
         {
             return new cCaja.Lista(caja.Operaciones().GroupBy(o => new { o.Fecha.Date, o.Importe, o.Subconcepto, o.FormaPago })
                 .Where(g => g.Count() > 1).SelectMany(g => g));
